@@ -1,0 +1,21 @@
+using System.Windows.Controls;
+using GaltaLix.Utilities;
+using WelvaRel.ProjectInfo;
+using WelvaRel.IndexerCommunication;
+
+namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.Page
+{
+    /// <summary>
+    /// Interaction logic for Screen.xaml
+    /// </summary>
+    public partial class Screen : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML; this view has no code-behind logic.
+        /// </summary>
+        public Screen()
+        {
+            InitializeComponent();
+        }
+    }
+}

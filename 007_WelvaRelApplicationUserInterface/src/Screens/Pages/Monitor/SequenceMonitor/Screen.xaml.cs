@@ -1,0 +1,22 @@
+using System.Windows.Controls;
+using WelvaRel.Application.Resources.Strings;
+using WelvaRel.ProjectInfo;
+using WelvaRel.UserInterface.ConfirmationScreen;
+using Notification = WelvaRel.UserInterface.ConfirmationScreen.Notification;
+
+namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.SequenceMonitor
+{
+    /// <summary>
+    /// Interaction logic for Screen.xaml
+    /// </summary>
+    public partial class Screen : UserControl
+    {
+        /// <summary>
+        /// Only loads the XAML; this view has no code-behind logic.
+        /// </summary>
+        public Screen()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Page
+{
+    /// <summary>
+    /// Interaction logic for Screen.xaml
+    /// </summary>
+    public partial class Screen : System.Windows.Controls.UserControl
+    {
+        public Screen()
+        {
+            // Loads Screen.xaml, whose whole content is an empty Grid.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace WelvaRel.Application.UserInterface.Screens.Popups.ConfirmReboot
+{
+    /// <summary>
+    /// Interaction logic for Screen.xaml
+    /// </summary>
+    public partial class Screen : UserControl
+    {
+        public Screen()
+        {
+            // The only button binds RebootNowCommand, so there is no cancel.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace WelvaRel.Application.UserInterface.Screens.Popups.SaveProjectPrompt
+{
+    public partial class Screen : UserControl
+    {
+        /// <summary>
+        /// Loads the XAML layout; it must run before named elements are used.
+        /// </summary>
+        public Screen()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

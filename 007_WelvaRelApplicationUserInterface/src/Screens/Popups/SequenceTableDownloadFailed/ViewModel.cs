@@ -1,0 +1,12 @@
+using System.ComponentModel.Composition;
+
+namespace WelvaRel.Application.UserInterface.Screens.Popups.SequenceTableDownloadFailed
+{
+    /// <summary>
+    /// Exported for MEF. Its only behaviour is the inherited close command.
+    /// </summary>
+    [Export]
+    public class ViewModel : PopupViewModel
+    {
+    }
+}

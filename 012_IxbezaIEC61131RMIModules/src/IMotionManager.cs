@@ -1,0 +1,7 @@
+namespace Ixbeza.IEC61131.RMI.Modules
+{
+    public interface IMotionManager
+    {
+        void AbortAllMotion();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ixbeza.IEC61131.RMI.Modules
+{
+    public interface IPLCManager
+    {
+        void ResetPLC();
+
+        void StopPLC();
+    }
+}
