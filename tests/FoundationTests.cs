@@ -1,0 +1,114 @@
+using System;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GaltaLix.Events;
+using GaltaLix.Logging;
+using GaltaLix.Mef;
+using GaltaLix.Threading;
+using Xunit;
+
+namespace WelvaRel.Tests
+{
+    public interface ISingleExport { }
+    public interface IDoubleExport { }
+    public interface IMissingExport { }
+
+    [Export(typeof(ISingleExport))]
+    public class SingleExport : ISingleExport { }
+
+    [Export(typeof(IDoubleExport))]
+    public class FirstDoubleExport : IDoubleExport { }
+
+    [Export(typeof(IDoubleExport))]
+    public class SecondDoubleExport : IDoubleExport { }
+
+    public class Observed : NotifyPropertyChanged
+    {
+        private int _Value;
+        public int Value
+        {
+            get { return _Value; }
+            set { SetProperty(ref _Value, value); }
+        }
+
+        private string _Name;
+        public string Name
+        {
+            get { return _Name; }
+            set { SetProperty(ref _Name, value, () => Name); }
+        }
+    }
+
+    public class FoundationTests
+    {
+        [Fact]
+        public void WarningReachesLogFileAndMemoryLog()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "welvarel-log-" + Guid.NewGuid());
+            EventLog.Initialize(dir, true);
+            EventLog.LogWarn("disk {0} is full", "C");
+            NLog.LogManager.Flush();
+
+            var deadline = DateTime.Now.AddSeconds(10);
+            while (!EventLog.MemoryLog.Any(i => i.Message == "disk C is full") && DateTime.Now < deadline) Thread.Sleep(50);
+
+            Assert.Contains(EventLog.MemoryLog, i => i.Message == "disk C is full" && i.Severity == NLog.LogLevel.Warn);
+            Assert.Contains("disk C is full", File.ReadAllText(Path.Combine(dir, "TraceLog.txt")));
+        }
+
+        [Fact]
+        public void MefServiceResolvesExactlyOneExport()
+        {
+            var catalog = new TypeCatalog(typeof(SingleExport), typeof(FirstDoubleExport), typeof(SecondDoubleExport));
+            var service = new RenvarelMefService(catalog);
+            service.Load(catalog);
+
+            Assert.IsType<SingleExport>(service.Resolve<ISingleExport>());
+            Assert.Contains("2 Items Found", Assert.ThrowsAny<Exception>(() => service.Resolve<IDoubleExport>()).Message);
+            Assert.Contains("0 Items Found", Assert.ThrowsAny<Exception>(() => service.Resolve<IMissingExport>()).Message);
+        }
+
+        [Fact]
+        public void MefServiceAddsAnAssemblyOnce()
+        {
+            var service = new RenvarelMefService(new AssemblyCatalog(typeof(FoundationTests).Assembly));
+            service.Load(new AggregateCatalog(new AssemblyCatalog(typeof(FoundationTests).Assembly)));
+
+            Assert.IsType<SingleExport>(service.Resolve<ISingleExport>());
+        }
+
+        [Fact]
+        public void SetPropertyRaisesOnlyOnChange()
+        {
+            var observed = new Observed();
+            var raised = new System.Collections.Generic.List<string>();
+            observed.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+
+            observed.Value = 1;
+            observed.Value = 1;
+            observed.Name = "a";
+            observed.Name = "a";
+
+            Assert.Equal(new[] { "Value", "Name" }, raised);
+        }
+
+        [Fact]
+        public void CollectionTakesChangesFromTwoThreads()
+        {
+            var collection = new ThreadSafeObservableCollection<int>();
+            var threads = Enumerable.Range(0, 2).Select(t => new Thread(() =>
+            {
+                for (var i = 0; i < 1000; i++) collection.ThreadSafeAdd(i);
+                for (var i = 0; i < 500; i++) collection.ThreadSafeRemove(i);
+            })).ToList();
+            threads.ForEach(t => t.Start());
+            threads.ForEach(t => t.Join());
+
+            Assert.Equal(1000, collection.Count);
+            Assert.Equal(500, collection.Min());
+        }
+    }
+}
