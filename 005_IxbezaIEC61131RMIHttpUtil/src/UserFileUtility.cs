@@ -262,10 +262,7 @@ namespace Ixbeza.IEC61131.RMI.HttpUtil
          * ---------------------------------------------------- */
         private string ExtractFileName(string filePath)
         {
-            int n = filePath.LastIndexOf('\\');
-            // Only backslash is treated as a separator. With no backslash, n is -1 and the whole
-            // path is returned.
-            string fileName = filePath.Substring(n + 1);
+            string fileName = Path.GetFileName(filePath);
 
             return fileName;
         }

@@ -147,7 +147,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo
         /// </summary>
         public AxisData(AxisDataV1 oldAxisData)
         {
-            ConfigFlag = new ConfigFlag(ControllerTypes.Q, CommunicationTypes.Network, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
+            ConfigFlag = new ConfigFlag(ControllerTypes.Indexer, CommunicationTypes.Network, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
             EthernetSettings = oldAxisData.EthernetSettings;
             Units = new UnitData(oldAxisData.Units);
             Options = new OptionData(oldAxisData.Options);

@@ -61,7 +61,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo
         /// Defaults are Q controller, Network communication, Rotary load and Low_Voltage.
         /// AxisData's upgrade constructor passes the same values.
         /// </summary>
-        public ConfigFlag() : this(ControllerTypes.Q, CommunicationTypes.Network, LoadTypes.Rotary, VoltageTypes.Low_Voltage) { }
+        public ConfigFlag() : this(ControllerTypes.Indexer, CommunicationTypes.Network, LoadTypes.Rotary, VoltageTypes.Low_Voltage) { }
 
         /// <summary>
         /// The parameter order differs from the order in which the properties are assigned. Callers

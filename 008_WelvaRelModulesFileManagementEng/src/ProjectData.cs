@@ -206,6 +206,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo
             SequenceData = oldProjectData.SequenceData;
             Drive = oldProjectData.Drive;
             ProjectFile = oldProjectData.ProjectFile;
+            LastConnectedIpAddress = oldProjectData.LastConnectedIpAddress;
             TestSettings = oldProjectData.TestSettings;
             FlagReference = oldProjectData.FlagReference;
             FileVersion = VERSION;

@@ -6,8 +6,6 @@ using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.StepInfo;
 using GaltaLix.Logging;
 using System.Windows;
-using WelvaRel.Modules.IndexerCommunication.DriverSpecification;
-using WelvaRel.Modules.IndexerCommunication.Engine.Events;
 using GaltaLix.Events;
 
 namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
@@ -84,8 +82,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
         {
             // Only these three setting types get fixed values. The port argument does not change
             // the result.
-            if (ipType == IpSettingTypes.ExceptionPortIp) return "192.168.0.1";
-            if (ipType == IpSettingTypes.PrimaryPortIp) return "192.168.1.1";
+            if (ipType == IpSettingTypes.DefaultGateway) return "192.168.0.1";
+            if (ipType == IpSettingTypes.IpAddress) return "192.168.1.1";
             if (ipType == IpSettingTypes.SubnetMask) return "255.255.255.0";
             // Any other setting type gets an empty string rather than null.
             return "";
@@ -129,22 +127,22 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
             // unchanged.
             switch (tag.Type)
             {
-                case TagTypes.Bool:
+                case TagTypes.Boolean:
                     // Next(0,2) returns 0 or 1, so true and false each come up about half the
                     // time.
                     tag.ReadValue = rand.Next(0,2)==0;
                     return true;
-                case TagTypes.Integer:
+                case TagTypes.Int16:
                     // Next() never returns a negative value, so Integer tags only see values from
                     // 0 to int.MaxValue - 1.
                     tag.ReadValue = rand.Next();
                     return true;
-                case TagTypes.Unsigned32:
+                case TagTypes.UInt64:
                     // Unsigned32 tags get the same non-negative int range as Integer tags, so the
                     // upper half of the unsigned range never appears.
                     tag.ReadValue = rand.Next();
                     return true;
-                case TagTypes.Real:
+                case TagTypes.Double:
                     // NextDouble gives values from 0.0 up to but not including 1.0, which lets
                     // code be tested without real-scale readings.
                     tag.ReadValue = rand.NextDouble();
@@ -165,7 +163,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
             // The flag state is drawn fresh on each call, so two reads in a row can disagree. The
             // tag list is ignored.
             if(rand.Next(0,2)==0)
-                flag.State = FlagStates.On;
+                flag.State = FlagStates.High;
             else
                 flag.State = FlagStates.Off;
             return true;

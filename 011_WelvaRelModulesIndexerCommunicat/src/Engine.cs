@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using System.Diagnostics;
+using Stopwatch = System.Diagnostics.Stopwatch;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -699,9 +699,9 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 IndexerFlags.Add(new Flag(i));
             }
             IndexerTags = new Collection<ITag>();
-            // Every Tags value from OutputControl through IsHomed, in enum order, gets a Tag. A
+            // Every Tags value from OutputControl through AxisHasBeenHomed, in enum order, gets a Tag. A
             // value declared outside that range is never polled or written.
-            for (Tags t = Tags.OutputControl; t <= Tags.IsHomed; t++)
+            for (Tags t = Tags.OutputControl; t <= Tags.AxisHasBeenHomed; t++)
             {
                 IndexerTags.Add(new Tag(t));
             }
@@ -730,7 +730,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         /// </summary>
         public void Initialize()
         {
-            this.ConnectionStatus = ConnectionStatuses.CommandDisconnect;
+            this.ConnectionStatus = ConnectionStatuses.Disconnected;
         }
 
         /// <summary>
@@ -738,9 +738,9 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         /// </summary>
         public void Deinitialize()
         {
-            // Any status other than CommandDisconnect, including Connecting or Rebooting, leads to
+            // Any status other than Disconnected, including Connecting or Rebooting, leads to
             // a full Disconnect.
-            if (this.ConnectionStatus != ConnectionStatuses.CommandDisconnect)
+            if (this.ConnectionStatus != ConnectionStatuses.Disconnected)
             {
                 Disconnect();
             }
@@ -755,11 +755,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             EventLog.LogTrace("Connecting to indexer.");
             this.ConnectionStatus = ConnectionStatuses.Connecting;
             // The status stays Connecting for the whole driver call. On failure it returns to
-            // CommandDisconnect and no thread is started.
+            // Disconnected and no thread is started.
             var connected = IndexerCommunicationDriver.Connect(ipAddress);
             if (connected)
             {
-                this.ConnectionStatus = ConnectionStatuses.CommandConnect;
+                this.ConnectionStatus = ConnectionStatuses.Connected;
                 // This must be set before ReadSequenceTable, because every driver file call passes
                 // ConnectedIpAddress.
                 this.ConnectedIpAddress = ipAddress;
@@ -772,7 +772,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             }
             else
             {
-                this.ConnectionStatus = ConnectionStatuses.CommandDisconnect;
+                this.ConnectionStatus = ConnectionStatuses.Disconnected;
                 EventLog.LogTrace("Indexer connection NOT successful, indexer NOT connected.");
                 return false;
             }
@@ -785,7 +785,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         {
             // The threads stop first so neither loop uses the driver while it disconnects. The
             // reset inside StopReading runs while the status is still connected, so tags survive
-            // it; the reset at the end runs after CommandDisconnect and clears them.
+            // it; the reset at the end runs after Disconnected and clears them.
             StopReading();
             this.ConnectedIpAddress = String.Empty;
             this.ConnectionStatus = ConnectionStatuses.Disconnecting;
@@ -797,7 +797,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             catch (SocketException e)
             {
                 // Socket and other exceptions are logged and swallowed, and the status still ends
-                // at CommandDisconnect.
+                // at Disconnected.
                 EventLog.LogWarn("A socket exception has occurred while attempting to disconnect: {0}", e);
             }
 
@@ -806,7 +806,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 EventLog.LogWarn("A general exception has occurred while attempting to disconnect: {0}", e);
             }
                 
-            this.ConnectionStatus = ConnectionStatuses.CommandDisconnect;
+            this.ConnectionStatus = ConnectionStatuses.Disconnected;
             ResetAllProperties();
         }
 
@@ -822,9 +822,9 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             Thread.Sleep(SEQUENCE_TABLE_TIMEOUT_MS);
             // The caller is blocked for the whole wait. Afterwards the address and status are
             // cleared, and ResetAllProperties also resets the tags because the status is
-            // CommandDisconnect.
+            // Disconnected.
             this.ConnectedIpAddress = String.Empty;
-            this.ConnectionStatus = ConnectionStatuses.CommandDisconnect;
+            this.ConnectionStatus = ConnectionStatuses.Disconnected;
             ResetAllProperties();
         }
 
@@ -1034,10 +1034,10 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             if (IndexerCommunicationDriver.SendFile(this.ConnectedIpAddress, FileTypes.UserConfiguration, sendFileCsvDirectory, DataLocation) && 
                 IndexerCommunicationDriver.SendFile(this.ConnectedIpAddress, FileTypes.UserConfiguration, sendFileBinDirectory, DataLocation))
             {
-                ITag seqTableDataPresentTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.SendSeqTableFlag);
-                ITag checkSeqTableTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.IndexerOption);
-                ITag commandSuccessTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.SendSeqTableCompleteFlag);
-                ITag commandErrorTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.SendSeqTableFailFlag);
+                ITag seqTableDataPresentTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTable);
+                ITag checkSeqTableTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableBusy);
+                ITag commandSuccessTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableDone);
+                ITag commandErrorTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableError);
                 ITag isProgramHaltedTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.IsProgramHalted);
                 bool timeOutOccured = false;
                 // The handshake runs only when the unit reports the program halted. Otherwise no
@@ -1646,7 +1646,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     string tempbyte = DriveParameter011.Value.ToString("x4");
                     // x4 pads the value to four hex digits, and the second digit decides. 0x0100
                     // gives "0100", digit 1, so Three; 0x0000 gives Single.
-                    projectData.AxisData.Options.PowerPhase = (Convert.ToInt32(new string(tempbyte[1], 1)) == 0 ? InputPowerPhases.Single : InputPowerPhases.Three);
+                    projectData.AxisData.Options.PowerPhase = (Convert.ToInt32(new string(tempbyte[1], 1)) == 0 ? InputPowerPhases.SinglePhaseAC : InputPowerPhases.ThreePhaseAC);
                 }
 
                 if (projectData.AxisData.ConfigFlag.ControllerType == ControllerTypes.Sigma7)
@@ -1700,8 +1700,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     if (DriveParameter368.Value == 0)
                     {
                         projectData.AxisData.Options.TuningSettings.UseTuninglessMode = false;
-                        projectData.AxisData.Options.TuningSettings.TuninglessRigidityLevel = TuninglessRigidityLevels.Level0;
-                        projectData.AxisData.Options.TuningSettings.LoadLevel = LoadLevels.Level1;
+                        projectData.AxisData.Options.TuningSettings.TuninglessRigidityLevel = TuninglessRigidityLevels.Level_0;
+                        projectData.AxisData.Options.TuningSettings.LoadLevel = LoadLevels.Medium;
                     }
                     else
                     {
@@ -2056,7 +2056,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             char[] tempbyte = DriveParameter011.Value.ToString("x4").ToCharArray();
             // Only the second hex digit changes and the others are kept, so 0x0000 becomes 0x0100
             // (256) for three phase.
-            tempbyte[1] = Convert.ToChar(projectData.AxisData.Options.PowerPhase == InputPowerPhases.Single ? '0' : '1');
+            tempbyte[1] = Convert.ToChar(projectData.AxisData.Options.PowerPhase == InputPowerPhases.SinglePhaseAC ? '0' : '1');
             DriveParameter011.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
             #endregion X011
 
@@ -2437,7 +2437,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     PortASubnetMask = IndexerCommunicationDriver.GetIpSettings(IpSettingTypes.SubnetMask, IpSettingPorts.PortA);
                     PortBIpAddress = IndexerCommunicationDriver.GetIpSettings(IpSettingTypes.IpAddress, IpSettingPorts.PortB);
                     PortBSubnetMask = IndexerCommunicationDriver.GetIpSettings(IpSettingTypes.SubnetMask, IpSettingPorts.PortB);
-                    DefaultGateway = IndexerCommunicationDriver.GetIpSettings(IpSettingTypes.DefaultGateway, IpSettingPorts.None);
+                    DefaultGateway = IndexerCommunicationDriver.GetIpSettings(IpSettingTypes.DefaultGateway, IpSettingPorts.Gateway);
                     // Each of these two calls reads CurrentConfiguration.txt from the unit again
                     // on every pass.
                     CurrentIndexerConfiguration = ReadCurrentConfigurationFile();
@@ -2446,9 +2446,9 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     // These tag values come from the previous pass, because ReadWriteAllTags runs
                     // further down. The first pass after a restart sees whatever the tags held
                     // before.
-                    ServoAxisData.CapturedPosition = (double)IndexerTags.FirstOrDefault(t => t.Id == Tags.PosCapOut).ReadValue;
-                    ServoAxisData.CommandedPosition = (double)IndexerTags.FirstOrDefault(t => t.Id == Tags.CmdPosOut).ReadValue;
-                    ServoAxisData.Position = (double)IndexerTags.FirstOrDefault(t => t.Id == Tags.PosOut).ReadValue;
+                    ServoAxisData.CapturedPosition = (double)IndexerTags.FirstOrDefault(t => t.Id == Tags.LatchedPos).ReadValue;
+                    ServoAxisData.CommandedPosition = (double)IndexerTags.FirstOrDefault(t => t.Id == Tags.CommandedPos).ReadValue;
+                    ServoAxisData.Position = (double)IndexerTags.FirstOrDefault(t => t.Id == Tags.ActualPos).ReadValue;
                     IndexerCommunicationDriver.GetAxisData(ExternalEncoderAxisData);
                     ReadWriteAllTags();
                     foreach (IFlag flag in IndexerFlags)
@@ -2463,13 +2463,13 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     ServoStatus = GetServoStatus();
                     IsServoReady = ServoStatus == ServoStatuses.IdleOrRunning;
                     IsSequenceRunning = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsSequenceRunning).ReadValue;
-                    IsSequencePaused = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.SeqPauseStatus).ReadValue;
+                    IsSequencePaused = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.SeqIsPaused).ReadValue;
                     IsNegOvertravel = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.NegHardwareOverTravel).ReadValue;
                     IsPosOvertravel = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.PosHardwareOverTravel).ReadValue;
                     IsMainPowerOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsMainPowerOn).ReadValue;
                     IsHardwareBaseBlockOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsHardWareBaseBlock).ReadValue;
                     IsMotorBrakeOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsMotorBrake).ReadValue;
-                    IsHomed = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsHomed).ReadValue;
+                    IsHomed = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.AxisHasBeenHomed).ReadValue;
                     SequenceStepState = SetSequenceStepState();
                     // This is the time since the last restart, including the 10 ms wait.
                     ReadLoopTime = readThreadStopwatch.ElapsedMilliseconds;
@@ -2506,7 +2506,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 }
             }
             // Every full stop clears the status flags, the flags and the alarms. Tag values are
-            // reset only when the status is CommandDisconnect or Disconnecting.
+            // reset only when the status is Disconnected or Disconnecting.
             ResetAllProperties();
         }
 
@@ -2556,7 +2556,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             IsMotorBrakeOn = false;
             // A stop made while still connected, such as around a file read or an archive restore,
             // keeps the tag values. Tags are reset only on disconnect.
-            if (this.ConnectionStatus == ConnectionStatuses.CommandDisconnect || this.ConnectionStatus == ConnectionStatuses.Disconnecting)
+            if (this.ConnectionStatus == ConnectionStatuses.Disconnected || this.ConnectionStatus == ConnectionStatuses.Disconnecting)
             {
                 foreach (ITag tag in IndexerTags)
                 {
@@ -2625,7 +2625,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             ITag isConnectControl = IndexerTags.FirstOrDefault(t => t.Id == Tags.IsConnectControl);
             ITag positionTrackingCmd = IndexerTags.FirstOrDefault(t => t.Id == Tags.PosTrackCmd);
             ITag srvOffCmd = IndexerTags.FirstOrDefault(t => t.Id == Tags.SrvOffCmd);
-            ITag srvOnCmd = IndexerTags.FirstOrDefault(t => t.Id == Tags.SrvOnCmd);
+            ITag srvOnCmd = IndexerTags.FirstOrDefault(t => t.Id == Tags.ServoOnCmd);
 
             // The interlocks apply only when all four tags exist. ServoStatus here is the value
             // from the previous pass, because ReadLoop computes it after this call.
@@ -2681,8 +2681,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         /// </summary>
         private void SetHeartbeatCommand()
         {
-            ITag heartbeat = IndexerTags.FirstOrDefault(t => t.Id == Tags.Sw1Heartbeat);
-            ITag heartbeatCmd = IndexerTags.FirstOrDefault(t => t.Id == Tags.Sw1HeartbeatCmd);
+            ITag heartbeat = IndexerTags.FirstOrDefault(t => t.Id == Tags.HeartbeatStatus);
+            ITag heartbeatCmd = IndexerTags.FirstOrDefault(t => t.Id == Tags.HeartbeatCommand);
 
             if (heartbeat != null && heartbeatCmd != null)
             {

@@ -8,7 +8,6 @@ using GaltaLix.Events;
 using GaltaLix.Logging;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
-using WelvaRel.ProjectInfo.DriveInfo;
 using WelvaRel.ProjectInfo.StepInfo;
 
 namespace WelvaRel.Modules.IndexerCommunication.Engine
@@ -120,11 +119,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 					switch(node.InnerText)
 					{
 						case "quadrature_x4":
-							projectData.AxisData.ExternalEncoder.PulseTrainType = EncoderPulseTrainTypes.CwCcwX4;
+							projectData.AxisData.ExternalEncoder.PulseTrainType = EncoderPulseTrainTypes.Quadrature4;
 							break;
 						
 						case "quadrature_x2":
-							projectData.AxisData.ExternalEncoder.PulseTrainType = EncoderPulseTrainTypes.CwCcwX2;
+							projectData.AxisData.ExternalEncoder.PulseTrainType = EncoderPulseTrainTypes.Quadrature2;
 							break;
 						
 						case "pulse_dir_x1":
@@ -145,7 +144,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 						// Any unrecognised mode text falls back to x4 quadrature.
 						default:
-							projectData.AxisData.ExternalEncoder.PulseTrainType = EncoderPulseTrainTypes.CwCcwX4;
+							projectData.AxisData.ExternalEncoder.PulseTrainType = EncoderPulseTrainTypes.Quadrature4;
 							break;
 					}
 				}
@@ -162,11 +161,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 					switch(projectData.AxisData.ExternalEncoder.PulseTrainType)
 					{
-						case EncoderPulseTrainTypes.CwCcwX4:
+						case EncoderPulseTrainTypes.Quadrature4:
 							countsPerRevolution /= 4;
 							break;
 
-						case EncoderPulseTrainTypes.CwCcwX2:
+						case EncoderPulseTrainTypes.Quadrature2:
 						case EncoderPulseTrainTypes.PulseDirX2:
 						case EncoderPulseTrainTypes.AddSubtractX2:
 							countsPerRevolution /= 2;
@@ -184,9 +183,9 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 				if(node != null && bool.TryParse(node.InnerText, out bVar))
 				{
 					if(bVar)
-						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.CounterClockwise;
+						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Reverse;
 					else
-						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Clockwise;
+						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Normal;
 				}
 
 				// External Encoder Wrap...
@@ -720,7 +719,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 		/// These are the numeric codes written for each FlagStates value. Unknown states map to
 		/// "0", the same code as Off.
 		/// </summary>
-		private string ConvertFlagStateToIntString(FlagStates state)
+		internal string ConvertFlagStateToIntString(FlagStates state)
 		{
 			switch(state)
 			{
@@ -743,7 +742,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 		/// The codes do not follow declaration order: homing uses 3 and 4, registration 5. An
 		/// unknown type gives "0", which no listed type uses.
 		/// </summary>
-		private string ConvertMoveTypeToIntString(MoveTypes type)
+		internal string ConvertMoveTypeToIntString(MoveTypes type)
 		{
 			switch(type)
 			{
@@ -769,7 +768,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 		/// <summary>
 		/// An unknown direction gives "0", the same code as AbsolutePosition.
 		/// </summary>
-		private string ConvertMoveDirectionToIntString(MoveDirections direction)
+		internal string ConvertMoveDirectionToIntString(MoveDirections direction)
 		{
 			switch(direction)
 			{

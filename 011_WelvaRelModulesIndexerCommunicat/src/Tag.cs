@@ -178,45 +178,52 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 case Tags.ReadSeqTableDone:
                 case Tags.ReadSeqTableBusy:
                 case Tags.ReadSeqTableError:
-                case Tags.Resume:
+                case Tags.SequenceResume:
                 case Tags.SeqAfterMove:
                 case Tags.SeqBeforeMove:
-                case Tags.SeqCancel:
+                case Tags.SequenceCancelCmd:
                 case Tags.SeqDuringMove:
-                case Tags.SeqPause:
-                case Tags.SeqStart:
-                case Tags.SeqStepAdvance:
-                case Tags.ServoOn:
+                case Tags.SequencePauseCmd:
+                case Tags.SequenceStartCmd:
+                case Tags.SequenceAdvStepCmd:
+                case Tags.ServoOnCmd:
                 case Tags.SetZero:
-                case Tags.StepRunning:
-                case Tags.TestMode:
-                case Tags.SVon:
+                case Tags.IsSequenceRunning:
+                case Tags.TestModeEnabled:
+                case Tags.IsServoOn:
                 case Tags.SeqIsPaused:
                 case Tags.SetExtZero:
-                case Tags.MainPower:
-                case Tags.NOT:
-                case Tags.POT:
-                case Tags.HBB:
-                case Tags.BK:
+                case Tags.IsMainPowerOn:
+                case Tags.NegHardwareOverTravel:
+                case Tags.PosHardwareOverTravel:
+                case Tags.IsHardWareBaseBlock:
+                case Tags.IsMotorBrake:
                 case Tags.ProgramHalt:
                 case Tags.CpuRunning:
                 case Tags.AxisHasBeenHomed:
+                case Tags.IsConnectControl:
+                case Tags.PosTrackCmd:
+                case Tags.SrvOffCmd:
+                case Tags.RSV0:
+                case Tags.WriteBackStepNo1:
+                case Tags.BusyStepNo1:
+                case Tags.IsProgramHalted:
                     return TagTypes.Boolean;
-                case Tags.CurrentStep:
-                case Tags.SeqStepNumber:
+                case Tags.SequenceActiveStep:
+                case Tags.SequenceStartingStep:
                     return TagTypes.Int16;
                 case Tags.CommandedPos:
-                case Tags.JogAccel:
-                case Tags.JogDecel:
+                case Tags.JogAcceleration:
+                case Tags.JogDeceleration:
                 case Tags.JogSpeed:
                 case Tags.LatchedPos:
                 case Tags.ActualPos:
-                case Tags.CmdPosition:
+                case Tags.CommandedPosition:
                     return TagTypes.Double;
-                case Tags.Flags1:
-                case Tags.Flags2:
-                case Tags.Flags3:
-                case Tags.SoftwareVersion:
+                case Tags.Flags1_32:
+                case Tags.Flags33_64:
+                case Tags.Flags65_90:
+                case Tags.SoftwareVersionNumber:
                     return TagTypes.UInt64;
                 case Tags.HardwarePlatform:
                 case Tags.FirmwarePlatform:
@@ -240,11 +247,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 case Tags.AlarmReset:
                 case Tags.Move:
                 case Tags.ReadSeqTable:
-                case Tags.Resume:
-                case Tags.SeqCancel:
-                case Tags.SeqPause:
-                case Tags.SeqStart:
-                case Tags.SeqStepAdvance:
+                case Tags.SequenceResume:
+                case Tags.SequenceCancelCmd:
+                case Tags.SequencePauseCmd:
+                case Tags.SequenceStartCmd:
+                case Tags.SequenceAdvStepCmd:
                 case Tags.SetZero:
                 case Tags.SetExtZero:
                     return true;
@@ -264,19 +271,19 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     return "@GV.IW_Abort";
                 case Tags.AlarmReset:
                     return "@GV.IW_AlarmReset";
-                case Tags.CmdPosition:
+                case Tags.CommandedPosition:
                     return "@GV.IW_CmdPosition";
                 case Tags.CommandedPos:
                     return "@GV.IW_CommandedPos";
-                case Tags.CurrentStep:
+                case Tags.SequenceActiveStep:
                     return "@GV.IW_CurrentStep";
                 case Tags.HeartbeatCommand:
                     return "@GV.IW_HeartbeatCmd";
                 case Tags.HeartbeatStatus:
                     return "@GV.IW_HeartbeatSts";
-                case Tags.JogAccel:
+                case Tags.JogAcceleration:
                     return "@GV.IW_JogAccel";
-                case Tags.JogDecel:
+                case Tags.JogDeceleration:
                     return "@GV.IW_JogDecel";
                 case Tags.JogForward:
                     return "@GV.IW_JogForward";
@@ -296,37 +303,37 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     return "@GV.IW_ReadSeqTableBusy";
                 case Tags.ReadSeqTableError:
                     return "@GV.IW_ReadSeqTableError";
-                case Tags.Resume:
+                case Tags.SequenceResume:
                     return "@GV.IW_Resume";
                 case Tags.SeqAfterMove:
                     return "@GV.IW_SeqAfterMove";
                 case Tags.SeqBeforeMove:
                     return "@GV.IW_SeqBeforeMove";
-                case Tags.SeqCancel:
+                case Tags.SequenceCancelCmd:
                     return "@GV.IW_SeqCancel";
                 case Tags.SeqDuringMove:
                     return "@GV.IW_SeqDuringMove";
-                case Tags.SeqPause:
+                case Tags.SequencePauseCmd:
                     return "@GV.IW_SeqPause";
-                case Tags.SeqStart:
+                case Tags.SequenceStartCmd:
                     return "@GV.IW_SeqStart";
-                case Tags.SeqStepAdvance:
+                case Tags.SequenceAdvStepCmd:
                     return "@GV.IW_SeqStepAdvance";
-                case Tags.SeqStepNumber:
+                case Tags.SequenceStartingStep:
                     return "@GV.IW_SeqStepNumber";
-                case Tags.ServoOn:
+                case Tags.ServoOnCmd:
                     return "@GV.IW_ServoOn";
                 case Tags.SetZero:
                     return "@GV.IW_SetZero";
-                case Tags.StepRunning:
+                case Tags.IsSequenceRunning:
                     return "@GV.IW_StepRunning";
-                case Tags.TestMode:
+                case Tags.TestModeEnabled:
                     return "@GV.IW_TestMode";
-                case Tags.Flags1:
+                case Tags.Flags1_32:
                     return "@GV.IW_Flags1";
-                case Tags.Flags2:
+                case Tags.Flags33_64:
                     return "@GV.IW_Flags2";
-                case Tags.Flags3:
+                case Tags.Flags65_90:
                     return "@GV.IW_Flags3";
                 case Tags.HardwarePlatform:
                     return "@GV.IW_HardwarePlatform";
@@ -336,23 +343,23 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     return "@GV.IW_MACAddress1";
                 case Tags.MACAddress2:
                     return "@GV.IW_MACAddress2";
-                case Tags.SoftwareVersion:
+                case Tags.SoftwareVersionNumber:
                     return "@GV.IW_SoftwareVersion";
-                case Tags.SVon:
+                case Tags.IsServoOn:
                     return "@GV.IW_SVon";
                 case Tags.SeqIsPaused:
                     return "@GV.IW_SeqIsPaused";
                 case Tags.SetExtZero:
                     return "@GV.IW_SetExtZero";
-                case Tags.MainPower:
+                case Tags.IsMainPowerOn:
                     return "@GV.IW_MainPower";
-                case Tags.NOT:
+                case Tags.NegHardwareOverTravel:
                     return "@GV.IW_NOT";
-                case Tags.POT:
+                case Tags.PosHardwareOverTravel:
                     return "@GV.IW_POT";
-                case Tags.HBB:
+                case Tags.IsHardWareBaseBlock:
                     return "@GV.IW_HBB";
-                case Tags.BK:
+                case Tags.IsMotorBrake:
                     return "@GV.IW_BK";
                 case Tags.ActualPos:
                     return "@GV.IW_ActualPos";
@@ -362,6 +369,20 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     return "@GV.IW_CpuRunning";
                 case Tags.AxisHasBeenHomed:
                     return "@GV.IW_AxisHasBeenHomed";
+                case Tags.IsConnectControl:
+                    return "@GV.IW_IsConnectControl";
+                case Tags.PosTrackCmd:
+                    return "@GV.IW_PosTrackCmd";
+                case Tags.SrvOffCmd:
+                    return "@GV.IW_SrvOffCmd";
+                case Tags.RSV0:
+                    return "@GV.IW_RSV0";
+                case Tags.WriteBackStepNo1:
+                    return "@GV.IW_WriteBackStepNo1";
+                case Tags.BusyStepNo1:
+                    return "@GV.IW_BusyStepNo1";
+                case Tags.IsProgramHalted:
+                    return "@GV.IW_IsProgramHalted";
                 default:
                     return "";
             }

@@ -121,14 +121,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 			try
 			{
 				// get filename from path
-				fileName = filePath;
-				// Only a backslash counts as a separator. A path using '/' is sent whole as the
-				// file name.
-				int ch = filePath.LastIndexOf('\\');
-				if(ch >= 0)
-				{
-					fileName = filePath.Substring(ch + 1);
-				}
+				fileName = Path.GetFileName(filePath);
 
 				// get mime content type for file
 				string mimeType = "application/x-zip-compressed";

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using System.Xml;
 using Ixbeza.IEC61131.RMI.Util;
-using Ixbeza.IEC61131.RMI.HTTP;
 
 namespace Ixbeza.IEC61131.RMI.Modules
 {

@@ -31,15 +31,15 @@ public class ConfigUtility: UserFileUtility, IConfigUtility
    public string SendConfigurationFile(string filePath, string directory)
    {
       string response = null;
-      // The base method fills in response by reference; if it never assigns it, null is returned.
-      SendConfigurationFile(connection_.IpAddress.ToString(), filePath, directory, ref response);
+      // The base method fills in response through its out parameter.
+      SendConfigurationFile(connection_.IpAddress.ToString(), filePath, directory, out response);
       return response;  
    }
 
    public string SendFileToUserDirectory(string filePath, string directory)
    {
       string response = null;
-      SendFileToUserDirectory(connection_.IpAddress.ToString(), filePath,directory, ref response);  
+      SendFileToUserDirectory(connection_.IpAddress.ToString(), filePath,directory, out response);  
       return response;
    }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using GaltaLix.Events;
 using GaltaLix.Threading;
 using WelvaRel.ProjectInfo;
+using AxisInfo = WelvaRel.ProjectInfo.AxisInfo;
 
 namespace WelvaRel.Core.ProjectInfo
 {
@@ -84,18 +85,18 @@ namespace WelvaRel.Core.ProjectInfo
         {
             if (config.voltage == 100)
             {
-                ActiveProject.Drive.VoltageType = VoltageTypes.Low;
-                ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Low;
+                ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
+                ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Low_Voltage;
             }
             else if (config.voltage == 200)
             {
-                ActiveProject.Drive.VoltageType = VoltageTypes.Low;
-                ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Low;
+                ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
+                ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Low_Voltage;
             }
             else if (config.voltage == 400)
             {
-                ActiveProject.Drive.VoltageType = VoltageTypes.High;
-                ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.High;
+                ActiveProject.Drive.VoltageType = VoltageTypes.Volt400;
+                ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Volt400;
             }
 
             if (!config.ControllerMatch)
@@ -114,15 +115,15 @@ namespace WelvaRel.Core.ProjectInfo
                 ActiveProject.AxisData.ConfigFlag.CommunicationType = config.Communication;
                 if (config.voltage == 100)
                 {
-                    ActiveProject.Drive.VoltageType = VoltageTypes.Low;
+                    ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
                 else if (config.voltage == 200)
                 {
-                    ActiveProject.Drive.VoltageType = VoltageTypes.Low;
+                    ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
                 else if (config.voltage == 400)
                 {
-                    ActiveProject.Drive.VoltageType = VoltageTypes.High;
+                    ActiveProject.Drive.VoltageType = VoltageTypes.Volt400;
                 }
             }
             if (!config.MotionMatch)
@@ -130,29 +131,29 @@ namespace WelvaRel.Core.ProjectInfo
                 ActiveProject.AxisData.ConfigFlag.MotionType = config.Motion;
                 if (config.voltage == 100)
                 {
-                    ActiveProject.Drive.VoltageType = VoltageTypes.Low;
+                    ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
                 else if (config.voltage == 200)
                 {
-                    ActiveProject.Drive.VoltageType = VoltageTypes.Low;
+                    ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
                 else if (config.voltage == 400)
                 {
-                    ActiveProject.Drive.VoltageType = VoltageTypes.High;
+                    ActiveProject.Drive.VoltageType = VoltageTypes.Volt400;
                 }
                 // Servo resets units to degrees with a 1:1 transmission, feed constant and machine
                 // cycle of 1, and turns the brake off; any other motion type gets fractional turns
                 // and the brake on.
-                if (config.Motion == AxisInfo.LoadTypes.Servo) // servo
+                if (config.Motion == AxisInfo.LoadTypes.Rotary) // servo
                 {
-                    ActiveProject.AxisData.Units.LoadType = AxisInfo.LoadTypes.Servo;
-                    ActiveProject.AxisData.Units.DistanceUnit = AxisInfo.DistanceUnits.Degree;
+                    ActiveProject.AxisData.Units.LoadType = AxisInfo.LoadTypes.Rotary;
+                    ActiveProject.AxisData.Units.DistanceUnit = AxisInfo.DistanceUnits.DEGREE;
                     ActiveProject.AxisData.Units.LoadSettings.FeedConstant = 1;
                     ActiveProject.AxisData.Units.TransmissionSettings.InputRevs = 1;
                     ActiveProject.AxisData.Units.TransmissionSettings.OutputRevs = 1;
                     ActiveProject.AxisData.Units.LoadSettings.MachineCycle = 1;
                     ActiveProject.AxisData.Options.EncoderSettings.MotorBrakeEnabled = false;
-                    ActiveProject.AxisData.Options.EncoderSettings.SerialResolution = AxisInfo.SerialResolutionTypes.Resolution_256;  
+                    ActiveProject.AxisData.Options.EncoderSettings.SerialResolution = AxisInfo.SerialResolutionTypes.EIGHTBIT;  
                 }
                 else  // stepper
                 {

@@ -35,17 +35,17 @@ namespace WelvaRel.Application.AsyncMethods.Configure
             switch (ipPort)
             {
                 case IpSettingPorts.PortA:
-                    IndexerEngine.SetIpSettings(IpSettingTypes.Address, ipPort, Project.ActiveProject.AxisData.EthernetSettings.PortA.IPAddress);
+                    IndexerEngine.SetIpSettings(IpSettingTypes.IpAddress, ipPort, Project.ActiveProject.AxisData.EthernetSettings.PortA.IPAddress);
                     IndexerEngine.SetIpSettings(IpSettingTypes.SubnetMask, ipPort, Project.ActiveProject.AxisData.EthernetSettings.PortA.SubnetMask);
                     break;
                 case IpSettingPorts.PortB:
-                    IndexerEngine.SetIpSettings(IpSettingTypes.Address, ipPort, Project.ActiveProject.AxisData.EthernetSettings.PortB.IPAddress);
+                    IndexerEngine.SetIpSettings(IpSettingTypes.IpAddress, ipPort, Project.ActiveProject.AxisData.EthernetSettings.PortB.IPAddress);
                     IndexerEngine.SetIpSettings(IpSettingTypes.SubnetMask, ipPort, Project.ActiveProject.AxisData.EthernetSettings.PortB.SubnetMask);
                     break;
                 case IpSettingPorts.Gateway:
                     // ipPort is Gateway here, so the engine receives Gateway as the port as well
                     // as the setting type.
-                    IndexerEngine.SetIpSettings(IpSettingTypes.Gateway, ipPort, Project.ActiveProject.AxisData.EthernetSettings.DefaultGateway);
+                    IndexerEngine.SetIpSettings(IpSettingTypes.DefaultGateway, ipPort, Project.ActiveProject.AxisData.EthernetSettings.DefaultGateway);
                     break;
             }
         }

@@ -88,7 +88,7 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
                 IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.JogSpeed).WriteValue = Project.ActiveProject.TestSettings.JogSpeed;
                 // The starting step from the test settings becomes the step number written to the
                 // device.
-                IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.StepNumber).WriteValue = Project.ActiveProject.TestSettings.StartingStepNumber;
+                IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SequenceStartingStep).WriteValue = Project.ActiveProject.TestSettings.StartingStepNumber;
                 EventHelper.FireEvent(this, ProjectOpened, version);
             }
             catch (InvalidFileVersionException e)

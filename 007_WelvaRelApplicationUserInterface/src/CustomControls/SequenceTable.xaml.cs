@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using GaltaLix.Threading;
-using WelvaRel.Application.UserInterface.Screens.Pages.Configure.SequenceSettings;
 using WelvaRel.ProjectInfo;
 
 namespace WelvaRel.Application.UserInterface.CustomControls

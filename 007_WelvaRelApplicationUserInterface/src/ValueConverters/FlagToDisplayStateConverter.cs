@@ -31,7 +31,7 @@ namespace WelvaRel.Application.UserInterface.ValueConverters
                         case WelvaRel.ProjectInfo.StepInfo.FlagStates.Off:
                             return Text.General_FlagStates_Off;
 
-                        case WelvaRel.ProjectInfo.StepInfo.FlagStates.On:
+                        case WelvaRel.ProjectInfo.StepInfo.FlagStates.High:
                             return Text.General_FlagStates_On;
 
                         case WelvaRel.ProjectInfo.StepInfo.FlagStates.NoChange:

@@ -147,12 +147,12 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
       this.UseAbsoluteEncoderData = false;
       this.UseAbsoluteAsSingleTurn = false;
       this.MultiTurnLimitSetting = 65535;
-      this.MotorDirection = MotorDirections.Positive;
+      this.MotorDirection = MotorDirections.Normal;
       // The brake is enabled before BrakeDelaySetting is assigned, so 50 is run through the
       // rounding rule.
       this.MotorBrakeEnabled = true;
       this.HallSensorsEnabled = true;
-      this.LinearScaleDirection = MotorDirections.Positive;
+      this.LinearScaleDirection = MotorDirections.Normal;
       this.BrakeDelaySetting = 50;
       this.SerialResolution = SerialResolutionTypes.Sixteen;
 
@@ -171,7 +171,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
       this.MotorBrakeEnabled = oldEncoderSettings.MotorBrakeEnabled;
       // Version 1 files have no Hall sensor or linear scale settings, so fixed defaults are used.
       this.HallSensorsEnabled = false;
-      this.LinearScaleDirection = MotorDirections.Positive;
+      this.LinearScaleDirection = MotorDirections.Normal;
       this.BrakeDelaySetting = oldEncoderSettings.BrakeDelaySetting;
       this.SerialResolution = SerialResolutionTypes.Sixteen;
 

@@ -116,9 +116,9 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
       this.Transmission = new TransmissionData();
       // The load starts from the constructor values 1, 1, 20.
       this.Load = new LoadData(1,1,20);
-      this.EncoderDirection = MotorDirections.Positive;
-      this.PulseTrainType = EncoderPulseTrainTypes.PositiveCount;
-      this.LoadType = LoadTypes.LinearMotion;
+      this.EncoderDirection = MotorDirections.Normal;
+      this.PulseTrainType = EncoderPulseTrainTypes.Quadrature4;
+      this.LoadType = LoadTypes.Linear;
       this.Unit = DistanceUnits.Meter;
       this.EnableExternalEncoder = true;
       // Set through the clamping setter, so a version 1 file with 0 counts loads as 1.

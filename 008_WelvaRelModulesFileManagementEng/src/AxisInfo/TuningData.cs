@@ -92,8 +92,8 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
         {
             UseTuninglessMode = true;
             UseVelocityFeedForward = true;
-            TuninglessRigidityLevel = TuninglessRigidityLevels.Default;
-            LoadLevel = LoadLevels.Small;
+            TuninglessRigidityLevel = TuninglessRigidityLevels.Level_4;
+            LoadLevel = LoadLevels.Light;
         }
     }
 }

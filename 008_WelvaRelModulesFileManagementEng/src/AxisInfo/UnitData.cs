@@ -108,7 +108,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
             // machine cycle of 1 and a pitch of 20.
             LoadSettings = new LoadData(1, 1, 20);
             LoadType = LoadTypes.PermanentMagnetAcMotor;
-            DistanceUnit = DistanceUnits.Methods;
+            DistanceUnit = DistanceUnits.Meter;
         }
 
         /// <summary>

@@ -162,12 +162,12 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.StepInfo
 
     public Move()
     {
-      MoveType = MoveTypes.Absolute;
+      MoveType = MoveTypes.Normal;
       Acceleration = 0;
       Deceleration = 0;
       Speed = 0;
       Position = 0;
-      this.MoveDirection = MoveDirections.Negative;
+      this.MoveDirection = MoveDirections.CounterClockwisePosition;
       RegistrationSpeed = 0;
       RegistrationPosition = 0;
     }

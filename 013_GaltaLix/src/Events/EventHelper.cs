@@ -7,12 +7,12 @@ namespace GaltaLix.Events
     /// </summary>
     public static class EventHelper
     {
-        public static void FireEvent(object sender, EventHandler handler)
+        public static void FireEvent(this object sender, EventHandler handler)
         {
             handler?.Invoke(sender, EventArgs.Empty);
         }
 
-        public static void FireEvent<T>(object sender, EventHandler<T> handler, T args)
+        public static void FireEvent<T>(this object sender, EventHandler<T> handler, T args)
         {
             handler?.Invoke(sender, args);
         }

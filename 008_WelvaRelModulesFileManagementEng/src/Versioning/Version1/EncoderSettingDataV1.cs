@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using GaltaLix.Events;
-using GaltaLix.Extensions;
 using WelvaRel.ProjectInfo.AxisInfo;
 
 namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using GaltaLix.Events;
-using GaltaLix.Extensions;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
 
@@ -185,7 +184,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1
 				Load = new LoadDataV1(1, 1);
 
 				EncoderDirection = MotorDirections.Normal;
-			    PulseTrainType = EncoderPulseTrainTypes.QuadratureWithOutInversion;
+			    PulseTrainType = EncoderPulseTrainTypes.Quadrature4;
 				LoadType = LoadTypes.Transmission;
 				Unit = DistanceUnits.cm;
 				EnableExternalEncoder = true;

@@ -1,6 +1,5 @@
 using System.Xml.Serialization;
 using GaltaLix.Events;
-using GaltaLix.Extensions;
 using WelvaRel.ProjectInfo.AxisInfo;
 
 namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1

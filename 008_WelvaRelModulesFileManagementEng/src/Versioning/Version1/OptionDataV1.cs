@@ -237,8 +237,8 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1
 		    // Zero passes through the rounding unchanged.
 		    PermissableRegenWattage = 0;
 		    DynamicBrakeCircuitEnabled = true;
-			PowerPhase = InputPowerPhases.SinglePhase;
-			SerialResolution = SerialResolutionTypes.Default;
+			PowerPhase = InputPowerPhases.SinglePhaseAC;
+			SerialResolution = SerialResolutionTypes.Sixteen;
 		}
 		#endregion Constructor
 	}

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using GaltaLix.Events;
-using GaltaLix.Extensions;
 using GaltaLix.Logging;
-using GaltaLix.Serialization;
 using GaltaLix.Threading;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.StepInfo;
 using WelvaRel.ProjectInfo;

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using GaltaLix.Events;
 using WelvaRel.ProjectInfo.AxisInfo;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo;
-using GaltaLix.Extensions;
 
 namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1
 {

@@ -135,12 +135,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine.SequenceInfo.StepInfo
         /// </summary>
         public IndexerMove()
         {
-            MoveType = MoveTypes.Position;
+            MoveType = MoveTypes.Normal;
             Acceleration = 0;
             Deceleration = 0;
             Speed = 0;
             Position = 0;
-            MoveDirection = MoveDirections.Positive;
+            MoveDirection = MoveDirections.ClockwisePosition;
             RegistrationSpeed = 0;
             RegistrationPosition = 0;
         }

@@ -9,7 +9,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Popups.AlarmReference
     {
         public Screen()
         {
-            // The grid binds IndexerEngine.ActiveAlarms and auto-generates columns beyond the
+            // The grid binds IndexerEngine.TsActiveAlarms and auto-generates columns beyond the
             // declared ones.
             InitializeComponent();
         }

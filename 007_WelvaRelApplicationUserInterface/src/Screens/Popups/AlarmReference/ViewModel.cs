@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 namespace WelvaRel.Application.UserInterface.Screens.Popups.AlarmReference
 {
     /// <summary>
-    /// Read-only alarm list. The screen binds its grid directly to IndexerEngine.ActiveAlarms.
+    /// Read-only alarm list. The screen binds its grid directly to IndexerEngine.TsActiveAlarms.
     /// </summary>
     [Export]
     public class ViewModel : PopupViewModel

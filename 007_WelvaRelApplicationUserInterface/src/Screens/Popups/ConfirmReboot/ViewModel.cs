@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
 using System.Windows.Input;
 using GaltaLix.Logging;
-using GaltaLix.Timing;
 using WelvaRel.AsyncMethods.Configure;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
-using WelvaRel.ServoStudio;
 using WelvaRel.UserInterface.Popups;
 using GaltaLix;
 

@@ -1,4 +1,4 @@
-using GaltaLix.Wpf.Commands;
+using GaltaLix;
 using WelvaRel.AsyncMethods.Connection;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.UserInterface.Popups;

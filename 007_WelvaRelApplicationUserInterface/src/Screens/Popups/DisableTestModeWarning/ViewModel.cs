@@ -1,8 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Linq;
-using GaltaLix.Wpf.Commands;
+using GaltaLix;
 using GaltaLix.Logging;
-using WelvaRel.ServoStudio;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.UserInterface.Popups;
 
@@ -37,7 +36,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Popups.DisableTestModeWarni
             DisableTestModeCommand = new RelayCommand((p) =>
                 {
                     // If the tag is missing, nothing is written and only a warning is logged.
-                    ITag itag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.TestModeEnableConfig);
+                    ITag itag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.TestModeEnabled);
                     if (itag != null)
                     {
                         itag.WriteValue = false;

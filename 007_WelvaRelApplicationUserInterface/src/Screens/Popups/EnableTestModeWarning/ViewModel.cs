@@ -1,12 +1,10 @@
 using System.Linq;
 using System.Windows.Media.TextFormatting;
-using GaltaLix.Timing;
-using GaltaLix.Wpf.Commands;
+using GaltaLix;
 using WelvaRel.UserInterface;
 using WelvaRel.UserInterface.Popups;
 using GaltaLix.Logging;
 using System.ComponentModel.Composition;
-using WelvaRel.ServoStudio;
 using WelvaRel.IndexerCommunication;
 
 namespace WelvaRel.Application.UserInterface.Screens.Popups.EnableTestModeWarning
@@ -42,7 +40,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Popups.EnableTestModeWarnin
                 {
                     // The tag may be missing from IndexerTags. In that case nothing is written and
                     // only a warning is logged.
-                    ITag itag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.TestModeEnableConfig);
+                    ITag itag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.TestModeEnabled);
                     if (itag != null)
                     {                        
                         itag.WriteValue = true;

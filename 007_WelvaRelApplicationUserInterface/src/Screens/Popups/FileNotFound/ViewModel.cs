@@ -4,9 +4,7 @@ using System.ComponentModel.Composition;
 using GaltaLix;
 using GaltaLix.Events;
 using GaltaLix.Logging;
-using GaltaLix.Timing;
 using WelvaRel;
-using WelvaRel.ServoStudio;
 using WelvaRel.UserInterface;
 using WelvaRel.UserInterface.Popups;
 

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using GaltaLix;
 using GaltaLix.Events;
 using WelvaRel.Application.UserInterface;
-using WelvaRel.MessageManager.Message;
 using WelvaRel.ProjectInfo;
 using WelvaRel.UserInterface;
 using WelvaRel.UserInterface.Popups;

@@ -3,11 +3,9 @@ using System.ComponentModel.Composition.Hosting;
 using GaltaLix.Events;
 using GaltaLix.Logging;
 using WelvaRel.Application.UserInterface;
-using WelvaRel.Communication;
 using WelvaRel.UserInterface;
 using WelvaRel.UserInterface.Popups;
 using GaltaLix;
-using WelvaRel.Communication.Serial;
 
 namespace WelvaRel.Application.UserInterface.Screens.Popups.IncompatibleProduct
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Windows.Input;
-using GaltaLix.Wpf.Commands;
+using GaltaLix;
 using WelvaRel.ProjectInfo;
 using WelvaRel.UserInterface.Popups;
 

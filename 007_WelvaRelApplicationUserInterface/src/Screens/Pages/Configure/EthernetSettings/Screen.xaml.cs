@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using WelvaRel.Application.UserInterface;
-using WelvaRel.Application.UserInterface.Configuration;
 using WelvaRel.Application.UserInterface.Screens;
 
 namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.EthernetSettings

@@ -62,9 +62,9 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.EthernetSet
         /// </summary>
         public ViewModel()
         {
-            UpdatePortACommand = new RelayCommand(p => UpdateIpSettings(IpSettingPorts.A));
-            UpdatePortBCommand = new RelayCommand(p => UpdateIpSettings(IpSettingPorts.B));
-            UpdateGatewayCommand = new RelayCommand(p => UpdateIpSettings(IpSettingPorts.G));
+            UpdatePortACommand = new RelayCommand(p => UpdateIpSettings(IpSettingPorts.PortA));
+            UpdatePortBCommand = new RelayCommand(p => UpdateIpSettings(IpSettingPorts.PortB));
+            UpdateGatewayCommand = new RelayCommand(p => UpdateIpSettings(IpSettingPorts.Gateway));
         }
 
         public override bool Initialize()

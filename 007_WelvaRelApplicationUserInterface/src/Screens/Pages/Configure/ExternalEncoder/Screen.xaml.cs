@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using WelvaRel.Application.UserInterface;
-using WelvaRel.Application.UserInterface.Configuration;
 
 namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.ExternalEncoder
 {

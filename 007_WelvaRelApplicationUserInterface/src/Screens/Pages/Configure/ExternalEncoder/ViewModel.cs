@@ -75,13 +75,13 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.ExternalEnc
             // Set through the field, so no change notification is raised for this list. The other
             // two lists go through their setters.
             _EncoderDirections = new ThreadSafeObservableCollection<MotorDirections>() {
-                MotorDirections.CW,
-                MotorDirections.CCW,
+                MotorDirections.Normal,
+                MotorDirections.Reverse,
             };
 
             EncoderPulseTrainTypes = new ThreadSafeObservableCollection<EncoderPulseTrainTypes>() {
-                global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.CWCCW,
-                global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.StepDir,
+                global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.AddSubtractX1,
+                global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.PulseDirX1,
                 global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.Quadrature1,
                 global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.Quadrature2,
                 global::WelvaRel.ProjectInfo.AxisInfo.EncoderPulseTrainTypes.Quadrature4,
@@ -89,13 +89,13 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.ExternalEnc
             };
 
             Units = new ThreadSafeObservableCollection<global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits>() {
-                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.um,
-                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.mm,
+                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.MICROMETER,
+                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.MILLIMETER,
                 global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.cm,
-                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.m,
-                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.inch,
-                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.ft,
-                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.rev,
+                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.Meter,
+                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.INCH,
+                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.FOOT,
+                global::WelvaRel.ProjectInfo.AxisInfo.DistanceUnits.FractionalTurns,
             };
         }
     }

@@ -6,7 +6,6 @@ using GaltaLix.Threading;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
-using WelvaRel.RoutedEvents;
 using WelvaRel.AsyncMethods.Configure;
 using WelvaRel.AsyncMethods.AsyncMethods;
 using WelvaRel.UserInterface.Popups;
@@ -337,8 +336,8 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             ImportCurrentFileCommand = new RelayCommand(ImportCurrentFile);
             MotorDirections = new ThreadSafeObservableCollection<MotorDirections>()
             {
-                ProjectInfo.AxisInfo.MotorDirections.CW,
-                ProjectInfo.AxisInfo.MotorDirections.CCW
+                ProjectInfo.AxisInfo.MotorDirections.Normal,
+                ProjectInfo.AxisInfo.MotorDirections.Reverse
             };
 
             TunelessLoad = new ThreadSafeObservableCollection<LoadLevels>()

@@ -7,9 +7,7 @@ using WelvaRel.Application.UserInterface.Screens.Pages.Configure.Units;
 using WelvaRel.Application.UserInterface.Screens.Pages.Configure.ExternalEncoder;
 using WelvaRel.Application.UserInterface.Screens.Pages.Configure.Update;
 using WelvaRel.UserInterface;
-using WelvaRel.Application.UserInterface.Screens.Popups.SaveConfiguration;
 using GaltaLix;
-using WelvaRel.Application.UserInterface.Screens.Popups.ConfirmLoadConfiguration;
 
 namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Page
 {

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Windows.Input;
 using WelvaRel.Application.UserInterface.Screens.Popups.ConfirmReboot;
 using WelvaRel.Application.UserInterface.Screens.Popups.RebootNotAllowed;
-using WelvaRel.Application.UserInterface.Screens.Popups.SaveConfiguration;
 using WelvaRel.IndexerCommunication;
 using GaltaLix;
 

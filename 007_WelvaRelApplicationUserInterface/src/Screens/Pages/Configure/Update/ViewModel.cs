@@ -7,7 +7,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Update
     using System;
     using System.ComponentModel.Composition;
     using System.Windows.Input;
-    using GaltaLix.Wpf.Commands;
+    using GaltaLix;
     using WelvaRel.IndexerCommunication;
     using System.Linq;
     using WelvaRel.ProjectInfo;

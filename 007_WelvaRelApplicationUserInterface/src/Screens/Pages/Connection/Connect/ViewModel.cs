@@ -195,11 +195,11 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
             }
 
             // Each tag is matched by Id. A tag the engine does not expose stays null.
-            HardwarePlatformTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.Platform);
-            SoftwareVersionTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.Software);
-            FirmwarePlatformTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.Npb);
-            MacAddress1Tag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.MacAddress1);
-            MacAddress2Tag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.MacAddress2);
+            HardwarePlatformTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.HardwarePlatform);
+            SoftwareVersionTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SoftwareVersionNumber);
+            FirmwarePlatformTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.FirmwarePlatform);
+            MacAddress1Tag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.MACAddress1);
+            MacAddress2Tag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.MACAddress2);
 
             return base.Initialize();
         }

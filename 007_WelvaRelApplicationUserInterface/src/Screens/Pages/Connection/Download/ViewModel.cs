@@ -7,7 +7,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Download
     using System.ComponentModel.Composition;
     using System.Windows.Input;
     using WelvaRel.ProjectInfo;
-    using GaltaLix.Wpf.Commands;
+    using GaltaLix;
     using WelvaRel.UserInterface;
     using WelvaRel.IndexerCommunication;
     using WelvaRel.UserInterface.Popups;

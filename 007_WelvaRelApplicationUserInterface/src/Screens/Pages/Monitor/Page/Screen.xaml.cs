@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using GaltaLix.Utilities;
 using WelvaRel.ProjectInfo;
 using WelvaRel.IndexerCommunication;
 

@@ -121,7 +121,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.SequenceMonit
         /// </summary>
         public override bool Initialize()
         {
-            SequenceActiveStepTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.CurrentStep);
+            SequenceActiveStepTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SequenceActiveStep);
 
             return base.Initialize();
         }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using GaltaLix.Utilities;
 
 namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.StatusAndIO
 {

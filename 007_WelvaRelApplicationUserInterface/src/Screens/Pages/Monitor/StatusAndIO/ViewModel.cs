@@ -124,7 +124,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.StatusAndIO
         /// </summary>
         public override bool Initialize()
         {
-            CurrentStepTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.CurrentStep);
+            CurrentStepTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SequenceActiveStep);
 
             return base.Initialize();
         }

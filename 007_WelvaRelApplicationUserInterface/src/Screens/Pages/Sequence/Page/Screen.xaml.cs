@@ -7,7 +7,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Page
     {
         public Screen()
         {
-            // Loads Screen.xaml, whose whole content is an empty Grid.
+            // Loads Screen.xaml.
             InitializeComponent();
         }
     }

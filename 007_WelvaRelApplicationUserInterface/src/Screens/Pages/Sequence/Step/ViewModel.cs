@@ -198,10 +198,10 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                 ClearStepMethod.Enqueue(ActiveStep);
             });
 
-            WaitFlagStates = new ObservableCollection<ProjectInfo.StepInfo.FlagStates>() { ProjectInfo.StepInfo.FlagStates.On, ProjectInfo.StepInfo.FlagStates.Toggle, ProjectInfo.StepInfo.FlagStates.AND, ProjectInfo.StepInfo.FlagStates.OR, ProjectInfo.StepInfo.FlagStates.Off };
-            SetFlagStates = new ObservableCollection<ProjectInfo.StepInfo.FlagStates>() { ProjectInfo.StepInfo.FlagStates.On, ProjectInfo.StepInfo.FlagStates.Toggle, ProjectInfo.StepInfo.FlagStates.Off };
-            MoveTypes = new ObservableCollection<ProjectInfo.StepInfo.MoveTypes>() { ProjectInfo.StepInfo.MoveTypes.MoveToPosition, ProjectInfo.StepInfo.MoveTypes.MoveToTaughtTarget, ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove, ProjectInfo.StepInfo.MoveTypes.BlendedMoveSecondMove, ProjectInfo.StepInfo.MoveTypes.GuidedMove, ProjectInfo.StepInfo.MoveTypes.None, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroPoint, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroBlockRelease };
-            MoveDirections = new ObservableCollection<ProjectInfo.StepInfo.MoveDirections>() { ProjectInfo.StepInfo.MoveDirections.Positive, ProjectInfo.StepInfo.MoveDirections.Negative, ProjectInfo.StepInfo.MoveDirections.Null };
+            WaitFlagStates = new ObservableCollection<ProjectInfo.StepInfo.FlagStates>() { ProjectInfo.StepInfo.FlagStates.High, ProjectInfo.StepInfo.FlagStates.Negated, ProjectInfo.StepInfo.FlagStates.All, ProjectInfo.StepInfo.FlagStates.OR, ProjectInfo.StepInfo.FlagStates.Off };
+            SetFlagStates = new ObservableCollection<ProjectInfo.StepInfo.FlagStates>() { ProjectInfo.StepInfo.FlagStates.High, ProjectInfo.StepInfo.FlagStates.Negated, ProjectInfo.StepInfo.FlagStates.Off };
+            MoveTypes = new ObservableCollection<ProjectInfo.StepInfo.MoveTypes>() { ProjectInfo.StepInfo.MoveTypes.Normal, ProjectInfo.StepInfo.MoveTypes.MoveToTaughtTarget, ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove, ProjectInfo.StepInfo.MoveTypes.BlendedMoveSecondMove, ProjectInfo.StepInfo.MoveTypes.GuidedMove, ProjectInfo.StepInfo.MoveTypes.NoMove, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroPoint, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroBlockRelease };
+            MoveDirections = new ObservableCollection<ProjectInfo.StepInfo.MoveDirections>() { ProjectInfo.StepInfo.MoveDirections.ClockwisePosition, ProjectInfo.StepInfo.MoveDirections.CounterClockwisePosition, ProjectInfo.StepInfo.MoveDirections.AbsolutePosition };
         }
 
         public void Initialize(int stepNumber)
@@ -212,11 +212,11 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
             // offered.
             if (stepNumber < 200)
             {
-                MoveTypes = new ObservableCollection<ProjectInfo.StepInfo.MoveTypes>() { ProjectInfo.StepInfo.MoveTypes.MoveToPosition, ProjectInfo.StepInfo.MoveTypes.MoveToTaughtTarget, ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove, ProjectInfo.StepInfo.MoveTypes.BlendedMoveSecondMove, ProjectInfo.StepInfo.MoveTypes.GuidedMove, ProjectInfo.StepInfo.MoveTypes.None, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroPoint, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroBlockRelease };
+                MoveTypes = new ObservableCollection<ProjectInfo.StepInfo.MoveTypes>() { ProjectInfo.StepInfo.MoveTypes.Normal, ProjectInfo.StepInfo.MoveTypes.MoveToTaughtTarget, ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove, ProjectInfo.StepInfo.MoveTypes.BlendedMoveSecondMove, ProjectInfo.StepInfo.MoveTypes.GuidedMove, ProjectInfo.StepInfo.MoveTypes.NoMove, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroPoint, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroBlockRelease };
             }
             else if(stepNumber == 200)
             {
-                MoveTypes = new ObservableCollection<ProjectInfo.StepInfo.MoveTypes>() { ProjectInfo.StepInfo.MoveTypes.MoveToPosition, ProjectInfo.StepInfo.MoveTypes.MoveToTaughtTarget, ProjectInfo.StepInfo.MoveTypes.BlendedMoveSecondMove, ProjectInfo.StepInfo.MoveTypes.GuidedMove, ProjectInfo.StepInfo.MoveTypes.None, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroPoint, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroBlockRelease };
+                MoveTypes = new ObservableCollection<ProjectInfo.StepInfo.MoveTypes>() { ProjectInfo.StepInfo.MoveTypes.Normal, ProjectInfo.StepInfo.MoveTypes.MoveToTaughtTarget, ProjectInfo.StepInfo.MoveTypes.BlendedMoveSecondMove, ProjectInfo.StepInfo.MoveTypes.GuidedMove, ProjectInfo.StepInfo.MoveTypes.NoMove, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroPoint, ProjectInfo.StepInfo.MoveTypes.CalibrateZZeroBlockRelease };
             }
             else
             {
@@ -389,7 +389,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                         move = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
                         if (move != null)
                         {
-                            move.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.None;
+                            move.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.NoMove;
                         }
                     }
                     break;

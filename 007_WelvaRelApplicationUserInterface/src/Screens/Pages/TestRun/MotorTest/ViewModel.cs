@@ -255,23 +255,23 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.MotorTest
         {
             //User DefinedTags
             TestModeEnabledTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.TestModeEnabled);
-            ServoOnCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoServoOn);
+            ServoOnCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.ServoOnCmd);
 
             JogAccelTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.JogAcceleration);
             JogDecelTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.JogDeceleration);
             JogSpeedTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.JogSpeed);
-            JogForwardCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoExtEncoderJogForward);
-            JogReverseCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoExtEncoderJogReverse);
-            AbortTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoAbort);
+            JogForwardCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.JogForward);
+            JogReverseCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.JogReverse);
+            AbortTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.Abort);
 
             //Motion Controller Tags
-            CmdPositionTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.ExtEncoderCommandedPosition);
-            MoveCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoExtEncoderMove);
-            SetZeroCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoResetPositioncounter);
-            SetExtEncZeroCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.DoResetExternalEncoder);
+            CmdPositionTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.CommandedPosition);
+            MoveCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.Move);
+            SetZeroCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SetZero);
+            SetExtEncZeroCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SetExtZero);
 
             //Motion and Status Tags
-            ServoOnStatusTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.ServoOn);
+            ServoOnStatusTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.IsServoOn);
 
             // A project value within 0.0001 of zero counts as unset and is not written, so the
             // controller keeps its own value. For example, JogSpeed 0 leaves the tag as it is,

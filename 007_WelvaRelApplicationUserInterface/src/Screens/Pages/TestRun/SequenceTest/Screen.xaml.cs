@@ -1,12 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using WelvaRel.Application.UserInterface.Controls.DisplayPackage.DashBoardGuage;
-using WelvaRel.Application.UserInterface.Controls.DisplayPackage.GraphActuator;
-using WelvaRel.Application.UserInterface.Controls.DisplayPackage.LiveData;
 using WelvaRel.Application.UserInterface.Screens.ParentScreens.PageNavigation;
 using WelvaRel.Application.UserInterface.Screens.Pages.TestRun.Page;
-using WelvaRel.AsyncMethods.NewTorqueTest;
 using WelvaRel.UserInterface;
 
 namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest

@@ -4,7 +4,6 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
     using GaltaLix.Logging;
     using WelvaRel.AsyncMethods.Connection;
     using WelvaRel.IndexerCommunication;
-    using WelvaRel.IndexerCommunication.Tables;
     using WelvaRel.ProjectInfo;
     using WelvaRel.UserInterface;
     using WelvaRel.UserInterface.Popups;
@@ -268,10 +267,10 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
             SequenceResumeTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SequenceResume);
             SequenceStartCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SequenceStartCmd);
             SequenceStartingStepTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.SequenceStartingStep);
-            StepRunningTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.StepRunning);
+            StepRunningTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.IsSequenceRunning);
             ServoOnCmdTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.ServoOnCmd);
             TestModeEnabledTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.TestModeEnabled);
-            ServoStatusTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.ServoStatus);
+            ServoStatusTag = IndexerEngine.IndexerTags.FirstOrDefault(t => t.Id == Tags.IsServoOn);
 
             // Pushes the starting step saved in the project to the controller, so a run begins at
             // the step last used. This is skipped when the controller has no such tag.

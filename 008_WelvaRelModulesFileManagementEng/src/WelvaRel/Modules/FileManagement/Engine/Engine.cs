@@ -13,6 +13,7 @@ using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1;
 using WelvaRel.ProjectInfo;
 using WelvaRel.Info.FileManagement;
 using WelvaRel.ProjectInfo.StepInfo;
+using AxisInfo = WelvaRel.ProjectInfo.AxisInfo;
 
 using System.Xml.Serialization;
 using System.Globalization;
@@ -454,7 +455,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             // 200 V project instead of null. Callers cannot tell this default apart from real file
             // content.
             return NewProject(ControllerTypes.Sigma5, CommunicationTypes.EtherCatThreeAxis, AxisInfo.LoadTypes.Rotary,
-                              VoltageTypes.Volt200);
+                              VoltageTypes.Low_Voltage);
         }
 
 	    #endregion
@@ -552,7 +553,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             if( motionType == AxisInfo.LoadTypes.Linear )
             {
                 newProject.AxisData.Units.LoadType = AxisInfo.LoadTypes.Linear;
-                newProject.AxisData.Units.DistanceUnit = AxisInfo.DistanceUnits.mm;
+                newProject.AxisData.Units.DistanceUnit = AxisInfo.DistanceUnits.MILLIMETER;
                 newProject.AxisData.Units.LoadSettings.FeedConstant = 1.0;
                 newProject.AxisData.Units.LoadSettings.MachineCycle = 1.0;
                 newProject.AxisData.Units.TransmissionSettings.InputRevs = 1.0;
@@ -563,7 +564,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             }
             else
             {
-                newProject.AxisData.Units.DistanceUnit = AxisInfo.DistanceUnits.revs;
+                newProject.AxisData.Units.DistanceUnit = AxisInfo.DistanceUnits.FractionalTurns;
                 newProject.AxisData.Options.EncoderSettings.MotorBrakeEnabled = true;
             }
 
@@ -857,13 +858,13 @@ namespace WelvaRel.Modules.FileManagement.Engine
             switch (ControllerType[20])
             {
                 case 'A':
-                    voltage = VoltageTypes.Volt200;
+                    voltage = VoltageTypes.Low_Voltage;
                     break;
                 case 'D':
                     voltage = VoltageTypes.Volt400;
                     break;
                 case 'F':
-                    voltage = VoltageTypes.Volt200;
+                    voltage = VoltageTypes.Low_Voltage;
                     break;
                 default:
                     voltage = null;

@@ -7,6 +7,8 @@ using System.Xml;
 using GaltaLix.Logging;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
+using AxisInfo = WelvaRel.ProjectInfo.AxisInfo;
+using StepInfo = WelvaRel.ProjectInfo.StepInfo;
 using Ixbeza.IEC61131.RMI.HttpUtil;
 using Ixbeza.IEC61131.RMI.Modules;
 using GaltaLix.Events;
@@ -43,8 +45,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// Target selectors passed to the IP settings calls: reads use the current settings, writes
         /// use the ones applied at the next reboot.
         /// </summary>
-        private static readonly Int16 CurrentTarget = Convert.ToInt16(Target.Current);
-        private static readonly Int16 RebootTarget = Convert.ToInt16(Target.Reboot);
+        private static readonly Int16 CurrentTarget = Convert.ToInt16(Target.current);
+        private static readonly Int16 RebootTarget = Convert.ToInt16(Target.after_reboot);
 
         public Controller IndexerConnection
         {
@@ -247,12 +249,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                         {
                             if (text.EndsWith("000000300"))
                             {
-                                hardwareConfiguration.Controller = ControllerTypes.EthernetIP;
+                                hardwareConfiguration.Controller = ControllerTypes.Sigma5;
                                 hardwareConfiguration.CommunicationAgnostic = true;
                             }
                             else if (text.EndsWith("000000B00"))
                             {
-                                hardwareConfiguration.Controller = ControllerTypes.EthernetIP;
+                                hardwareConfiguration.Controller = ControllerTypes.Sigma5;
                                 hardwareConfiguration.Communication = CommunicationTypes.PN;
                             }
                             else
@@ -267,24 +269,24 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                             // block.
                             if (text.Substring(9, 2).Equals("E0") && text.EndsWith("300"))
                             {
-                                hardwareConfiguration.Controller = ControllerTypes.MachatroLink_II;
+                                hardwareConfiguration.Controller = ControllerTypes.Sigma7;
                                 hardwareConfiguration.CommunicationAgnostic = true;
                             }
                             else if (text.Substring(10, 2).Equals("R0"))
                             {
-                                hardwareConfiguration.Controller = ControllerTypes.MachatroLink_II;
-                                hardwareConfiguration.Communication = CommunicationTypes.EIP;
+                                hardwareConfiguration.Controller = ControllerTypes.Sigma7;
+                                hardwareConfiguration.Communication = CommunicationTypes.EtherNetIp;
                                 hardwareConfiguration.CommunicationAgnostic = false;
                             }
                             else if (text.Substring(10, 2).Equals("Q0"))
                             {
-                                hardwareConfiguration.Controller = ControllerTypes.MachatroLink_II;
+                                hardwareConfiguration.Controller = ControllerTypes.Sigma7;
                                 hardwareConfiguration.Communication = CommunicationTypes.PN;
                                 hardwareConfiguration.CommunicationAgnostic = false;
                             }
                             else if (text.Substring(10, 2).Equals("M0"))
                             {
-                                hardwareConfiguration.Controller = ControllerTypes.MachatroLink_II;
+                                hardwareConfiguration.Controller = ControllerTypes.Sigma7;
                                 hardwareConfiguration.CommunicationAgnostic = true;
                             }
                             else
@@ -351,11 +353,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                         switch (type)
                         {
                             case "linear":
-                                hardwareConfiguration.Motion = AxisInfo.LoadTypes.Direct;
+                                hardwareConfiguration.Motion = AxisInfo.LoadTypes.Linear;
                                 break;
 
                             case "rotary":
-                                hardwareConfiguration.Motion = AxisInfo.LoadTypes.Rotational;
+                                hardwareConfiguration.Motion = AxisInfo.LoadTypes.Rotary;
                                 break;
                             default:
                                 error = true;
@@ -387,11 +389,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
             var error = string.Empty;
             switch (type)
             {
-                case FileTypes.Config:
-                    result = IndexerFileUtility.SendConfigurationFile(ipAddress, localPath, targetDirectory, ref error);
+                case FileTypes.HardwareConfiguration:
+                    result = IndexerFileUtility.SendConfigurationFile(ipAddress, localPath, targetDirectory, out error);
                     break;
-                case FileTypes.Generic:
-                    result = IndexerFileUtility.SendFileToUserDirectory(ipAddress, localPath, targetDirectory, ref error);
+                case FileTypes.UserConfiguration:
+                    result = IndexerFileUtility.SendFileToUserDirectory(ipAddress, localPath, targetDirectory, out error);
                     break;
 
             }
@@ -420,11 +422,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
             {
                 switch (type)
                 {
-                    case FileTypes.Config:
-                        result = IndexerFileUtility.ReadConfigurationFile(ipAddress, fileName, indexerDirectory, ref fileText, ref error);
+                    case FileTypes.HardwareConfiguration:
+                        result = IndexerFileUtility.ReadConfigurationFile(ipAddress, fileName, indexerDirectory, out fileText, out error);
                         break;
-                    case FileTypes.Generic:
-                        result = IndexerFileUtility.ReadFileFromUserDirectory(ipAddress, fileName, indexerDirectory, ref fileText, ref error);
+                    case FileTypes.UserConfiguration:
+                        result = IndexerFileUtility.ReadFileFromUserDirectory(ipAddress, fileName, indexerDirectory, out fileText, out error);
                         break;
 
                 }
@@ -527,14 +529,14 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
             {
                 switch (ipType)
                 {
-                    case IpSettingTypes.Address:
-                        // Only Port0 and Port1 map to units 0 and 1; other ports give unit 0xFF.
+                    case IpSettingTypes.IpAddress:
+                        // Only PortA and PortB map to units 0 and 1; other ports give unit 0xFF.
                         IndexerConnection.IPUnitSettings.SetIPAddress(GetIpUnit(ipPort), ipAddress, RebootTarget);
                         break;
-                    case IpSettingTypes.Mask:
+                    case IpSettingTypes.SubnetMask:
                         IndexerConnection.IPUnitSettings.SetSubnetMask(GetIpUnit(ipPort), ipAddress, RebootTarget);
                         break;
-                    case IpSettingTypes.Gateway:
+                    case IpSettingTypes.DefaultGateway:
                         IndexerConnection.IPUnitSettings.SetGateway(ipAddress, RebootTarget);
                         break;
                 }
@@ -555,11 +557,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
             {
                 switch (ipType)
                 {
-                    case IpSettingTypes.Address:
+                    case IpSettingTypes.IpAddress:
                         return IndexerConnection.IPUnitSettings.GetIPAddress(GetIpUnit(ipPorts), CurrentTarget);
-                    case IpSettingTypes.Mask:
+                    case IpSettingTypes.SubnetMask:
                         return IndexerConnection.IPUnitSettings.GetSubnetMask(GetIpUnit(ipPorts), CurrentTarget);
-                    case IpSettingTypes.Gateway:
+                    case IpSettingTypes.DefaultGateway:
                         return IndexerConnection.IPUnitSettings.GetGateway(CurrentTarget);
                 }
             }
@@ -752,7 +754,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
 
                 switch (tag.Type)
                 {
-                    case TagTypes.Bool:
+                    case TagTypes.Boolean:
                         bool bRead;
                         if (IndexerConnection.ProgramDebug.ReadBool(tag.Name, out bRead))
                         {
@@ -760,7 +762,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                             return true;
                         }
                         break;
-                    case TagTypes.Int:
+                    case TagTypes.Int16:
                         Int16 iRead;
                         if (IndexerConnection.ProgramDebug.ReadSINT16(tag.Name, out iRead))
                         {
@@ -776,7 +778,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                             return true;
                         }
                         break;
-                    case TagTypes.DWord:
+                    case TagTypes.UInt64:
                         UInt64 dwordRead;
                         if (IndexerConnection.ProgramDebug.ReadUINT32(tag.Name, out dwordRead))
                         {
@@ -784,7 +786,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                             return true;
                         }
                         break;
-                    case TagTypes.Real:
+                    case TagTypes.Double:
                         var realRead = 0.0;
                         if (IndexerConnection.ProgramDebug.ReadDouble(tag.Name, out realRead))
                         {
@@ -820,25 +822,25 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
 
                 switch (tag.Type)
                 {
-                    case TagTypes.Bool:
+                    case TagTypes.Boolean:
                         if (IndexerConnection.ProgramDebug.WriteBool(tag.Name, (bool)tag.WriteValue))
                         {
                             return true;
                         }
                         break;
-                    case TagTypes.Int:
+                    case TagTypes.Int16:
                         if (IndexerConnection.ProgramDebug.WriteSINT16(tag.Name, (Int16)tag.WriteValue))
                         {
                             return true;
                         }
                         break;
-                    case TagTypes.DWord:
+                    case TagTypes.UInt64:
                         if (IndexerConnection.ProgramDebug.WriteUINT32(tag.Name, (UInt64)tag.WriteValue))
                         {
                             return true;
                         }
                         break;
-                    case TagTypes.Real:
+                    case TagTypes.Double:
                         if (IndexerConnection.ProgramDebug.WriteDouble(tag.Name, (double)tag.WriteValue))
                         {
                             return true;
@@ -902,7 +904,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         }
 
         /// <summary>
-        /// Only element 0 of each returned array is used; position is copied only for the Free
+        /// Only element 0 of each returned array is used; position is copied only for the ExternalEncoder
         /// axis. Any exception, including an empty array, gives false.
         /// </summary>
         public bool GetAxisData(IAxisStatusData axisStatusData)
@@ -926,7 +928,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 axisStatusData.Velocity = d_fb_vel[0];
                 axisStatusData.Torque = d_fb_trq[0];
 
-                if (axisStatusData.Type == AxisTypes.Free)
+                if (axisStatusData.Type == AxisTypes.ExternalEncoder)
                 {
                     axisStatusData.Position = d_fb_pos[0];
                 }
@@ -950,7 +952,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         }
 
         /// <summary>
-        /// FactorySetup and AddReplace use different install calls; any other type returns true
+        /// CleanInstall and AddReplace use different install calls; any other type returns true
         /// without installing.
         /// </summary>
         public bool InstallArchive(string archivePath, ArchiveInstallationTypes installationType)
@@ -959,7 +961,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
             {
                 switch (installationType)
                 {
-                    case ArchiveInstallationTypes.FactorySetup:
+                    case ArchiveInstallationTypes.CleanInstall:
                         IndexerConnection.ArchiveUtility.InstallArchive(archivePath);
                         break;
                     case ArchiveInstallationTypes.AddReplace:
@@ -981,11 +983,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         private ushort GetIpUnit(IpSettingPorts ipPort)
         {
             ushort ipUnit = 0xFF;
-            if (ipPort == IpSettingPorts.Port0)
+            if (ipPort == IpSettingPorts.PortA)
             {
                 ipUnit = 0x00;
             }
-            else if (ipPort == IpSettingPorts.Port1)
+            else if (ipPort == IpSettingPorts.PortB)
             {
                 ipUnit = 0x01;
             }
@@ -993,15 +995,15 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         }
 
         /// <summary>
-        /// Sync is AXIS1 and Free is AXIS21; any other type gives an empty name.
+        /// Servo is AXIS1 and ExternalEncoder is AXIS21; any other type gives an empty name.
         /// </summary>
         private string GetAxisName(AxisTypes axisType)
         {
             switch (axisType)
             {
-                case AxisTypes.Sync:
+                case AxisTypes.Servo:
                     return "AXIS1";
-                case AxisTypes.Free:
+                case AxisTypes.ExternalEncoder:
                     return "AXIS21";
             }
             return "";

@@ -1,0 +1,9 @@
+namespace WelvaRel.Modules.FileManagement.Engine
+{
+    /// <summary>
+    /// The file management engine of this assembly.
+    /// </summary>
+    public interface IEngine
+    {
+    }
+}

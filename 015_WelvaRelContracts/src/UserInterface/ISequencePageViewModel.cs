@@ -1,0 +1,14 @@
+using System.ComponentModel.Composition;
+using System.Windows.Input;
+
+namespace WelvaRel.UserInterface
+{
+    /// <summary>
+    /// The sequence page. ChangeStepCommand takes the step number to show.
+    /// </summary>
+    [InheritedExport]
+    public interface ISequencePageViewModel : IPageViewModel
+    {
+        ICommand ChangeStepCommand { get; }
+    }
+}
