@@ -230,6 +230,7 @@ namespace Ixbeza.IEC61131.RMI.HttpUtil
             // The response text is read only to complete the exchange and is then discarded. A
             // success status always gives an empty string.
             reader.ReadToEnd();
+            response.Close();
 
             // An empty string means success. The string-returning error wrappers pass it on as the
             // error text.

@@ -15,8 +15,8 @@ namespace WelvaRel.Application.UserInterface
 {
     /// <summary>
     /// The program's start: composes the parts with one driver (the simulator when started with
-    /// --simulator, the Ethernet driver otherwise), shows the start screen in the main window, and
-    /// deinitializes the engines on exit.
+    /// --simulator, the Ethernet driver otherwise), initializes the engines, shows the start screen
+    /// in the main window, and deinitializes the engines on exit.
     /// </summary>
     public partial class App : WelvaRelComposableApp
     {
@@ -37,6 +37,8 @@ namespace WelvaRel.Application.UserInterface
                 : typeof(WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver.Driver).Assembly;
             MefService = new RenvarelMefService(GetCatalogs(), new AssemblyCatalog(typeof(App).Assembly), new AssemblyCatalog(driverAssembly));
             MefService.ComposeParts(this);
+            foreach (var engine in Engines)
+                engine.Initialize();
 
             var applicationViewModel = MefService.Resolve<ApplicationViewModel>();
             ScreenManager.CreateScreens(MefService, typeof(App).Assembly);

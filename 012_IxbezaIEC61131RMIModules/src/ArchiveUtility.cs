@@ -206,6 +206,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				HttpWebResponse resp = (HttpWebResponse) req.GetResponse();
 				StreamReader sr = new StreamReader(resp.GetResponseStream());
 				string srv_response = sr.ReadToEnd();
+				resp.Close();
 				return srv_response;
 			}
 			catch (WebException e)

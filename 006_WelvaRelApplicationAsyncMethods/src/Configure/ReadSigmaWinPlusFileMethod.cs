@@ -71,7 +71,7 @@ namespace WelvaRel.Application.AsyncMethods.Configure
                         {
                             // XV is never added. Because it is never in the list, the overwrite
                             // branch cannot reach it either.
-                            if (parameter.Parameter != (uint)DriveParameterType.XV)//ignore XV
+                            if (parameter.Parameter != (uint)DriveParameterTypes.XV)//ignore XV
                                 Project.ActiveProject.Drive.DriveParameters.Add(parameter);
                         }
                         else

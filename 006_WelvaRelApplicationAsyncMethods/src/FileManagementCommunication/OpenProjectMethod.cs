@@ -8,8 +8,6 @@ using WelvaRel.AsyncMethods.FileManagementCommunication;
 using WelvaRel.FileManagement;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
-using WelvaRel.ProjectInfo.Input;
-using WelvaRel.ProjectInfo.IOMapping;
 using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
 using IndexerEngineInfo = WelvaRel.Info.IndexerCommunication.IEngineInfo;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using WelvaRel.Application.UserInterface.Windows;
@@ -22,7 +23,30 @@ namespace WelvaRel.Application.UserInterface.ValueConverters
 
             // Matches by reference on DataContext. Returns null when no screen is bound to this
             // view model.
-            return ScreenManager.Screens.FirstOrDefault(s => s.DataContext == value);
+            var screen = ScreenManager.Screens.FirstOrDefault(s => s.DataContext == value);
+            if (screen != null)
+            {
+                // A sub page shown by two pages (the reboot sub page) has one screen: it leaves the
+                // host that showed it before, and that host takes it back when its page is shown.
+                var host = screen.Parent as ContentControl;
+                if (host != null)
+                    host.SetCurrentValue(ContentControl.ContentProperty, null);
+                RefreshEmptyHosts(screen);
+            }
+            return screen;
+        }
+
+        private static void RefreshEmptyHosts(DependencyObject element)
+        {
+            foreach (var child in LogicalTreeHelper.GetChildren(element).OfType<DependencyObject>())
+            {
+                var host = child as ContentControl;
+                var content = host == null ? null : BindingOperations.GetBindingExpression(host, ContentControl.ContentProperty);
+                if (content != null && host.Content == null)
+                    content.UpdateTarget();
+                else
+                    RefreshEmptyHosts(child);
+            }
         }
 
         public Object ConvertBack(Object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)

@@ -36,5 +36,6 @@ namespace WelvaRel.ProjectInfo
         Uint32,
         DriveSetting,
         PulseRatio,
+        XV,
     }
 }

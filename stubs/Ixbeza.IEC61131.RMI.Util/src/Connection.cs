@@ -75,7 +75,15 @@ namespace Ixbeza.IEC61131.RMI.Util
         {
             Disconnect();
             var client = new TcpClient(ipAddress.AddressFamily);
-            client.Connect(ipAddress, Port);
+            try
+            {
+                client.Connect(ipAddress, Port);
+            }
+            catch (Exception)
+            {
+                client.Close();
+                throw;
+            }
             lock (_Lock)
             {
                 _Client = client;
@@ -132,7 +140,15 @@ namespace Ixbeza.IEC61131.RMI.Util
                 }
                 id = ++_NextId;
                 _Pending[id] = completion;
-                WriteFrame(_Stream, "<call module=\"" + SecurityElement.Escape(module) + "\" id=\"" + id + "\">" + body + "</call>");
+                try
+                {
+                    WriteFrame(_Stream, "<call module=\"" + SecurityElement.Escape(module) + "\" id=\"" + id + "\">" + body + "</call>");
+                }
+                catch (Exception)
+                {
+                    _Pending.Remove(id);
+                    throw;
+                }
             }
 
             try

@@ -11,6 +11,7 @@ using WelvaRel.AsyncMethods.AsyncMethods;
 using WelvaRel.AsyncMethods.FileManagementCommunication;
 using WelvaRel.Core.ProjectInfo;
 using WelvaRel.ProjectInfo;
+using AxisInfo = WelvaRel.ProjectInfo.AxisInfo;
 using WelvaRel.UserInterface;
 using WelvaRel.UserInterface.Popups;
 

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using WelvaRel.Application.Resources.Strings;
 using WelvaRel.ProjectInfo;
-using Notification = WelvaRel.UserInterface.ConfirmationScreen.Notification;
 
 namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.SequenceMonitor
 {

@@ -1,0 +1,13 @@
+using System.ComponentModel.Composition;
+
+namespace WelvaRel.AsyncMethods.Configure
+{
+    /// <summary>
+    /// Reboots the indexer.
+    /// </summary>
+    [InheritedExport]
+    public interface IRebootIndexerMethod
+    {
+        void Enqueue();
+    }
+}

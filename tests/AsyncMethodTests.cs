@@ -1,0 +1,452 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Xml.Serialization;
+using GaltaLix.Mef;
+using IndexerStandIn;
+using WelvaRel.AsyncMethods.AsyncMethods;
+using WelvaRel.AsyncMethods.Configure;
+using WelvaRel.AsyncMethods.Connection;
+using WelvaRel.AsyncMethods.FileManagementCommunication;
+using WelvaRel.AsyncMethods.Monitor;
+using WelvaRel.Core;
+using WelvaRel.Core.ProjectInfo;
+using WelvaRel.IndexerCommunication;
+using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1;
+using WelvaRel.ProjectInfo;
+using WelvaRel.ProjectInfo.AxisInfo;
+using WelvaRel.ProjectInfo.StepInfo;
+using Xunit;
+using EthernetDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver.Driver;
+using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
+using IndexerEngine = WelvaRel.Modules.IndexerCommunication.Engine.Engine;
+using SimulatorDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver.Driver;
+
+namespace WelvaRel.Tests
+{
+    /// <summary>
+    /// Each user operation as the program runs it: the async methods composed by MEF as the App
+    /// composes them, enqueued as the view models enqueue them, run on ThreadManager's thread.
+    /// </summary>
+    [Collection("Indexer")]
+    public class AsyncMethodTests : IDisposable
+    {
+        private const string Address = "127.0.0.1";
+        private const string EtherNetIpModel = "SGD7S-2R8AR0A";
+
+        private readonly string _Directory = Path.Combine(Path.GetTempPath(), "AsyncMethodTests_" + Guid.NewGuid().ToString("N"));
+        private readonly Indexer _Indexer = new Indexer();
+        private RenvarelMefService _Mef;
+        private IndexerEngine _Engine;
+
+        /// <summary>
+        /// 006, 008, 011 and one driver as assembly catalogs; Project and ThreadManager from 001
+        /// (whose assembly holds a WPF class) as a type catalog. Starts with a new Sigma 7
+        /// EtherNet/IP rotary project saved nowhere yet.
+        /// </summary>
+        private IProject Compose(Type driver)
+        {
+            _Mef = new RenvarelMefService(
+                new AssemblyCatalog(typeof(WelvaRel.Application.AsyncMethods.FileManagementCommunication.NewProjectMethod).Assembly),
+                new AssemblyCatalog(typeof(WelvaRel.Modules.FileManagement.Engine.IEngine).Assembly),
+                new AssemblyCatalog(typeof(IndexerEngine).Assembly),
+                new AssemblyCatalog(driver.Assembly),
+                new TypeCatalog(typeof(Project), typeof(ThreadManager)));
+            _Engine = (IndexerEngine)_Mef.Resolve<WelvaRel.Info.IndexerCommunication.IEngineInfo>();
+            var project = _Mef.Resolve<IProject>();
+            var newProject = Resolve<INewProjectMethod>();
+            Wait(h => newProject.NewProjectCreated += h, () => newProject.Enqueue(Tuple.Create(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));
+            project.ActiveProject.ProjectFile = PathOf("Project.lwx");
+            return project;
+        }
+
+        private T Resolve<T>()
+        {
+            return _Mef.Resolve<T>();
+        }
+
+        private string PathOf(string fileName)
+        {
+            Directory.CreateDirectory(_Directory);
+            return Path.Combine(_Directory, fileName);
+        }
+
+        private void StartIndexer(string model = EtherNetIpModel)
+        {
+            _Indexer.Start(Address, 80, 4040, model, new AxisConfiguration
+            {
+                AmpModel = model, RatedPower = 200, Voltage = 200, EncoderResolution = 16777216, MotorType = "rotary"
+            });
+        }
+
+        public void Dispose()
+        {
+            if (_Engine != null)
+                _Engine.Deinitialize();
+            _Indexer.Stop();
+            if (Directory.Exists(_Directory))
+                Directory.Delete(_Directory, true);
+        }
+
+        /// <summary>
+        /// Connects through the connect method as the connect page does; returns the product
+        /// check's result.
+        /// </summary>
+        private bool Connect()
+        {
+            var connect = Resolve<IConnectMethod>();
+            return Wait<bool>(h => connect.ProductCheckComplete += h, () => connect.Enqueue(Address));
+        }
+
+        #region Project files
+
+        [Fact]
+        public void NewProject_BecomesTheActiveProject()
+        {
+            var project = Compose(typeof(SimulatorDriver));
+            var newProject = Resolve<INewProjectMethod>();
+
+            Wait(h => newProject.NewProjectCreated += h, () => newProject.Enqueue(Tuple.Create(ControllerTypes.Sigma5, CommunicationTypes.MechatrolinkIII, LoadTypes.Linear, VoltageTypes.Volt400)));
+
+            var config = project.ActiveProject.AxisData.ConfigFlag;
+            Assert.Equal(new object[] { ControllerTypes.Sigma5, CommunicationTypes.MechatrolinkIII, LoadTypes.Linear, VoltageTypes.Volt400 },
+                new object[] { config.ControllerType, config.CommunicationType, config.MotionType, config.VoltageType });
+            Assert.Equal(200, project.ActiveProject.SequenceData.Steps.Count);
+        }
+
+        [Theory]
+        [InlineData(2)]
+        [InlineData(1)]
+        [InlineData(3)]
+        public void OpenProject_ReportsTheFileVersion_RefusesANewerOne_AndLeavesADisconnectedIndexerAlone(int fileVersion)
+        {
+            var project = Compose(typeof(SimulatorDriver));
+            var before = project.ActiveProject;
+            string file;
+            if (fileVersion == 1)
+            {
+                var oldProject = new ProjectDataV1 { ProjectFile = PathOf("Old.lwp") };
+                oldProject.TestSettings.JogSpeed = 12.5;
+                using (var writer = new StreamWriter(oldProject.ProjectFile))
+                    new XmlSerializer(typeof(ProjectDataV1)).Serialize(writer, oldProject);
+                file = oldProject.ProjectFile;
+            }
+            else
+            {
+                before.TestSettings.JogSpeed = 12.5;
+                file = PathOf("Saved.lwx");
+                File.WriteAllText(file, Resolve<FileManagementEngineInfo>().ConvertProjectToXml(before)
+                    .Replace("<FileVersion>2</FileVersion>", "<FileVersion>" + fileVersion + "</FileVersion>"));
+            }
+            var statuses = new List<ConnectionStatuses>();
+            _Engine.PropertyChanged += (sender, e) => { if (e.PropertyName == "ConnectionStatus") statuses.Add(_Engine.ConnectionStatus); };
+            var open = Resolve<IOpenProjectMethod>();
+            int? opened = null, refused = null;
+            var raised = new ManualResetEventSlim();
+            open.ProjectOpened += (sender, version) => { opened = version; raised.Set(); };
+            open.InvalidProjectVersion += (sender, version) => { refused = version; raised.Set(); };
+
+            open.Enqueue(file);
+
+            Assert.True(raised.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Empty(statuses);
+            if (fileVersion == 3)
+            {
+                Assert.Equal(new int?[] { null, 3 }, new[] { opened, refused });
+                Assert.Same(before, project.ActiveProject);
+            }
+            else
+            {
+                Assert.Equal(new int?[] { fileVersion, null }, new[] { opened, refused });
+                Assert.Equal(Path.ChangeExtension(file, ".lwx"), project.ActiveProject.ProjectFile);
+                Assert.Equal(12.5, Convert.ToDouble(_Engine.IndexerTags.Single(t => t.Id == Tags.JogSpeed).WriteValue));
+            }
+        }
+
+        [Fact]
+        public void SaveProject_WritesTheActiveProjectToItsPath()
+        {
+            var project = Compose(typeof(SimulatorDriver));
+            project.ActiveProject.Properties.Customer = "Customer A";
+            var save = Resolve<ISaveProjectMethod>();
+
+            Wait(h => save.ProjectSaved += h, () => save.Enqueue());
+
+            int version;
+            Assert.Equal("Customer A", Resolve<FileManagementEngineInfo>().OpenProject(PathOf("Project.lwx"), out version).Properties.Customer);
+        }
+
+        [Fact]
+        public void PasteStepThenClearStep_ChangeTheStepsOfTheActiveProject()
+        {
+            var project = Compose(typeof(SimulatorDriver));
+            var steps = project.ActiveProject.SequenceData.Steps;
+            var copied = steps.Single(s => s.StepNumber == 1);
+            copied.Move.MoveType = MoveTypes.Incremental;
+            copied.Move.Position = 90;
+            copied.Comments = "index";
+            var paste = Resolve<IPasteStepMethod>();
+            var clear = Resolve<IClearStepMethod>();
+
+            Wait(h => paste.StepPasted += h, () => paste.Enqueue(copied, steps.Single(s => s.StepNumber == 3)));
+
+            var target = steps.Single(s => s.StepNumber == 3);
+            Assert.Equal(new object[] { MoveTypes.Incremental, 90.0, "index" }, new object[] { target.Move.MoveType, target.Move.Position, target.Comments });
+
+            Wait(h => clear.StepCleared += h, () => clear.Enqueue(target));
+
+            target = steps.Single(s => s.StepNumber == 3);
+            Assert.Equal(new object[] { 0.0, string.Empty }, new object[] { target.Move.Position, target.Comments });
+            Assert.Equal(90, copied.Move.Position);
+        }
+
+        [Fact]
+        public void ReadSigmaWinPlusFile_RefusesAnotherDrive_AndReplacesTheDriveParametersWithTheFiles()
+        {
+            var project = Compose(typeof(SimulatorDriver));
+            var parameters = project.ActiveProject.Drive.DriveParameters;
+            var parameterCount = parameters.Count;
+            var method = Resolve<IReadSigmaWinPlusFileMethod>();
+            var otherDrive = PathOf("Other.mmpx");
+            File.WriteAllLines(otherDrive, new[] { "SERVO-TYPE,SGD7S-2R8D00A", "ServoControlType,2048", "UserPrm,100,40" });
+            var drive = PathOf("Drive.mmpx");
+            File.WriteAllLines(drive, new[] { "SERVO-TYPE,SGD7S-2R8A00A", "ServoControlType,2048", "UserPrm,100,40", "UserPrm,207,16", "UserPrm,100,50" });
+
+            Wait(h => method.SigmaWinFileProjectTypeMismatched += h, () => method.Enqueue(otherDrive));
+
+            Assert.Equal(parameterCount, parameters.Count);
+
+            Wait<bool>(h => method.ImportComplete += h, () => method.Enqueue(drive));
+
+            // A repeated parameter keeps its first place and takes the last value.
+            Assert.Equal(new[] { "0100=50", "0207=16" }, parameters.Select(p => p.Parameter.ToString("X4") + "=" + p.Value));
+        }
+
+        #endregion
+
+        #region Simulator driver
+
+        [Fact]
+        public void OnTheSimulator_ConnectPassesTheProductCheck_AndDownloadCompletes()
+        {
+            Compose(typeof(SimulatorDriver));
+            var download = Resolve<IDownloadMethod>();
+
+            Assert.True(Connect());
+            Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
+            Assert.True(Wait<bool>(h => download.DownloadComplete += h, () => download.Enqueue(true, true)));
+        }
+
+        #endregion
+
+        #region Ethernet driver on the stand-in indexer
+
+        [Fact]
+        public void Connect_PassesTheProductCheck_AndDisconnectEndsTheConnection()
+        {
+            StartIndexer();
+            Compose(typeof(EthernetDriver));
+
+            Assert.True(Connect());
+            Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
+
+            Resolve<IDisconnectMethod>().Enqueue();
+            WaitForQueuedMethods();
+
+            Assert.Equal(ConnectionStatuses.Disconnected, _Engine.ConnectionStatus);
+        }
+
+        [Fact]
+        public void Connect_FailsTheProductCheckOnAnotherIndexer_AndPassesOnceTheProjectIsReconfigured()
+        {
+            StartIndexer("SGD7S-2R8AQ0A");
+            var project = Compose(typeof(EthernetDriver));
+
+            Assert.False(Connect());
+            Assert.Equal(ConnectionStatuses.Disconnected, _Engine.ConnectionStatus);
+
+            // As the mismatch prompt does: reconfigure, then connect again.
+            Resolve<IReconfigureProjectMethod>().Enqueue();
+            Assert.True(Connect());
+            Assert.Equal(_Engine.HardwareConfiguration.Communication, project.ActiveProject.AxisData.ConfigFlag.CommunicationType);
+        }
+
+        [Fact]
+        public void Download_SendsTheProjectToTheIndexer_AndUploadReadsItBack()
+        {
+            StartIndexer();
+            // The controller program is halted, so it takes a new sequence table.
+            _Indexer.SetVariable("@GV.IW_IsProgramHalted", true);
+            var project = Compose(typeof(EthernetDriver));
+            var sent = project.ActiveProject;
+            sent.Properties.Customer = "Customer A";
+            sent.AxisData.Units.LoadSettings.MachineCycle = 360;
+            var step = sent.SequenceData.Steps.Single(s => s.StepNumber == 5);
+            step.Move.MoveType = MoveTypes.Normal;
+            step.Move.Position = 33.25;
+            var download = Resolve<IDownloadMethod>();
+            var upload = Resolve<IUploadMethod>();
+            Assert.True(Connect());
+
+            Assert.True(Wait<bool>(h => download.DownloadComplete += h, () => download.Enqueue(true, true)));
+
+            Assert.Contains(Indexer.SequenceTablePath, _Indexer.Files.Keys);
+            Assert.Contains("/flash/config/startup/axis.xml", _Indexer.Files.Keys);
+
+            sent.Properties.Customer = "Customer B";
+            sent.AxisData.Units.LoadSettings.MachineCycle = 1;
+            step.Move.Position = 0;
+
+            Assert.True(Wait<bool>(h => upload.FileUploadCompleted += h, () => upload.Enqueue(true, true)));
+
+            var read = project.ActiveProject;
+            Assert.Equal("Customer A", read.Properties.Customer);
+            Assert.Equal(360, read.AxisData.Units.LoadSettings.MachineCycle);
+            var readStep = read.SequenceData.Steps.Single(s => s.StepNumber == 5);
+            Assert.Equal(new object[] { MoveTypes.Normal, 33.25 }, new object[] { readStep.Move.MoveType, readStep.Move.Position });
+        }
+
+        [Fact]
+        public void CreateCurrentParam_ImportsTheIndexersDriveParameters()
+        {
+            StartIndexer();
+            var project = Compose(typeof(EthernetDriver));
+            var parameter = project.ActiveProject.Drive.DriveParameters.Single(p => p.Parameter == 0x121);
+            parameter.Value = 55;
+            var download = Resolve<IDownloadMethod>();
+            var createCurrentParam = Resolve<ICreateCurrentParamMethod>();
+            Assert.True(Connect());
+            Assert.True(Wait<bool>(h => download.DownloadComplete += h, () => download.Enqueue(true, false)));
+            parameter.Value = 1;
+
+            Assert.True(Wait<bool>(h => createCurrentParam.ImportComplete += h, () => createCurrentParam.Enqueue()));
+
+            Assert.Equal(55, project.ActiveProject.Drive.DriveParameters.Single(p => p.Parameter == 0x121).Value);
+            Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
+        }
+
+        [Fact]
+        public void PingTest_Of127001Passes()
+        {
+            Compose(typeof(EthernetDriver));
+            var statuses = new List<PingTestStatuses>();
+            _Engine.PropertyChanged += (sender, e) => { if (e.PropertyName == "PingStatus") statuses.Add(_Engine.PingStatus); };
+
+            Resolve<IPingTestMethod>().Enqueue(Address);
+            WaitForQueuedMethods();
+
+            Assert.Equal(new[] { PingTestStatuses.InProgress, PingTestStatuses.Pass, PingTestStatuses.NotTested }, statuses.ToArray());
+        }
+
+        [Fact]
+        public void SetIpSettingsThenReboot_TheIndexerComesBackWithTheProjectsSettings()
+        {
+            StartIndexer();
+            var project = Compose(typeof(EthernetDriver));
+            var settings = project.ActiveProject.AxisData.EthernetSettings;
+            settings.PortA.IPAddress = Address;
+            settings.PortA.SubnetMask = "255.255.0.0";
+            settings.PortB.IPAddress = "10.1.2.3";
+            settings.PortB.SubnetMask = "255.255.255.0";
+            settings.DefaultGateway = "10.1.2.254";
+            Assert.True(Connect());
+            var setIpSettings = Resolve<ISetIpSettingsMethod>();
+
+            foreach (var port in new[] { IpSettingPorts.PortA, IpSettingPorts.PortB, IpSettingPorts.Gateway })
+                setIpSettings.Enqueue(port);
+            Resolve<IRebootIndexerMethod>().Enqueue();
+
+            Assert.True(WaitFor(() => _Indexer.RebootCount == 1));
+            // The engine gives the indexer 30 s to restart.
+            WaitForQueuedMethods(60);
+            Assert.Equal(ConnectionStatuses.Disconnected, _Engine.ConnectionStatus);
+            Assert.True(Connect());
+            Assert.True(WaitFor(() => _Engine.PortAIpAddress == Address && _Engine.PortASubnetMask == "255.255.0.0"
+                && _Engine.PortBIpAddress == "10.1.2.3" && _Engine.PortBSubnetMask == "255.255.255.0" && _Engine.DefaultGateway == "10.1.2.254"));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void InstallArchive_CleanReplacesTheUserFiles_AddReplaceKeepsThem(bool clean)
+        {
+            StartIndexer();
+            Compose(typeof(EthernetDriver));
+            Assert.True(Connect());
+            _Indexer.Files["/flash/user/data/Earlier.txt"] = new byte[] { 1 };
+            var installClean = Resolve<IInstallArchiveCleanMethod>();
+            var installAddReplace = Resolve<IInstallArchiveAddReplaceMethod>();
+            var archive = Path.Combine(Path.GetDirectoryName(typeof(IndexerEngine).Assembly.Location), "Archives", "SgmLgc7R_EIP_DefaultNew.zip");
+
+            var installed = clean ? Wait<bool>(h => installClean.InstallComplete += h, () => installClean.Enqueue())
+                : Wait<bool>(h => installAddReplace.InstallComplete += h, () => installAddReplace.Enqueue(archive));
+
+            Assert.True(installed);
+            Assert.True(_Indexer.Files.ContainsKey("/flash/placeholder.txt"));
+            Assert.Equal(!clean, _Indexer.Files.ContainsKey("/flash/user/data/Earlier.txt"));
+        }
+
+        [Fact]
+        public void ResetActiveAlarmsAndAlarmHistory_ClearTheIndexersAlarms()
+        {
+            StartIndexer();
+            Compose(typeof(EthernetDriver));
+            Assert.True(Connect());
+            _Indexer.RaiseAlarm(0x1A2B, "AXIS1", "Overload");
+            Assert.True(WaitFor(() => _Engine.TsActiveAlarms.Count == 1 && _Engine.TsAlarmHistory.Count == 1));
+
+            Resolve<IResetActiveAlarmsMethod>().Enqueue();
+            Resolve<IResetAlarmHistoryMethod>().Enqueue();
+            WaitForQueuedMethods();
+
+            Assert.True(WaitFor(() => _Engine.TsActiveAlarms.Count == 0 && _Engine.TsAlarmHistory.Count == 0));
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Subscribes to the result event as the view model does, enqueues, and waits for the
+        /// event; returns its argument.
+        /// </summary>
+        private static T Wait<T>(Action<EventHandler<T>> subscribe, Action enqueue, int seconds = 30)
+        {
+            var result = default(T);
+            var raised = new ManualResetEventSlim();
+            subscribe((sender, e) => { result = e; raised.Set(); });
+            enqueue();
+            Assert.True(raised.Wait(TimeSpan.FromSeconds(seconds)), "The result event was not raised.");
+            return result;
+        }
+
+        private static void Wait(Action<EventHandler> subscribe, Action enqueue)
+        {
+            Wait<EventArgs>(h => subscribe((sender, e) => h(sender, e)), enqueue);
+        }
+
+        /// <summary>
+        /// For the methods without a result event: waits until the thread manager has run
+        /// everything queued before.
+        /// </summary>
+        private void WaitForQueuedMethods(int seconds = 30)
+        {
+            var done = new ManualResetEventSlim();
+            Resolve<IThreadManager>().Enqueue((parameter1, parameter2) => done.Set());
+            Assert.True(done.Wait(TimeSpan.FromSeconds(seconds)), "The queued methods did not finish.");
+        }
+
+        private static bool WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                    return false;
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,274 @@
+using System;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using IndexerStandIn;
+using WelvaRel.IndexerCommunication;
+using WelvaRel.ProjectInfo;
+using WelvaRel.ProjectInfo.AxisInfo;
+using WelvaRel.ProjectInfo.StepInfo;
+using Xunit;
+using EthernetDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver.Driver;
+using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
+using IndexerEngine = WelvaRel.Modules.IndexerCommunication.Engine.Engine;
+using IndexerEngineInfo = WelvaRel.Info.IndexerCommunication.IEngineInfo;
+
+namespace WelvaRel.Tests
+{
+    /// <summary>
+    /// The indexer engine with the Ethernet driver, composed as the program composes them, against
+    /// the stand-in indexer on 127.0.0.1 (ports 80 and 4040).
+    /// </summary>
+    [Collection("Indexer")]
+    public class EthernetDriverTests : IDisposable
+    {
+        private const string Address = "127.0.0.1";
+        private const string EtherNetIpModel = "SGD7S-2R8AR0A";
+
+        private readonly string _Directory = Path.Combine(Path.GetTempPath(), "EthernetDriverTests_" + Guid.NewGuid().ToString("N"));
+        private readonly Indexer _Indexer = new Indexer();
+        private readonly CompositionContainer _Container;
+        private readonly IndexerEngineInfo _Engine;
+        private readonly IEngineProperties _Properties;
+        private readonly FileManagementEngineInfo _Files;
+
+        public EthernetDriverTests()
+        {
+            _Container = new CompositionContainer(new AggregateCatalog(
+                new AssemblyCatalog(typeof(WelvaRel.Modules.FileManagement.Engine.IEngine).Assembly),
+                new AssemblyCatalog(typeof(IndexerEngine).Assembly),
+                new AssemblyCatalog(typeof(EthernetDriver).Assembly)));
+            _Engine = _Container.GetExportedValue<IndexerEngineInfo>();
+            _Properties = _Container.GetExportedValue<IEngineProperties>();
+            _Files = _Container.GetExportedValue<FileManagementEngineInfo>();
+            foreach (var engine in _Container.GetExportedValues<ICommonEngine>())
+                engine.Initialize();
+        }
+
+        public void Dispose()
+        {
+            foreach (var engine in _Container.GetExportedValues<ICommonEngine>())
+                engine.Deinitialize();
+            _Indexer.Stop();
+            _Container.Dispose();
+            if (Directory.Exists(_Directory))
+                Directory.Delete(_Directory, true);
+        }
+
+        private void StartIndexer(string model = EtherNetIpModel)
+        {
+            _Indexer.Start(Address, 80, 4040, model, new AxisConfiguration
+            {
+                AmpModel = model, RatedPower = 200, Voltage = 200, EncoderResolution = 16777216, MotorType = "rotary"
+            });
+        }
+
+        private IProjectData NewProject(string name)
+        {
+            var project = _Files.NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
+            Directory.CreateDirectory(_Directory);
+            project.ProjectFile = Path.Combine(_Directory, name + ".lwx");
+            return project;
+        }
+
+        /// <summary>Connect with the product check, as the connect method does.</summary>
+        private bool Connect(IProjectData project)
+        {
+            return _Engine.Connect(Address, project) && _Engine.CheckProductType(Address, project.AxisData.ConfigFlag, project.Drive);
+        }
+
+        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                    return false;
+                Thread.Sleep(50);
+            }
+            return true;
+        }
+
+        [Theory]
+        [InlineData(EtherNetIpModel, true)]
+        [InlineData("SGD7S-2R8AQ0A", false)]
+        public void Connect_ProductCheckPassesForTheProjectsModelAndDisconnectsForAnother(string model, bool matches)
+        {
+            StartIndexer(model);
+
+            Assert.Equal(matches, Connect(NewProject("Connect")));
+
+            Assert.Equal(matches ? ConnectionStatuses.Connected : ConnectionStatuses.Disconnected, _Properties.ConnectionStatus);
+            Assert.Equal(ControllerTypes.Sigma7, _Properties.HardwareConfiguration.Controller);
+            Assert.Equal(matches, _Properties.HardwareConfiguration.CommunicationMatch);
+            if (matches)
+                Assert.True(WaitFor(() => !string.IsNullOrEmpty(_Properties.ControllerFirmwareVersion)));
+        }
+
+        [Fact]
+        public void Connect_FailsWhenNoIndexerAnswers()
+        {
+            Assert.False(_Engine.Connect(Address, NewProject("Nothing")));
+            Assert.Equal(ConnectionStatuses.Disconnected, _Properties.ConnectionStatus);
+        }
+
+        [Fact]
+        public void DownloadThenUploadIntoANewProject_GivesBackAxisSettingsDriveParametersStepsAndComments()
+        {
+            StartIndexer();
+            // The controller program is halted, so it takes a new sequence table.
+            _Indexer.SetVariable("@GV.IW_IsProgramHalted", true);
+            var sent = NewProject("Sent");
+            sent.Properties.Customer = "Customer A";
+            sent.AxisData.Units.LoadSettings.MachineCycle = 360;
+            sent.AxisData.Options.SCurveSettings.UseSCurveFilter = true;
+            sent.AxisData.Options.SCurveSettings.SCurveFilter = 3;
+            sent.AxisData.Options.Limits.ForwardTorqueLimit = 250;
+            var step = sent.SequenceData.Steps.Single(s => s.StepNumber == 5);
+            step.Move.MoveType = MoveTypes.Normal;
+            step.Move.Speed = 120.5;
+            step.Move.Position = 33.25;
+            step.Move.Acceleration = 500;
+            step.Move.MoveDirection = MoveDirections.ClockwisePosition;
+            step.PreMove.WaitFlag.EnableFlag = true;
+            step.PreMove.WaitFlag.Number = 7;
+            step.PreMove.WaitFlag.State = FlagStates.High;
+            step.Branching.NextTrueStepNumber = 9;
+            step.Comments = "Clamp the part";
+            Assert.True(Connect(sent));
+            var sequenceTableResults = new System.Collections.Generic.List<bool>();
+            _Properties.SequenceTableDownloaded += (sender, success) => sequenceTableResults.Add(success);
+
+            // As the download method does, with the axis data and the sequence.
+            _Engine.SendAxisXml(sent);
+            _Engine.SendUserDataXml(sent);
+            _Engine.SendDriveParameterXml(sent);
+            _Engine.SendComments(_Files.ConvertProjectToXml(sent), sent.ProjectFile);
+            _Engine.SendSequenceTable(sent);
+            _Engine.SendCurrentConfigurationName(sent);
+            Assert.Equal(new[] { true }, sequenceTableResults);
+
+            // As the upload method does, into a new project.
+            var read = NewProject("Read");
+            _Engine.ReadAxisXml(read);
+            _Engine.ReadUserDataXml(read);
+            _Engine.ReadDriveParameters(read);
+            var comments = _Engine.ReadComments(read);
+            Assert.NotNull(comments);
+            _Engine.ParseAxisComments(read, _Files.ConvertXmlToProject(File.ReadAllText(comments)));
+            _Engine.ReadSequenceTable(read);
+
+            Assert.Equal("Customer A", read.Properties.Customer);
+            Assert.Equal(360, read.AxisData.Units.LoadSettings.MachineCycle);
+            Assert.True(read.AxisData.Options.SCurveSettings.UseSCurveFilter);
+            Assert.Equal(3, read.AxisData.Options.SCurveSettings.SCurveFilter);
+            Assert.Equal(250, read.AxisData.Options.Limits.ForwardTorqueLimit);
+            Assert.Equal(Parameters(sent), Parameters(read));
+            Assert.Equal(Steps(sent), Steps(read));
+        }
+
+        private static string[] Parameters(IProjectData project)
+        {
+            return project.Drive.DriveParameters.OrderBy(p => p.Parameter).Select(p => p.Parameter.ToString("X4") + "=" + p.Value).ToArray();
+        }
+
+        private static string[] Steps(IProjectData project)
+        {
+            Func<IProjectFlag, string> flag = f => f.EnableFlag + ":" + f.Number + ":" + f.State;
+            return project.SequenceData.Steps.OrderBy(s => s.StepNumber).Select(s => string.Join(",", s.StepNumber,
+                flag(s.PreMove.WaitFlag), flag(s.PreMove.SetFlag), s.Move.MoveType, s.Move.Acceleration, s.Move.Deceleration, s.Move.Speed,
+                s.Move.Position, s.Move.MoveDirection, s.Move.RegistrationSpeed, s.Move.RegistrationPosition, flag(s.PostMove.SetFlag),
+                flag(s.PostMove.WaitFlag), s.PostMove.EnableTimeDelay, s.PostMove.TimeDelay, flag(s.Branching.JumpBranchFlag),
+                s.Branching.NextTrueStepNumber, s.Branching.NextFalseStepNumber, s.Comments)).ToArray();
+        }
+
+        [Fact]
+        public void TagWrittenThroughTheEngine_IsReadBack()
+        {
+            StartIndexer();
+            Assert.True(Connect(NewProject("Tag")));
+            var jogSpeed = _Properties.IndexerTags.Single(t => t.Id == Tags.JogSpeed);
+
+            jogSpeed.WriteValue = 12.5;
+
+            Assert.True(WaitFor(() => 12.5.Equals(jogSpeed.ReadValue)));
+        }
+
+        [Fact]
+        public void RaisedAlarm_IsActiveAndInTheHistory_AndTheResetsClearThem()
+        {
+            StartIndexer();
+            // Raised first, so the alarm reference that the read loop loads on start holds it.
+            _Indexer.RaiseAlarm(0x1A2B, "AXIS1", "Overload");
+            var engine = (IndexerEngine)_Properties;
+
+            Assert.True(Connect(NewProject("Alarms")));
+
+            Assert.True(WaitFor(() => _Properties.TsActiveAlarms.Count == 1 && engine.TsAlarmHistory.Count == 1));
+            var active = _Properties.TsActiveAlarms.Single();
+            Assert.Equal(new[] { "00001A2B", "AXIS1", "Overload" }, new[] { active.AlarmCode, active.AlarmSource, active.Description });
+            Assert.Equal("00001A2B", engine.TsAlarmHistory.Single().AlarmCode);
+            Assert.True(engine.IsAlarmActive);
+
+            _Engine.ResetActiveAlarms();
+            _Engine.ResetAlarmHistory();
+
+            Assert.True(WaitFor(() => _Properties.TsActiveAlarms.Count == 0 && engine.TsAlarmHistory.Count == 0 && !engine.IsAlarmActive));
+        }
+
+        [Fact]
+        public void EthernetSettings_SetThenReadBackAfterTheReboot()
+        {
+            StartIndexer();
+            var project = NewProject("Ethernet");
+            Assert.True(Connect(project));
+
+            _Engine.SetIpSettings(IpSettingTypes.SubnetMask, IpSettingPorts.PortA, "255.255.0.0");
+            _Engine.SetIpSettings(IpSettingTypes.IpAddress, IpSettingPorts.PortB, "10.1.2.3");
+            _Engine.SetIpSettings(IpSettingTypes.DefaultGateway, IpSettingPorts.Gateway, "10.1.2.254");
+            _Engine.Reboot();
+
+            Assert.Equal(1, _Indexer.RebootCount);
+            Assert.Equal(ConnectionStatuses.Disconnected, _Properties.ConnectionStatus);
+            Assert.True(Connect(project));
+            Assert.True(WaitFor(() => _Properties.PortASubnetMask == "255.255.0.0" && _Properties.PortBIpAddress == "10.1.2.3"
+                && _Properties.DefaultGateway == "10.1.2.254" && _Properties.PortAIpAddress == Address));
+        }
+
+        [Fact]
+        public void PingTest_Of127001Passes()
+        {
+            var statuses = new System.Collections.Generic.List<PingTestStatuses>();
+            var engine = (IndexerEngine)_Properties;
+            engine.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "PingStatus")
+                    statuses.Add(engine.PingStatus);
+            };
+
+            _Engine.PingTest(Address);
+
+            Assert.Equal(new[] { PingTestStatuses.InProgress, PingTestStatuses.Pass, PingTestStatuses.NotTested }, statuses.ToArray());
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ArchiveInstall_CleanReplacesTheUserFilesAndAddReplaceKeepsThem(bool clean)
+        {
+            StartIndexer();
+            var project = NewProject("Archive");
+            Assert.True(Connect(project));
+            _Indexer.Files["/flash/user/data/Earlier.txt"] = new byte[] { 1 };
+
+            var installed = clean ? _Engine.RestoreDefaultArchive(project.AxisData.ConfigFlag)
+                : _Engine.UpdateArchive(Path.Combine(Path.GetDirectoryName(typeof(IndexerEngine).Assembly.Location), "Archives", "SgmLgc7R_EIP_DefaultNew.zip"));
+
+            Assert.True(installed);
+            Assert.True(_Indexer.Files.ContainsKey("/flash/placeholder.txt"));
+            Assert.Equal(!clean, _Indexer.Files.ContainsKey("/flash/user/data/Earlier.txt"));
+            Assert.Empty(_Indexer.Files.Keys.Where(k => k.StartsWith("/ramdisk/upload/")));
+        }
+    }
+}
