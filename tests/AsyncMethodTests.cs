@@ -219,7 +219,7 @@ namespace WelvaRel.Tests
 
             Assert.Equal(parameterCount, parameters.Count);
 
-            Wait<bool>(h => method.ImportComplete += h, () => method.Enqueue(drive));
+            Assert.True(Wait<bool>(h => method.ImportComplete += h, () => method.Enqueue(drive)));
 
             // A repeated parameter keeps its first place and takes the last value.
             Assert.Equal(new[] { "0100=50", "0207=16" }, parameters.Select(p => p.Parameter.ToString("X4") + "=" + p.Value));
@@ -238,6 +238,11 @@ namespace WelvaRel.Tests
             Assert.True(Connect());
             Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
             Assert.True(Wait<bool>(h => download.DownloadComplete += h, () => download.Enqueue(true, true)));
+
+            // A new project drops the connection to the indexer.
+            var newProject = Resolve<INewProjectMethod>();
+            Wait(h => newProject.NewProjectCreated += h, () => newProject.Enqueue(Tuple.Create(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));
+            Assert.Equal(ConnectionStatuses.Disconnected, _Engine.ConnectionStatus);
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
@@ -137,7 +138,8 @@ namespace WelvaRel.Tests
             step.Branching.NextTrueStepNumber = 9;
             step.Comments = "Clamp the part";
             Assert.True(Connect(sent));
-            var sequenceTableResults = new System.Collections.Generic.List<bool>();
+            Assert.True(WaitFor(() => (bool)_Properties.IndexerTags.Single(t => t.Id == Tags.IsProgramHalted).ReadValue));
+            var sequenceTableResults = new List<bool>();
             _Properties.SequenceTableDownloaded += (sender, success) => sequenceTableResults.Add(success);
 
             // As the download method does, with the axis data and the sequence.
@@ -196,6 +198,23 @@ namespace WelvaRel.Tests
         }
 
         [Fact]
+        public void Flag40_IsReadFromBit7OfTheSecondFlagWord()
+        {
+            StartIndexer();
+            _Indexer.SetVariable("@GV.IW_Flags2", 1UL << 7);
+            Assert.True(Connect(NewProject("Flags")));
+            var flags = ((IndexerEngine)_Properties).IndexerFlags;
+            Func<int, FlagStates> state = number => flags.Single(f => f.Number == number).State;
+            var set = new[] { FlagStates.Triggered, FlagStates.NotTriggeredFailed };
+            var clear = new[] { FlagStates.NotTriggered, FlagStates.TriggeredFailed };
+
+            Assert.True(WaitFor(() => set.Contains(state(40))));
+            Assert.Contains(state(39), clear);
+            Assert.Contains(state(41), clear);
+            Assert.Contains(state(8), clear);
+        }
+
+        [Fact]
         public void RaisedAlarm_IsActiveAndInTheHistory_AndTheResetsClearThem()
         {
             StartIndexer();
@@ -239,7 +258,7 @@ namespace WelvaRel.Tests
         [Fact]
         public void PingTest_Of127001Passes()
         {
-            var statuses = new System.Collections.Generic.List<PingTestStatuses>();
+            var statuses = new List<PingTestStatuses>();
             var engine = (IndexerEngine)_Properties;
             engine.PropertyChanged += (sender, e) =>
             {

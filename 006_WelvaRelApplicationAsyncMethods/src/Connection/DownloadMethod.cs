@@ -92,15 +92,16 @@ namespace WelvaRel.Application.AsyncMethods.Connection
         }
 
         /// <summary>
-        /// Removes each span from 10 characters before "&lt;StepNumber&gt;" through the end of the
-        /// first "&lt;/Branching&gt;" (12 characters long). For example, a tag at 50 and
+        /// Removes each span from the line break and indent before "&lt;StepNumber&gt;" (10
+        /// characters where a line ends in CR LF) through the end of the first
+        /// "&lt;/Branching&gt;" (12 characters long). For example, a tag at 50 and
         /// "&lt;/Branching&gt;" at 200 remove characters 40 to 211.
         /// </summary>
         private void StripOutExcessXmlData(ref string projectXml)
         {
             for (var pos = 0; pos >= 0; pos = projectXml.IndexOf("<StepNumber>", System.StringComparison.Ordinal))
             {
-                pos = projectXml.IndexOf("<StepNumber>", System.StringComparison.Ordinal) - 10;
+                pos = projectXml.IndexOf("<StepNumber>", System.StringComparison.Ordinal) - 8 - Environment.NewLine.Length;
                 var endPos = projectXml.IndexOf("</Branching>", System.StringComparison.Ordinal) + 12;
                 // If the span is not valid here (pos at 0 or below, or the end not after the
                 // start), nothing is removed. The loop then finds the same "<StepNumber>" again
