@@ -21,7 +21,6 @@ using WelvaRel.ProjectInfo.AxisInfo;
 using WelvaRel.ProjectInfo.StepInfo;
 using Xunit;
 using EthernetDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver.Driver;
-using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
 using IndexerEngine = WelvaRel.Modules.IndexerCommunication.Engine.Engine;
 using SimulatorDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver.Driver;
 
@@ -31,14 +30,9 @@ namespace WelvaRel.Tests
     /// Each user operation as the program runs it: the async methods composed by MEF as the App
     /// composes them, enqueued as the view models enqueue them, run on ThreadManager's thread.
     /// </summary>
-    [Collection("Indexer")]
-    public class AsyncMethodTests : IDisposable
+    [Collection(SharedState)]
+    public class AsyncMethodTests : StandInIndexerTests
     {
-        private const string Address = "127.0.0.1";
-        private const string EtherNetIpModel = "SGD7S-2R8AR0A";
-
-        private readonly string _Directory = Path.Combine(Path.GetTempPath(), "AsyncMethodTests_" + Guid.NewGuid().ToString("N"));
-        private readonly Indexer _Indexer = new Indexer();
         private RenvarelMefService _Mef;
         private IndexerEngine _Engine;
 
@@ -68,27 +62,11 @@ namespace WelvaRel.Tests
             return _Mef.Resolve<T>();
         }
 
-        private string PathOf(string fileName)
-        {
-            Directory.CreateDirectory(_Directory);
-            return Path.Combine(_Directory, fileName);
-        }
-
-        private void StartIndexer(string model = EtherNetIpModel)
-        {
-            _Indexer.Start(Address, 80, 4040, model, new AxisConfiguration
-            {
-                AmpModel = model, RatedPower = 200, Voltage = 200, EncoderResolution = 16777216, MotorType = "rotary"
-            });
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             if (_Engine != null)
                 _Engine.Deinitialize();
-            _Indexer.Stop();
-            if (Directory.Exists(_Directory))
-                Directory.Delete(_Directory, true);
+            base.Dispose();
         }
 
         /// <summary>
@@ -138,7 +116,7 @@ namespace WelvaRel.Tests
             {
                 before.TestSettings.JogSpeed = 12.5;
                 file = PathOf("Saved.lwx");
-                File.WriteAllText(file, Resolve<FileManagementEngineInfo>().ConvertProjectToXml(before)
+                File.WriteAllText(file, _Files.ConvertProjectToXml(before)
                     .Replace("<FileVersion>2</FileVersion>", "<FileVersion>" + fileVersion + "</FileVersion>"));
             }
             var statuses = new List<ConnectionStatuses>();
@@ -176,7 +154,7 @@ namespace WelvaRel.Tests
             Wait(h => save.ProjectSaved += h, () => save.Enqueue());
 
             int version;
-            Assert.Equal("Customer A", Resolve<FileManagementEngineInfo>().OpenProject(PathOf("Project.lwx"), out version).Properties.Customer);
+            Assert.Equal("Customer A", _Files.OpenProject(PathOf("Project.lwx"), out version).Properties.Customer);
         }
 
         [Fact]
@@ -440,18 +418,6 @@ namespace WelvaRel.Tests
             var done = new ManualResetEventSlim();
             Resolve<IThreadManager>().Enqueue((parameter1, parameter2) => done.Set());
             Assert.True(done.Wait(TimeSpan.FromSeconds(seconds)), "The queued methods did not finish.");
-        }
-
-        private static bool WaitFor(Func<bool> condition, int seconds = 10)
-        {
-            var end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > end)
-                    return false;
-                Thread.Sleep(50);
-            }
-            return true;
         }
     }
 }

@@ -1,17 +1,17 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using IndexerStandIn;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
 using WelvaRel.ProjectInfo.StepInfo;
 using Xunit;
 using EthernetDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver.Driver;
-using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
 using IndexerEngine = WelvaRel.Modules.IndexerCommunication.Engine.Engine;
 using IndexerEngineInfo = WelvaRel.Info.IndexerCommunication.IEngineInfo;
 
@@ -21,18 +21,12 @@ namespace WelvaRel.Tests
     /// The indexer engine with the Ethernet driver, composed as the program composes them, against
     /// the stand-in indexer on 127.0.0.1 (ports 80 and 4040).
     /// </summary>
-    [Collection("Indexer")]
-    public class EthernetDriverTests : IDisposable
+    [Collection(SharedState)]
+    public class EthernetDriverTests : StandInIndexerTests
     {
-        private const string Address = "127.0.0.1";
-        private const string EtherNetIpModel = "SGD7S-2R8AR0A";
-
-        private readonly string _Directory = Path.Combine(Path.GetTempPath(), "EthernetDriverTests_" + Guid.NewGuid().ToString("N"));
-        private readonly Indexer _Indexer = new Indexer();
         private readonly CompositionContainer _Container;
         private readonly IndexerEngineInfo _Engine;
         private readonly IEngineProperties _Properties;
-        private readonly FileManagementEngineInfo _Files;
 
         public EthernetDriverTests()
         {
@@ -42,53 +36,22 @@ namespace WelvaRel.Tests
                 new AssemblyCatalog(typeof(EthernetDriver).Assembly)));
             _Engine = _Container.GetExportedValue<IndexerEngineInfo>();
             _Properties = _Container.GetExportedValue<IEngineProperties>();
-            _Files = _Container.GetExportedValue<FileManagementEngineInfo>();
             foreach (var engine in _Container.GetExportedValues<ICommonEngine>())
                 engine.Initialize();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             foreach (var engine in _Container.GetExportedValues<ICommonEngine>())
                 engine.Deinitialize();
-            _Indexer.Stop();
             _Container.Dispose();
-            if (Directory.Exists(_Directory))
-                Directory.Delete(_Directory, true);
-        }
-
-        private void StartIndexer(string model = EtherNetIpModel)
-        {
-            _Indexer.Start(Address, 80, 4040, model, new AxisConfiguration
-            {
-                AmpModel = model, RatedPower = 200, Voltage = 200, EncoderResolution = 16777216, MotorType = "rotary"
-            });
-        }
-
-        private IProjectData NewProject(string name)
-        {
-            var project = _Files.NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
-            Directory.CreateDirectory(_Directory);
-            project.ProjectFile = Path.Combine(_Directory, name + ".lwx");
-            return project;
+            base.Dispose();
         }
 
         /// <summary>Connect with the product check, as the connect method does.</summary>
         private bool Connect(IProjectData project)
         {
             return _Engine.Connect(Address, project) && _Engine.CheckProductType(Address, project.AxisData.ConfigFlag, project.Drive);
-        }
-
-        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > end)
-                    return false;
-                Thread.Sleep(50);
-            }
-            return true;
         }
 
         [Theory]
@@ -175,26 +138,28 @@ namespace WelvaRel.Tests
             return project.Drive.DriveParameters.OrderBy(p => p.Parameter).Select(p => p.Parameter.ToString("X4") + "=" + p.Value).ToArray();
         }
 
-        private static string[] Steps(IProjectData project)
-        {
-            Func<IProjectFlag, string> flag = f => f.EnableFlag + ":" + f.Number + ":" + f.State;
-            return project.SequenceData.Steps.OrderBy(s => s.StepNumber).Select(s => string.Join(",", s.StepNumber,
-                flag(s.PreMove.WaitFlag), flag(s.PreMove.SetFlag), s.Move.MoveType, s.Move.Acceleration, s.Move.Deceleration, s.Move.Speed,
-                s.Move.Position, s.Move.MoveDirection, s.Move.RegistrationSpeed, s.Move.RegistrationPosition, flag(s.PostMove.SetFlag),
-                flag(s.PostMove.WaitFlag), s.PostMove.EnableTimeDelay, s.PostMove.TimeDelay, flag(s.Branching.JumpBranchFlag),
-                s.Branching.NextTrueStepNumber, s.Branching.NextFalseStepNumber, s.Comments)).ToArray();
-        }
-
         [Fact]
-        public void TagWrittenThroughTheEngine_IsReadBack()
+        public void MotorAndSequenceTestCommands_WrittenAsTags_ReachTheIndexer_AndAMomentaryOneDropsOnceRead()
         {
             StartIndexer();
             Assert.True(Connect(NewProject("Tag")));
-            var jogSpeed = _Properties.IndexerTags.Single(t => t.Id == Tags.JogSpeed);
+            Func<Tags, ITag> tag = id => _Properties.IndexerTags.Single(t => t.Id == id);
+            var start = tag(Tags.SequenceStartCmd);
+            var startReads = new ConcurrentQueue<object>();
+            ((INotifyPropertyChanged)start).PropertyChanged += (sender, e) => { if (e.PropertyName == nameof(ITag.ReadValue)) startReads.Enqueue(start.ReadValue); };
+            // A write made while the read loop reads the same tag gives way to the value read
+            // (Engine.ReadWriteAllTags), so the test writes again until the indexer holds it.
+            Func<ITag, object, bool> written = (t, value) =>
+            {
+                if (!value.Equals(t.ReadValue))
+                    t.WriteValue = value;
+                return value.Equals(t.ReadValue);
+            };
 
-            jogSpeed.WriteValue = 12.5;
+            Assert.True(WaitFor(() => written(tag(Tags.JogSpeed), 12.5) & written(tag(Tags.SequenceStartingStep), (short)3)
+                & (startReads.Contains(true) || written(start, true))));
 
-            Assert.True(WaitFor(() => 12.5.Equals(jogSpeed.ReadValue)));
+            Assert.True(WaitFor(() => false.Equals(start.ReadValue) && false.Equals(start.WriteValue)));
         }
 
         [Fact]

@@ -105,7 +105,7 @@ namespace WelvaRel.Tests
                 for (var i = 0; i < 500; i++) collection.ThreadSafeRemove(i);
             })).ToList();
             threads.ForEach(t => t.Start());
-            threads.ForEach(t => t.Join());
+            Assert.All(threads, t => Assert.True(t.Join(10000)));
 
             Assert.Equal(1000, collection.Count);
             Assert.Equal(500, collection.Min());

@@ -13,7 +13,6 @@ using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
 using WelvaRel.ProjectInfo.StepInfo;
 using Xunit;
-using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
 using IndexerEngineInfo = WelvaRel.Info.IndexerCommunication.IEngineInfo;
 using SimulatorDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver.Driver;
 
@@ -35,11 +34,8 @@ namespace WelvaRel.Tests
         public new void Reboot() { Calls.Add("Reboot"); }
     }
 
-    public class IndexerEngineTests : IDisposable
+    public class IndexerEngineTests : ProjectFolderTests
     {
-        private readonly string _Directory = Path.Combine(Path.GetTempPath(), "IndexerEngineTests_" + Guid.NewGuid().ToString("N"));
-        private readonly FileManagementEngineInfo _FileManagement =
-            new CompositionContainer(new AssemblyCatalog(typeof(WelvaRel.Modules.FileManagement.Engine.IEngine).Assembly)).GetExportedValue<FileManagementEngineInfo>();
         private Engine _Engine;
 
         public IndexerEngineTests()
@@ -48,12 +44,11 @@ namespace WelvaRel.Tests
             RecordingSimulatorDriver.Calls.Clear();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             if (_Engine != null && _Engine.ConnectionStatus != ConnectionStatuses.Disconnected)
                 _Engine.Disconnect();
-            if (Directory.Exists(_Directory))
-                Directory.Delete(_Directory, true);
+            base.Dispose();
         }
 
         /// <summary>The engine's assembly and one driver, as the App composes them.</summary>
@@ -66,26 +61,6 @@ namespace WelvaRel.Tests
             _Engine = (Engine)engineInfo;
             _Engine.Initialize();
             return _Engine;
-        }
-
-        private IProjectData NewProject()
-        {
-            var project = _FileManagement.NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
-            Directory.CreateDirectory(_Directory);
-            project.ProjectFile = Path.Combine(_Directory, "Line1.lwx");
-            return project;
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(10);
-            while (!condition())
-            {
-                if (DateTime.UtcNow > deadline)
-                    return false;
-                Thread.Sleep(20);
-            }
-            return true;
         }
 
         private static object ReadValue(Engine engine, Tags id)
@@ -119,16 +94,15 @@ namespace WelvaRel.Tests
         }
 
         [Theory]
-        [InlineData(ControllerTypes.Sigma5, LoadTypes.Rotary, true, false, true)]
-        [InlineData(ControllerTypes.Sigma7, LoadTypes.Linear, true, true, false)]
-        [InlineData(ControllerTypes.Sigma7, LoadTypes.Rotary, false, true, true)]
-        public void ProductCheck_WrongOrUnknownHardware_FailsAndDisconnects(ControllerTypes controller, LoadTypes motion, bool configFound, bool controllerMatch, bool motionMatch)
+        [InlineData(ControllerTypes.Sigma5, true)]
+        [InlineData(ControllerTypes.Sigma7, false)]
+        public void ProductCheck_WrongOrUnknownHardware_FailsAndDisconnects(ControllerTypes controller, bool configFound)
         {
             var engine = ComposeEngine(new TypeCatalog(typeof(RecordingSimulatorDriver)));
             var project = NewProject();
             RecordingSimulatorDriver.Hardware = new HardwareConfiguration(false)
             {
-                Controller = controller, Communication = CommunicationTypes.MechatrolinkIII, CommunicationAgnostic = true, Motion = motion, ConfigFound = configFound
+                Controller = controller, Communication = CommunicationTypes.EtherNetIp, Motion = LoadTypes.Rotary, ConfigFound = configFound
             };
 
             Assert.True(engine.Connect("127.0.0.1", project));
@@ -136,22 +110,24 @@ namespace WelvaRel.Tests
 
             Assert.Equal(ConnectionStatuses.Disconnected, engine.ConnectionStatus);
             Assert.Equal(string.Empty, engine.ConnectedIpAddress);
-            Assert.Equal(controllerMatch, engine.HardwareConfiguration.ControllerMatch);
-            Assert.Equal(motionMatch, engine.HardwareConfiguration.MotionMatch);
-            Assert.True(engine.HardwareConfiguration.CommunicationMatch);
+            Assert.Equal(controller == ControllerTypes.Sigma7, engine.HardwareConfiguration.ControllerMatch);
             Assert.Equal(configFound, engine.HardwareConfiguration.ProductCompatible);
         }
 
         [Fact]
-        public void HardwareConfiguration_CommunicationMustMatchUnlessTheDriveServesAny()
+        public void HardwareConfiguration_MatchesControllerMotionAndCommunicationUnlessTheDriveServesAny()
         {
             var project = NewProject();
-            var hardware = new HardwareConfiguration(false) { Controller = ControllerTypes.Sigma7, Motion = LoadTypes.Rotary, Communication = CommunicationTypes.MechatrolinkIII, ConfigFound = true };
+            var hardware = new HardwareConfiguration(false) { Controller = ControllerTypes.Sigma7, Motion = LoadTypes.Linear, Communication = CommunicationTypes.MechatrolinkIII, CommunicationAgnostic = true };
+            Func<string> check = () => hardware.CheckHardwareConfiguration(project.AxisData.ConfigFlag, project.Drive) + " "
+                + string.Join(",", hardware.ControllerMatch, hardware.CommunicationMatch, hardware.MotionMatch);
 
-            Assert.False(hardware.CheckHardwareConfiguration(project.AxisData.ConfigFlag, project.Drive));
-            Assert.False(hardware.CommunicationMatch);
+            Assert.Equal("False True,True,False", check());
+            hardware.Motion = LoadTypes.Rotary;
+            hardware.CommunicationAgnostic = false;
+            Assert.Equal("False True,False,True", check());
             hardware.Communication = CommunicationTypes.EtherNetIp;
-            Assert.True(hardware.CheckHardwareConfiguration(project.AxisData.ConfigFlag, project.Drive));
+            Assert.Equal("True True,True,True", check());
         }
 
         [Fact]
@@ -269,7 +245,7 @@ namespace WelvaRel.Tests
             }
             var send = new SendFileFunctionality();
             var tableFolder = send.GenerateSequenceTableCsv(project);
-            var commentFile = send.GenerateCommentFile(_FileManagement.ConvertProjectToXml(project), project.ProjectFile);
+            var commentFile = send.GenerateCommentFile(_Files.ConvertProjectToXml(project), project.ProjectFile);
 
             var copy = NewProject();
             var read = new ReadFileFunctionality();
@@ -277,25 +253,7 @@ namespace WelvaRel.Tests
             Assert.True(read.ParseSequenceComments(commentFile, copy));
 
             Assert.Equal(200 * 22 * sizeof(double), new FileInfo(tableFolder + "/SeqTblBinary.bin").Length);
-            Assert.Equal(200, copy.SequenceData.Steps.Count);
-            foreach (var step in project.SequenceData.Steps)
-            {
-                var other = copy.SequenceData.Steps.Single(s => s.StepNumber == step.StepNumber);
-                AssertFlag(step.PreMove.WaitFlag, other.PreMove.WaitFlag);
-                AssertFlag(step.PreMove.SetFlag, other.PreMove.SetFlag);
-                AssertFlag(step.PostMove.SetFlag, other.PostMove.SetFlag);
-                AssertFlag(step.PostMove.WaitFlag, other.PostMove.WaitFlag);
-                AssertFlag(step.Branching.JumpBranchFlag, other.Branching.JumpBranchFlag);
-                Assert.Equal(step.Move.MoveType, other.Move.MoveType);
-                Assert.Equal(step.Move.MoveDirection, other.Move.MoveDirection);
-                Assert.Equal(new[] { step.Move.Acceleration, step.Move.Deceleration, step.Move.Speed, step.Move.Position, step.Move.RegistrationSpeed, step.Move.RegistrationPosition },
-                    new[] { other.Move.Acceleration, other.Move.Deceleration, other.Move.Speed, other.Move.Position, other.Move.RegistrationSpeed, other.Move.RegistrationPosition });
-                Assert.Equal(step.PostMove.EnableTimeDelay, other.PostMove.EnableTimeDelay);
-                Assert.Equal(step.PostMove.EnableTimeDelay ? step.PostMove.TimeDelay : 0, other.PostMove.TimeDelay);
-                Assert.Equal(step.Branching.NextTrueStepNumber, other.Branching.NextTrueStepNumber);
-                Assert.Equal(step.Branching.NextFalseStepNumber, other.Branching.NextFalseStepNumber);
-                Assert.Equal(step.Comments, other.Comments);
-            }
+            Assert.Equal(Steps(project), Steps(copy));
         }
 
         [Fact]
@@ -314,14 +272,6 @@ namespace WelvaRel.Tests
             flag.EnableFlag = enable;
             flag.Number = number;
             flag.State = state;
-        }
-
-        private static void AssertFlag(IProjectFlag expected, IProjectFlag actual)
-        {
-            Assert.Equal(expected.EnableFlag, actual.EnableFlag);
-            if (expected.EnableFlag)
-                Assert.Equal(expected.Number, actual.Number);
-            Assert.Equal(expected.State, actual.State);
         }
     }
 }

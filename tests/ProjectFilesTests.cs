@@ -15,40 +15,15 @@ using Xunit;
 
 namespace WelvaRel.Tests
 {
-    public class ProjectFilesTests : IDisposable
+    [Collection(SharedState)]
+    public class ProjectFilesTests : ProjectFolderTests
     {
-        private readonly string _Directory = Path.Combine(Path.GetTempPath(), "ProjectFilesTests_" + Guid.NewGuid().ToString("N"));
-
-        /// <summary>The file management engine as 006 imports it.</summary>
-        private static IEngineInfo Engine()
-        {
-            var container = new CompositionContainer(new AssemblyCatalog(typeof(WelvaRel.Modules.FileManagement.Engine.IEngine).Assembly));
-            return container.GetExportedValue<IEngineInfo>();
-        }
-
-        private string PathOf(string fileName)
-        {
-            Directory.CreateDirectory(_Directory);
-            return Path.Combine(_Directory, fileName);
-        }
-
-        public void Dispose()
-        {
-            if (Directory.Exists(_Directory))
-                Directory.Delete(_Directory, true);
-        }
-
-        private static IProjectData NewRotaryProject(IEngineInfo engine)
-        {
-            return engine.NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
-        }
-
         [Theory]
         [InlineData(LoadTypes.Rotary)]
         [InlineData(LoadTypes.Linear)]
         public void NewProject_HasStepsFlagsDriveParametersAndUnitDefaults(LoadTypes motionType)
         {
-            var project = Engine().NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, motionType, VoltageTypes.Volt400);
+            var project = _Files.NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, motionType, VoltageTypes.Volt400);
 
             Assert.Equal(Enumerable.Range(1, 200), project.SequenceData.Steps.Select(s => s.StepNumber));
             Assert.Equal(Enumerable.Range(1, 90), project.FlagReference.Select(f => f.Number));
@@ -79,15 +54,14 @@ namespace WelvaRel.Tests
         [Fact]
         public void SaveThenOpen_GivesTheSameProjectFromVersion2Xml()
         {
-            var engine = Engine();
-            var project = NewRotaryProject(engine);
+            var project = NewProject();
             project.ProjectFile = PathOf(Path.Combine("sub", "cell.lwx"));
             project.SequenceData.Steps[4].Move.Position = 12.5;
             project.SequenceData.Steps[4].PreMove.WaitFlag.State = FlagStates.Negated;
             project.FlagReference[2].Description = "clamp";
             project.Drive.DriveParameters.First().Value = 77;
 
-            engine.SaveActiveProject(project);
+            _Files.SaveActiveProject(project);
 
             var text = File.ReadAllText(project.ProjectFile);
             Assert.Contains("<FileVersion>2</FileVersion>", text);
@@ -95,10 +69,10 @@ namespace WelvaRel.Tests
                 Assert.IsType<ProjectData>(new XmlSerializer(typeof(ProjectData)).Deserialize(reader));
 
             int version;
-            var opened = engine.OpenProject(project.ProjectFile, out version);
+            var opened = _Files.OpenProject(project.ProjectFile, out version);
             Assert.Equal(2, version);
             Assert.Equal(project.ProjectFile, opened.ProjectFile);
-            Assert.Equal(engine.ConvertProjectToXml(project), engine.ConvertProjectToXml(opened));
+            Assert.Equal(_Files.ConvertProjectToXml(project), _Files.ConvertProjectToXml(opened));
             Assert.Equal(FlagStates.Negated, opened.SequenceData.Steps[4].PreMove.WaitFlag.State);
         }
 
@@ -114,7 +88,7 @@ namespace WelvaRel.Tests
             Assert.DoesNotContain("FileVersion", File.ReadAllText(oldProject.ProjectFile));
 
             int version;
-            var opened = Engine().OpenProject(oldProject.ProjectFile, out version);
+            var opened = _Files.OpenProject(oldProject.ProjectFile, out version);
 
             Assert.Equal(1, version);
             Assert.Equal(2, opened.FileVersion);
@@ -127,21 +101,19 @@ namespace WelvaRel.Tests
         [Fact]
         public void OpenNewerFileVersion_IsRefused()
         {
-            var engine = Engine();
-            var xml = engine.ConvertProjectToXml(NewRotaryProject(engine)).Replace("<FileVersion>2</FileVersion>", "<FileVersion>3</FileVersion>");
+            var xml = _Files.ConvertProjectToXml(NewProject()).Replace("<FileVersion>2</FileVersion>", "<FileVersion>3</FileVersion>");
             File.WriteAllText(PathOf("newer.lwx"), xml);
 
             int version;
-            var error = Assert.Throws<InvalidFileVersionException>(() => engine.OpenProject(PathOf("newer.lwx"), out version));
+            var error = Assert.Throws<InvalidFileVersionException>(() => _Files.OpenProject(PathOf("newer.lwx"), out version));
             Assert.Equal(3, error.Version);
-            Assert.Equal(3, Assert.Throws<InvalidFileVersionException>(() => engine.ConvertXmlToProject(xml)).Version);
+            Assert.Equal(3, Assert.Throws<InvalidFileVersionException>(() => _Files.ConvertXmlToProject(xml)).Version);
         }
 
         [Fact]
         public void PasteStepCopiesAStep_ClearStepEmptiesIt()
         {
-            var engine = Engine();
-            var project = NewRotaryProject(engine);
+            var project = NewProject();
             var source = project.SequenceData.Steps[0];
             source.Move.MoveType = MoveTypes.Incremental;
             source.Move.Position = 90;
@@ -152,51 +124,35 @@ namespace WelvaRel.Tests
             source.PreMove.SetFlag.State = FlagStates.High;
             source.PostMove.EnableTimeDelay = true;
             source.PostMove.TimeDelay = 250;
+            source.Branching.JumpBranchFlag.EnableFlag = true;
             source.Branching.JumpBranchFlag.Number = 12;
             source.Branching.NextTrueStepNumber = 5;
             source.Branching.NextFalseStepNumber = 6;
             source.Comments = "index";
 
-            engine.PasteStep(project, source, 3);
+            _Files.PasteStep(project, source, 3);
 
             var target = project.SequenceData.Steps.Single(s => s.StepNumber == 3);
-            Assert.Equal(MoveTypes.Incremental, target.Move.MoveType);
-            Assert.Equal(90, target.Move.Position);
-            Assert.Equal(10, target.Move.Speed);
-            Assert.Equal(MoveDirections.ClockwisePosition, target.Move.MoveDirection);
-            Assert.Equal(7, target.PreMove.SetFlag.Number);
-            Assert.Equal(FlagStates.High, target.PreMove.SetFlag.State);
-            Assert.Equal(250, target.PostMove.TimeDelay);
-            Assert.Equal(12, target.Branching.JumpBranchFlag.Number);
-            Assert.Equal(5, target.Branching.NextTrueStepNumber);
-            Assert.Equal(6, target.Branching.NextFalseStepNumber);
-            Assert.Equal("index", target.Comments);
+            Assert.Equal(StepFields(source), StepFields(target));
             Assert.NotSame(source.Move, target.Move);
 
-            engine.ClearStep(project, target);
+            _Files.ClearStep(project, target);
 
-            var blank = new StepData(3);
-            Assert.Equal(blank.Move.MoveType, target.Move.MoveType);
-            Assert.Equal(0, target.Move.Position);
-            Assert.Equal(blank.PreMove.SetFlag.Number, target.PreMove.SetFlag.Number);
-            Assert.False(target.PostMove.EnableTimeDelay);
-            Assert.Equal(0, target.Branching.NextTrueStepNumber);
-            Assert.Equal(string.Empty, target.Comments);
+            Assert.Equal(StepFields(new StepData(3)), StepFields(target));
             Assert.Equal(90, source.Move.Position);
         }
 
         [Fact]
         public void ProjectToXmlAndBack_GivesTheSameProject()
         {
-            var engine = Engine();
-            var project = engine.NewProject(ControllerTypes.Sigma5, CommunicationTypes.MechatrolinkIII, LoadTypes.Linear, VoltageTypes.Low_Voltage);
+            var project = _Files.NewProject(ControllerTypes.Sigma5, CommunicationTypes.MechatrolinkIII, LoadTypes.Linear, VoltageTypes.Low_Voltage);
             project.AxisData.EthernetSettings.PortA.IPAddress = "127.0.0.1";
             project.AxisData.Options.TuningSettings.LoadLevel = LoadLevels.Heavy;
 
-            var xml = engine.ConvertProjectToXml(project);
-            var copy = engine.ConvertXmlToProject(xml);
+            var xml = _Files.ConvertProjectToXml(project);
+            var copy = _Files.ConvertXmlToProject(xml);
 
-            Assert.Equal(xml, engine.ConvertProjectToXml(copy));
+            Assert.Equal(xml, _Files.ConvertProjectToXml(copy));
             Assert.Equal(ControllerTypes.Sigma5, copy.AxisData.ConfigFlag.ControllerType);
             Assert.Equal(LoadLevels.Heavy, copy.AxisData.Options.TuningSettings.LoadLevel);
             Assert.Equal(project.Drive.DriveParameters.Count, copy.Drive.DriveParameters.Count);
@@ -218,7 +174,7 @@ namespace WelvaRel.Tests
                 "UserPrm,100,x5",
             });
 
-            var parameters = Engine().ReadSigmaWinPlusFile(file).ToList();
+            var parameters = _Files.ReadSigmaWinPlusFile(file).ToList();
 
             Assert.Equal<uint>(new uint[] { 0x207, 0x124, 0x20E }, parameters.Select(p => p.Parameter));
             Assert.Equal<int>(new[] { 16, 65535, 65536 }, parameters.Select(p => p.Value));
@@ -230,12 +186,11 @@ namespace WelvaRel.Tests
         {
             var file = PathOf("drive.mmpx");
             File.WriteAllLines(file, new[] { "SERVO-TYPE,SGD7S-2R8A00A", "ServoControlType,2048" });
-            var engine = Engine();
 
-            Assert.True(engine.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));
-            Assert.False(engine.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Linear, VoltageTypes.Low_Voltage)));
-            Assert.False(engine.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Volt400)));
-            Assert.False(engine.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma5, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));
+            Assert.True(_Files.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));
+            Assert.False(_Files.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Linear, VoltageTypes.Low_Voltage)));
+            Assert.False(_Files.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Volt400)));
+            Assert.False(_Files.CheckFileProjectCompatibility(file, new ConfigFlag(ControllerTypes.Sigma5, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));
         }
 
         [Fact]

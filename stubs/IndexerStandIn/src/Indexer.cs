@@ -1,8 +1,8 @@
 // STAND-IN, not the product and not the controller maker's firmware: a small indexer controller
 // on the loopback interface that answers the HTTP requests of Ixbeza.IEC61131.RMI.HttpUtil and
 // the Ethernet driver and the RMI requests of Ixbeza.IEC61131.RMI.Modules. Everything it answers
-// is what it was started with (address, ports, model string, axis configuration) or what was
-// written, uploaded, set or raised since; nothing else.
+// is what it was started with (address, ports, model string, axis configuration), its own build
+// version (getVersion) or what was written, uploaded, set or raised since; nothing else.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace IndexerStandIn
     }
 
     /// <summary>
-    /// Motion state of one axis as the status requests report it; it changes only when a test sets it.
+    /// Motion state of one axis as the status requests report it; it changes only when set in-process.
     /// </summary>
     public class AxisState
     {
@@ -333,12 +333,12 @@ namespace IndexerStandIn
                         return new XElement("getAxisStatusReply", new XElement("axisStatus", new XElement("enabled", XmlConvert.ToString(GetAxis(field("axis")).Enabled))));
                     case "AxisGroup.getGroupStatus":
                         return new XElement("getGroupStatusReply", new XElement("status",
-                            new XElement("active", XmlConvert.ToString(GetAxis(field("groupName")).Enabled)), new XElement("singleStep", "false")));
+                            new XElement("active", XmlConvert.ToString(GetAxis(field("groupName")).Enabled))));
                     case "AxisGroup.getFeedbackData":
                         var state = GetAxis(field("axisGroup"));
-                        return new XElement("getFeedbackDataReply", new XElement("data", new XElement("frame", "BASE"),
+                        return new XElement("getFeedbackDataReply", new XElement("data",
                             new XElement("axis", new XElement("index", 0), new XElement("pos", state.Position), new XElement("vel", state.Velocity),
-                                new XElement("accel", 0), new XElement("trq", state.Torque))));
+                                new XElement("trq", state.Torque))));
                     case "AxisGroup.getCommandState":
                     case "AxisGroup.getFeedbackState":
                         state = GetAxis(field("groupName"));
@@ -392,7 +392,7 @@ namespace IndexerStandIn
         /// <summary>
         /// The controller program's answer to the sequence table request: it reads the uploaded
         /// SeqTbl.csv and sets the done flag when every line holds a step number from 1 to 200
-        /// followed by numbers (or empty fields), else the error flag.
+        /// followed by numbers (or empty fields), else the error flag; then it clears the request.
         /// </summary>
         private void LoadSequenceTable()
         {
@@ -415,6 +415,7 @@ namespace IndexerStandIn
             }
             SetVariable(valid ? ReadSeqTableDone : ReadSeqTableError, true);
             SetVariable(ReadSeqTableBusy, false);
+            SetVariable(ReadSeqTable, false);
         }
 
         /// <summary>

@@ -1,0 +1,106 @@
+using System;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using IndexerStandIn;
+using WelvaRel.ProjectInfo;
+using WelvaRel.ProjectInfo.AxisInfo;
+using WelvaRel.ProjectInfo.StepInfo;
+using FileManagementEngineInfo = WelvaRel.Info.FileManagement.IEngineInfo;
+
+namespace WelvaRel.Tests
+{
+    /// <summary>
+    /// What the project and indexer tests share: a folder of their own for project files, removed
+    /// after each test, the file management engine as 006 imports it, and bounded waits.
+    /// </summary>
+    public abstract class ProjectFolderTests : IDisposable
+    {
+        /// <summary>
+        /// The test classes that use the stand-in's ports (80, 4040) or the user settings that
+        /// 001's Project writes (recent projects): they never run in parallel.
+        /// </summary>
+        public const string SharedState = "Stand-in indexer and user settings";
+
+        protected readonly string _Directory = Path.Combine(Path.GetTempPath(), "WelvaRelTests_" + Guid.NewGuid().ToString("N"));
+        protected readonly FileManagementEngineInfo _Files =
+            new CompositionContainer(new AssemblyCatalog(typeof(WelvaRel.Modules.FileManagement.Engine.IEngine).Assembly)).GetExportedValue<FileManagementEngineInfo>();
+
+        protected string PathOf(string fileName)
+        {
+            Directory.CreateDirectory(_Directory);
+            return Path.Combine(_Directory, fileName);
+        }
+
+        /// <summary>A new Sigma 7 EtherNet/IP rotary project whose file is in the test's folder.</summary>
+        protected IProjectData NewProject(string name = "Project")
+        {
+            var project = _Files.NewProject(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage);
+            project.ProjectFile = PathOf(name + ".lwx");
+            return project;
+        }
+
+        public virtual void Dispose()
+        {
+            if (Directory.Exists(_Directory))
+                Directory.Delete(_Directory, true);
+        }
+
+        protected static bool WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                    return false;
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A step's fields as one line; flag numbers and the time delay count only where enabled,
+        /// as the sequence table keeps them.
+        /// </summary>
+        protected static string StepFields(IStepData s)
+        {
+            Func<IProjectFlag, string> flag = f => f.EnableFlag + ":" + (f.EnableFlag ? f.Number : 0) + ":" + f.State;
+            return string.Join(",", flag(s.PreMove.WaitFlag), flag(s.PreMove.SetFlag), s.Move.MoveType, s.Move.Acceleration, s.Move.Deceleration,
+                s.Move.Speed, s.Move.Position, s.Move.MoveDirection, s.Move.RegistrationSpeed, s.Move.RegistrationPosition, flag(s.PostMove.SetFlag),
+                flag(s.PostMove.WaitFlag), s.PostMove.EnableTimeDelay, s.PostMove.EnableTimeDelay ? s.PostMove.TimeDelay : 0,
+                flag(s.Branching.JumpBranchFlag), s.Branching.NextTrueStepNumber, s.Branching.NextFalseStepNumber, s.Comments);
+        }
+
+        protected static string[] Steps(IProjectData project)
+        {
+            return project.SequenceData.Steps.OrderBy(s => s.StepNumber).Select(s => s.StepNumber + ":" + StepFields(s)).ToArray();
+        }
+    }
+
+    /// <summary>
+    /// The tests against the stand-in indexer on 127.0.0.1, which each test starts with the
+    /// identity it needs.
+    /// </summary>
+    public abstract class StandInIndexerTests : ProjectFolderTests
+    {
+        protected const string Address = "127.0.0.1";
+        protected const string EtherNetIpModel = "SGD7S-2R8AR0A";
+
+        protected readonly Indexer _Indexer = new Indexer();
+
+        protected void StartIndexer(string model = EtherNetIpModel)
+        {
+            _Indexer.Start(Address, 80, 4040, model, new AxisConfiguration
+            {
+                AmpModel = model, RatedPower = 200, Voltage = 200, EncoderResolution = 16777216, MotorType = "rotary"
+            });
+        }
+
+        public override void Dispose()
+        {
+            _Indexer.Stop();
+            base.Dispose();
+        }
+    }
+}
