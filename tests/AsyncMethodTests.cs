@@ -30,7 +30,7 @@ namespace WelvaRel.Tests
     /// Each user operation as the program runs it: the async methods composed by MEF as the App
     /// composes them, enqueued as the view models enqueue them, run on ThreadManager's thread.
     /// </summary>
-    [Collection(SharedState)]
+    [Collection("Stand-in indexer ports and user settings")]
     public class AsyncMethodTests : StandInIndexerTests
     {
         private RenvarelMefService _Mef;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
@@ -21,7 +20,7 @@ namespace WelvaRel.Tests
     /// The indexer engine with the Ethernet driver, composed as the program composes them, against
     /// the stand-in indexer on 127.0.0.1 (ports 80 and 4040).
     /// </summary>
-    [Collection(SharedState)]
+    [Collection("Stand-in indexer ports and user settings")]
     public class EthernetDriverTests : StandInIndexerTests
     {
         private readonly CompositionContainer _Container;

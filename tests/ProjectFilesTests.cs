@@ -5,7 +5,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using WelvaRel.Core.ProjectInfo;
 using WelvaRel.FileManagement;
-using WelvaRel.Info.FileManagement;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1;
 using WelvaRel.ProjectInfo;
@@ -15,7 +14,7 @@ using Xunit;
 
 namespace WelvaRel.Tests
 {
-    [Collection(SharedState)]
+    [Collection("Stand-in indexer ports and user settings")]
     public class ProjectFilesTests : ProjectFolderTests
     {
         [Theory]

@@ -17,12 +17,6 @@ namespace WelvaRel.Tests
     /// </summary>
     public abstract class ProjectFolderTests : IDisposable
     {
-        /// <summary>
-        /// The test classes that use the stand-in's ports (80, 4040) or the user settings that
-        /// 001's Project writes (recent projects): they never run in parallel.
-        /// </summary>
-        public const string SharedState = "Stand-in indexer and user settings";
-
         protected readonly string _Directory = Path.Combine(Path.GetTempPath(), "WelvaRelTests_" + Guid.NewGuid().ToString("N"));
         protected readonly FileManagementEngineInfo _Files =
             new CompositionContainer(new AssemblyCatalog(typeof(WelvaRel.Modules.FileManagement.Engine.IEngine).Assembly)).GetExportedValue<FileManagementEngineInfo>();

@@ -133,14 +133,14 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
                     tag.ReadValue = rand.Next(0,2)==0;
                     return true;
                 case TagTypes.Int16:
-                    // Next() never returns a negative value, so Integer tags only see values from
-                    // 0 to int.MaxValue - 1.
-                    tag.ReadValue = rand.Next();
+                    // Boxed as Int16, as the Ethernet driver reads it; only values from 0 to
+                    // short.MaxValue - 1 appear.
+                    tag.ReadValue = (Int16)rand.Next(Int16.MaxValue);
                     return true;
                 case TagTypes.UInt64:
-                    // Unsigned32 tags get the same non-negative int range as Integer tags, so the
-                    // upper half of the unsigned range never appears.
-                    tag.ReadValue = rand.Next();
+                    // Boxed as UInt64, as the Ethernet driver reads it; only the non-negative int
+                    // range appears.
+                    tag.ReadValue = (UInt64)rand.Next();
                     return true;
                 case TagTypes.Double:
                     // NextDouble gives values from 0.0 up to but not including 1.0, which lets
