@@ -279,6 +279,8 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
                 SequenceStartingStepTag.WriteValue = Project.ActiveProject.TestSettings.StartingStepNumber;
             }
 
+            // The download button reads the engine state again each time the sub page is shown.
+            FirePropertyChanged("DownloadButttonEnabled");
             return base.Initialize();
         }
 
