@@ -53,9 +53,9 @@ namespace WelvaRel.Tests
             NLog.LogManager.Flush();
 
             var deadline = DateTime.Now.AddSeconds(10);
-            while (!EventLog.MemoryLog.Any(i => i.Message == "disk C is full") && DateTime.Now < deadline) Thread.Sleep(50);
+            while (!EventLog.MemoryLog.ToArray().Any(i => i.Message == "disk C is full") && DateTime.Now < deadline) Thread.Sleep(50);
 
-            Assert.Contains(EventLog.MemoryLog, i => i.Message == "disk C is full" && i.Severity == NLog.LogLevel.Warn);
+            Assert.Contains(EventLog.MemoryLog.ToArray(), i => i.Message == "disk C is full" && i.Severity == NLog.LogLevel.Warn);
             Assert.Contains("disk C is full", File.ReadAllText(Path.Combine(dir, "TraceLog.txt")));
         }
 

@@ -250,6 +250,7 @@ namespace WelvaRel.Tests
             var copy = NewProject();
             var read = new ReadFileFunctionality();
             Assert.True(read.ParseSequenceTable(tableFolder + "/SeqTbl.csv", copy));
+            Assert.True(read.ParseSequenceTable(tableFolder + "/SeqTbl.csv", NewProject().SequenceData));
             Assert.True(read.ParseSequenceComments(commentFile, copy));
 
             Assert.Equal(200 * 22 * sizeof(double), new FileInfo(tableFolder + "/SeqTblBinary.bin").Length);

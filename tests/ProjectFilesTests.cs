@@ -82,6 +82,7 @@ namespace WelvaRel.Tests
             oldProject.ProjectFile = PathOf("old.lwp");
             oldProject.LastConnectedIpAddress = "127.0.0.1";
             oldProject.SequenceData.Steps.Add(new StepData(1) { Comments = "first" });
+            oldProject.AxisData.Options.SerialResolution = SerialResolutionTypes.TWELVEBIT;
             using (var writer = new StreamWriter(oldProject.ProjectFile))
                 new XmlSerializer(typeof(ProjectDataV1)).Serialize(writer, oldProject);
             Assert.DoesNotContain("FileVersion", File.ReadAllText(oldProject.ProjectFile));
@@ -95,6 +96,7 @@ namespace WelvaRel.Tests
             Assert.Equal("127.0.0.1", opened.LastConnectedIpAddress);
             Assert.Equal("first", opened.SequenceData.Steps.Single().Comments);
             Assert.Equal(ControllerTypes.Indexer, opened.AxisData.ConfigFlag.ControllerType);
+            Assert.Equal(SerialResolutionTypes.TWELVEBIT, opened.AxisData.Options.EncoderSettings.SerialResolution);
         }
 
         [Fact]

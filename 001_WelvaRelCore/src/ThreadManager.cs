@@ -62,15 +62,21 @@ namespace WelvaRel.Core
         /// </summary>
         protected virtual void ExecutionLoop()
         {
-            while (ActionQueue.Count > 0)
+            while (true)
             {
+                // The empty check and the clearing share Enqueue's lock, so an item queued while
+                // this thread finishes is either run here or finds no thread and starts one.
+                lock (LockObject)
+                {
+                    if (ActionQueue.Count == 0)
+                    {
+                        ExecutionThread = null;
+                        return;
+                    }
+                }
                 var nextItem = ActionQueue.Dequeue();
                 nextItem.Item1.Invoke(nextItem.Item2, nextItem.Item3);
             }
-
-            // Cleared outside LockObject, so Enqueue can still see the finishing thread as
-            // running.
-            ExecutionThread = null;
         }
     }
 }

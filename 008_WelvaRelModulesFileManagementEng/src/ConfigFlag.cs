@@ -58,7 +58,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo
         #endregion
 
         /// <summary>
-        /// Defaults are Q controller, Network communication, Rotary load and Low_Voltage.
+        /// Defaults are Indexer controller, Network communication, Rotary load and Low_Voltage.
         /// AxisData's upgrade constructor passes the same values.
         /// </summary>
         public ConfigFlag() : this(ControllerTypes.Indexer, CommunicationTypes.Network, LoadTypes.Rotary, VoltageTypes.Low_Voltage) { }

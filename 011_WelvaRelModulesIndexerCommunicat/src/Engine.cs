@@ -1693,7 +1693,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 IDriveParameter DriveParameter368 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 368);
                 if (DriveParameter368 != null)
                 {
-                    // Zero is read as tuningless off, rigidity Level0 and load Level1. Otherwise
+                    // Zero is read as tuningless off, rigidity Level_0 and load Medium. Otherwise
                     // the four hex digits are load level, rigidity level, an unread digit and the
                     // tuningless flag. For example, 0x1401 gives load 1, rigidity 4 and tuningless
                     // on.

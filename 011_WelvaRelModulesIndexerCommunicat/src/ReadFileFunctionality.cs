@@ -178,7 +178,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 				// Phase B Inverted...
 				node = axisFile.SelectSingleNode("//axisInfo/axisList/externalAxis/lioExtEncoder/invertPhaseB");
 				bool bVar;
-				// true maps to CounterClockwise and false to Clockwise. Text that is not a bool
+				// true maps to Reverse and false to Normal. Text that is not a bool
 				// leaves the direction unchanged.
 				if(node != null && bool.TryParse(node.InnerText, out bVar))
 				{
@@ -665,6 +665,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 						}
 						else continue;
 					}
+					return true;
 				}
 				catch(Exception ex)
 				{

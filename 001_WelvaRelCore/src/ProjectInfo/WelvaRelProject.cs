@@ -78,8 +78,8 @@ namespace WelvaRel.Core.ProjectInfo
         }
 
         /// <summary>
-        /// Voltage 100 and 200 map to Low and 400 to High; any other value leaves the voltage type
-        /// as it was.
+        /// Voltage 100 and 200 map to Low_Voltage and 400 to Volt400; any other value leaves the
+        /// voltage type as it was.
         /// </summary>
         public void ModifyActiveProject(HardwareConfiguration config)
         {

@@ -273,6 +273,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
         {
             Limits = new LimitData(oldOptionData.Limits);
             EncoderSettings = new EncoderSettingData(oldOptionData.EncoderSettings);
+            EncoderSettings.SerialResolution = oldOptionData.SerialResolution;
             TuningSettings = oldOptionData.TuningSettings;
             SCurveSettings = oldOptionData.SCurveSettings;
             RegenResistance = oldOptionData.RegenResistance;
