@@ -20,16 +20,16 @@ namespace Ixbeza.IEC61131.RMI.Modules {
 			connection_.AddEventHandler(typeof(SegmentEvent), new Connection.EventOccurred(AxisGroupEventOccurred));
 			connection_.AddEventHandler(typeof(AxisGroupDataEvent), new Connection.EventOccurred(AxisGroupEventOccurred));
 			segmentPublisher_.SubscriptionListNotEmpty += delegate(object sender, CompositePublisher<SegmentEvent,string>.CompositePublisherEvent evt) {
-				SendSubscription(new CommTypes.SubscribeSegmentEvent { axisGroup = evt.key, subscription = $"se{evt.key}Subscription" });
+				SendGroupCommand(new CommTypes.SubscribeSegmentEvent { axisGroup = evt.key, subscription = $"se{evt.key}Subscription" });
 			};
 			segmentPublisher_.SubscriptionListEmpty += delegate(object sender, CompositePublisher<SegmentEvent,string>.CompositePublisherEvent evt) {
-				SendSubscription(new CommTypes.UnsubscribeSegmentEvent { axisGroup = evt.key, subscription = $"se{evt.key}Subscription" });
+				SendGroupCommand(new CommTypes.UnsubscribeSegmentEvent { axisGroup = evt.key, subscription = $"se{evt.key}Subscription" });
 			};
 			dataPublisher_.SubscriptionListNotEmpty += delegate(object sender, CompositePublisher<AxisGroupDataEvent,string>.CompositePublisherEvent evt) {
-				SendSubscription(new CommTypes.SubscribeAxisGroupDataEvent { axisGroup = evt.key, subscription = $"gd{evt.key}Subscription" });
+				SendGroupCommand(new CommTypes.SubscribeAxisGroupDataEvent { axisGroup = evt.key, subscription = $"gd{evt.key}Subscription" });
 			};
 			dataPublisher_.SubscriptionListEmpty += delegate(object sender, CompositePublisher<AxisGroupDataEvent,string>.CompositePublisherEvent evt) {
-				SendSubscription(new CommTypes.UnsubscribeAxisGroupDataEvent { axisGroup = evt.key, subscription = $"gd{evt.key}Subscription" });
+				SendGroupCommand(new CommTypes.UnsubscribeAxisGroupDataEvent { axisGroup = evt.key, subscription = $"gd{evt.key}Subscription" });
 			};
 		}
 
@@ -58,12 +58,6 @@ namespace Ixbeza.IEC61131.RMI.Modules {
 				AxisGroupDataEvent eDataEvent = (AxisGroupDataEvent)evt.evt;
 				dataPublisher_.Publish(eDataEvent, eDataEvent.groupName);
 			}
-		}
-
-		protected void SendSubscription(object request) {
-			object response = connection_.Send("AxisGroup", request, typeof(AckReply));
-			if(response is MessageError)
-				throw new Exception(((MessageError)response).returned);
 		}
 
 		public virtual void GetAxesInGroup(string groupName, out string[] axisName) {
@@ -230,7 +224,7 @@ namespace Ixbeza.IEC61131.RMI.Modules {
 		}
 
 		/// <summary>
-		/// Commands that only get an acknowledgement back.
+		/// Commands and event subscriptions that only get an acknowledgement back.
 		/// </summary>
 		protected void SendGroupCommand(object request) {
 			object response = connection_.Send("AxisGroup", request, typeof(AckReply));
