@@ -14,14 +14,14 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 {
 	public class ReadFileFunctionality : NotifyPropertyChanged
 	{
-		public string CreateReadFilesFolder(string fullPath)
+		public string CreateReadFilesFolder(string fullPath, string folderName = "ReadFiles")
 		{
 			// fullPath must contain ".lwx". Everything from its first occurrence on is cut, so
 			// "C:\Proj\Line1.lwx" becomes "C:\Proj\Line1/ReadFiles/". Without ".lwx", IndexOf
 			// returns -1 and Remove throws. A null or empty path falls back to the shared Untitled
 			// folder.
 			var outputFilePath = !string.IsNullOrEmpty(fullPath) ? fullPath.Remove(fullPath.IndexOf(".lwx", StringComparison.Ordinal)) : "C:\\Users\\Public\\Documents\\WelvaRel\\Untitled";
-			outputFilePath += "/ReadFiles/";
+			outputFilePath += "/" + folderName + "/";
 			// CreateDirectory also builds any missing parent folders.
 			if(!Directory.Exists(outputFilePath))
 				Directory.CreateDirectory(outputFilePath);

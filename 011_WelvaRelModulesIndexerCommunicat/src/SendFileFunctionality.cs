@@ -1,5 +1,3 @@
-using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -18,9 +16,9 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 	public class SendFileFunctionality : NotifyPropertyChanged
 	{
 		/// <summary>
-		/// The flag, move and direction codes of the sequence table.
+		/// The flag, move and direction codes of the sequence table and the files folder rule.
 		/// </summary>
-		private readonly ReadFileFunctionality codes = new ReadFileFunctionality();
+		private readonly ReadFileFunctionality readFileFunctionality = new ReadFileFunctionality();
 
 		/// <summary>
 		/// Writes axis.xml: the load type and machine cycle, the S-curve filter and the external
@@ -123,12 +121,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 				FlagState(step.PreMove.WaitFlag),
 				FlagNumber(step.PreMove.SetFlag),
 				FlagState(step.PreMove.SetFlag),
-				double.Parse(codes.ConvertMoveTypeToIntString(step.Move.MoveType)),
+				double.Parse(readFileFunctionality.ConvertMoveTypeToIntString(step.Move.MoveType)),
 				step.Move.Acceleration,
 				step.Move.Deceleration,
 				step.Move.Speed,
 				step.Move.Position,
-				double.Parse(codes.ConvertMoveDirectionToIntString(step.Move.MoveDirection)),
+				double.Parse(readFileFunctionality.ConvertMoveDirectionToIntString(step.Move.MoveDirection)),
 				step.Move.RegistrationSpeed,
 				step.Move.RegistrationPosition,
 				FlagNumber(step.PostMove.SetFlag),
@@ -178,17 +176,11 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 		}
 
 		/// <summary>
-		/// Same folder rule as <see cref="ReadFileFunctionality.CreateReadFilesFolder"/>, with SendFiles
-		/// in place of ReadFiles.
+		/// The ReadFiles folder rule, with SendFiles in place of ReadFiles.
 		/// </summary>
 		private string CreateSendFilesFolder(string fullPath)
 		{
-			var outputFilePath = !string.IsNullOrEmpty(fullPath) ? fullPath.Remove(fullPath.IndexOf(".lwx", StringComparison.Ordinal)) : "C:\\Users\\Public\\Documents\\WelvaRel\\Untitled";
-			outputFilePath += "/SendFiles/";
-			if(!Directory.Exists(outputFilePath))
-				Directory.CreateDirectory(outputFilePath);
-
-			return outputFilePath;
+			return readFileFunctionality.CreateReadFilesFolder(fullPath, "SendFiles");
 		}
 
 		private string Save(string projectFile, string fileName, XElement root)
@@ -210,7 +202,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 		private double FlagState(IProjectFlag flag)
 		{
-			return double.Parse(codes.ConvertFlagStateToIntString(flag.State));
+			return double.Parse(readFileFunctionality.ConvertFlagStateToIntString(flag.State));
 		}
 	}
 }
