@@ -15,6 +15,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
+using Ixbeza.IEC61131.RMI.Util;
 
 namespace IndexerStandIn
 {
@@ -58,6 +59,15 @@ namespace IndexerStandIn
         public const string ReadSeqTableDone = "@GV.IW_ReadSeqTableDone";
         public const string ReadSeqTableError = "@GV.IW_ReadSeqTableError";
         public const string SequenceTablePath = "/flash/user/data/SeqTbl.csv";
+
+        /// <summary>
+        /// The controller's variable type names (as in readBool, writeSINT16, ...) by value type.
+        /// </summary>
+        private static readonly Dictionary<Type, string> VariableTypes = new Dictionary<Type, string>
+        {
+            { typeof(bool), "Bool" }, { typeof(short), "SINT16" }, { typeof(ushort), "UINT16" }, { typeof(ulong), "UINT32" },
+            { typeof(long), "SINT32" }, { typeof(float), "Float" }, { typeof(double), "Double" }, { typeof(string), "String" },
+        };
 
         private readonly object _Lock = new object();
         private readonly Dictionary<string, KeyValuePair<string, string>> _Variables = new Dictionary<string, KeyValuePair<string, string>>();
@@ -139,13 +149,8 @@ namespace IndexerStandIn
         /// </summary>
         public void SetVariable(string name, object value)
         {
-            var types = new Dictionary<Type, string>
-            {
-                { typeof(bool), "Bool" }, { typeof(short), "SINT16" }, { typeof(ushort), "UINT16" }, { typeof(ulong), "UINT32" },
-                { typeof(long), "SINT32" }, { typeof(float), "Float" }, { typeof(double), "Double" }, { typeof(string), "String" },
-            };
             var text = value is bool ? XmlConvert.ToString((bool)value) : value is double ? XmlConvert.ToString((double)value) : Convert.ToString(value, CultureInfo.InvariantCulture);
-            lock (_Lock) _Variables[name] = new KeyValuePair<string, string>(types[value.GetType()], text);
+            lock (_Lock) _Variables[name] = new KeyValuePair<string, string>(VariableTypes[value.GetType()], text);
         }
 
         private TcpListener StartListener(IPAddress address, int port, Action<TcpClient> serve)
@@ -173,8 +178,8 @@ namespace IndexerStandIn
         #region RMI
 
         /// <summary>
-        /// One RMI connection: frames are a 4-byte big-endian length and UTF-8 XML, requests
-        /// &lt;call module id&gt;, answers &lt;reply id&gt;, pushed events &lt;event&gt;.
+        /// One RMI connection, framed as Connection frames it: requests &lt;call module id&gt;,
+        /// answers &lt;reply id&gt;, pushed events &lt;event&gt;.
         /// </summary>
         private class RmiClient
         {
@@ -196,7 +201,7 @@ namespace IndexerStandIn
                 try
                 {
                     string frame;
-                    while ((frame = ReadFrame()) != null)
+                    while ((frame = Connection.ReadFrame(_Stream)) != null)
                     {
                         var call = XElement.Parse(frame);
                         var request = call.Elements().First();
@@ -227,38 +232,7 @@ namespace IndexerStandIn
 
             public void Write(XElement message)
             {
-                var body = Encoding.UTF8.GetBytes(message.ToString(SaveOptions.DisableFormatting));
-                var frame = new byte[body.Length + 4];
-                frame[0] = (byte)(body.Length >> 24);
-                frame[1] = (byte)(body.Length >> 16);
-                frame[2] = (byte)(body.Length >> 8);
-                frame[3] = (byte)body.Length;
-                Buffer.BlockCopy(body, 0, frame, 4, body.Length);
-                lock (this) _Stream.Write(frame, 0, frame.Length);
-            }
-
-            private string ReadFrame()
-            {
-                var header = ReadExactly(4);
-                if (header == null)
-                {
-                    return null;
-                }
-                var body = ReadExactly((header[0] << 24) | (header[1] << 16) | (header[2] << 8) | header[3]);
-                return body == null ? null : Encoding.UTF8.GetString(body);
-            }
-
-            private byte[] ReadExactly(int count)
-            {
-                var buffer = new byte[count];
-                for (int read = 0, n; read < count; read += n)
-                {
-                    if ((n = _Stream.Read(buffer, read, count - read)) <= 0)
-                    {
-                        return null;
-                    }
-                }
-                return buffer;
+                lock (this) Connection.WriteFrame(_Stream, message.ToString(SaveOptions.DisableFormatting));
             }
         }
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -125,7 +126,7 @@ namespace IndexerStandIn
             {
                 // A form post: method_invocation=<urlencoded webPost calls>.
                 var form = Encoding.UTF8.GetString(body).Split('&').Select(pair => pair.Split('='))
-                    .ToDictionary(pair => pair[0], pair => pair.Length > 1 ? Uri.UnescapeDataString(pair[1].Replace('+', ' ')) : "");
+                    .ToDictionary(pair => pair[0], pair => pair.Length > 1 ? WebUtility.UrlDecode(pair[1]) : "");
                 string invocation;
                 if (!form.TryGetValue("method_invocation", out invocation))
                 {
@@ -211,7 +212,7 @@ namespace IndexerStandIn
             {
                 case "addConfigFile":
                     var file = ((string)call.Element("file")).Trim();
-                    Files["/flash/config/" + ((string)call.Element("dir")).Trim() + "/" + file] = UploadedFile(file);
+                    Files["/flash/config/" + ((string)call.Element("dir")).Trim() + "/" + file] = StoredFile("/ramdisk/upload/" + file);
                     Files.TryRemove("/ramdisk/upload/" + file, out _);
                     break;
                 case "cleanUserDir":
@@ -224,13 +225,7 @@ namespace IndexerStandIn
                     }
                     break;
                 case "unpackUserArchive":
-                    var archivePath = ((string)call.Element("archive")).Trim();
-                    byte[] archive;
-                    if (!Files.TryGetValue(archivePath, out archive))
-                    {
-                        throw new ArgumentException("No archive " + archivePath);
-                    }
-                    using (var zip = new ZipArchive(new MemoryStream(archive), ZipArchiveMode.Read))
+                    using (var zip = new ZipArchive(new MemoryStream(StoredFile(((string)call.Element("archive")).Trim())), ZipArchiveMode.Read))
                     {
                         foreach (var entry in zip.Entries.Where(e => e.Name != ""))
                         {
@@ -253,12 +248,12 @@ namespace IndexerStandIn
             }
         }
 
-        private byte[] UploadedFile(string name)
+        private byte[] StoredFile(string path)
         {
             byte[] file;
-            if (!Files.TryGetValue("/ramdisk/upload/" + name, out file))
+            if (!Files.TryGetValue(path, out file))
             {
-                throw new ArgumentException("No uploaded file " + name);
+                throw new ArgumentException("No file " + path);
             }
             return file;
         }

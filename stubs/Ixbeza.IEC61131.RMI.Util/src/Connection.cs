@@ -58,11 +58,12 @@ namespace Ixbeza.IEC61131.RMI.Util
         {
             lock (_Lock)
             {
+                var name = RootName(eventType);
                 KeyValuePair<Type, List<EventOccurred>> entry;
-                if (!_EventHandlers.TryGetValue(RootName(eventType), out entry))
+                if (!_EventHandlers.TryGetValue(name, out entry))
                 {
                     entry = new KeyValuePair<Type, List<EventOccurred>>(eventType, new List<EventOccurred>());
-                    _EventHandlers[RootName(eventType)] = entry;
+                    _EventHandlers[name] = entry;
                 }
                 entry.Value.Add(handler);
             }
@@ -275,7 +276,10 @@ namespace Ixbeza.IEC61131.RMI.Util
             return root != null && !string.IsNullOrEmpty(root.ElementName) ? root.ElementName : type.Name;
         }
 
-        private static void WriteFrame(Stream stream, string text)
+        /// <summary>
+        /// Writes one frame of the wire format above; the stand-in indexer frames its side with it too.
+        /// </summary>
+        public static void WriteFrame(Stream stream, string text)
         {
             var body = Encoding.UTF8.GetBytes(text);
             var frame = new byte[body.Length + 4];
@@ -288,9 +292,9 @@ namespace Ixbeza.IEC61131.RMI.Util
         }
 
         /// <summary>
-        /// Null at the end of the stream.
+        /// Reads one frame; null at the end of the stream.
         /// </summary>
-        private static string ReadFrame(Stream stream)
+        public static string ReadFrame(Stream stream)
         {
             var header = ReadExactly(stream, 4);
             if (header == null)
