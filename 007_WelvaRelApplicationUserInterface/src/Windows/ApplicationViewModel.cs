@@ -5,6 +5,7 @@ using System.Windows.Input;
 
 using GaltaLix;
 using GaltaLix.Events;
+using GaltaLix.Threading;
 
 using WelvaRel.UserInterface;
 using WelvaRel.UserInterface.Popups;
@@ -59,7 +60,7 @@ namespace WelvaRel.Application.UserInterface.Windows
 
         public void ChangeScreen(IScreenViewModel screen)
         {
-            RunOnUiThread(() =>
+            UiThread.Run(() =>
             {
                 if (CurrentScreen != null)
                     CurrentScreen.Deinitialize();
@@ -73,10 +74,9 @@ namespace WelvaRel.Application.UserInterface.Windows
         /// </summary>
         public void ChangePopup(IPopupViewModel popup)
         {
-            RunOnUiThread(() =>
+            UiThread.Run(() =>
             {
-                if (CurrentPopup != null)
-                    ClosePopup();
+                ClosePopup();
                 popup.Initialize();
                 CurrentPopup = popup;
                 EventHelper.FireEvent(this, PopupDisplayPropertyChanged, true);
@@ -89,7 +89,7 @@ namespace WelvaRel.Application.UserInterface.Windows
         /// </summary>
         public void ClosePopup()
         {
-            RunOnUiThread(() =>
+            UiThread.Run(() =>
             {
                 var closingPopup = CurrentPopup;
                 if (closingPopup == null)
@@ -107,15 +107,6 @@ namespace WelvaRel.Application.UserInterface.Windows
                 ChangeScreen(PageNavigationViewModel);
             if (PageNavigationViewModel.ConnectionPageCommand.CanExecute(null))
                 PageNavigationViewModel.ConnectionPageCommand.Execute(null);
-        }
-
-        private static void RunOnUiThread(Action action)
-        {
-            var dispatcher = System.Windows.Application.Current == null ? null : System.Windows.Application.Current.Dispatcher;
-            if (dispatcher == null || dispatcher.CheckAccess())
-                action();
-            else
-                dispatcher.Invoke(action);
         }
     }
 }

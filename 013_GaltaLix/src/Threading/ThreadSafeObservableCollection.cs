@@ -11,6 +11,19 @@ namespace GaltaLix.Threading
     public static class UiThread
     {
         public static SynchronizationContext Context { get; set; }
+
+        /// <summary>
+        /// Runs the action on the user interface thread, or on the calling thread when there is
+        /// none, and returns when it is done.
+        /// </summary>
+        public static void Run(Action action)
+        {
+            var context = Context;
+            if (context == null || context == SynchronizationContext.Current)
+                action();
+            else
+                context.Send(_ => action(), null);
+        }
     }
 
     /// <summary>
@@ -44,14 +57,13 @@ namespace GaltaLix.Threading
 
         private void Run(Action action)
         {
-            var context = UiThread.Context;
-            if (context == null || context == SynchronizationContext.Current)
+            if (UiThread.Context == null)
             {
                 lock (LockObject) action();
             }
             else
             {
-                context.Send(_ => action(), null);
+                UiThread.Run(action);
             }
         }
     }
