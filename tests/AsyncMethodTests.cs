@@ -370,6 +370,7 @@ namespace WelvaRel.Tests
             Assert.True(installed);
             Assert.True(_Indexer.Files.ContainsKey("/flash/placeholder.txt"));
             Assert.Equal(!clean, _Indexer.Files.ContainsKey("/flash/user/data/Earlier.txt"));
+            Assert.Empty(_Indexer.Files.Keys.Where(k => k.StartsWith("/ramdisk/upload/")));
         }
 
         [Fact]

@@ -199,59 +199,5 @@ namespace WelvaRel.Tests
 
             Assert.True(WaitFor(() => _Properties.TsActiveAlarms.Count == 0 && engine.TsAlarmHistory.Count == 0 && !engine.IsAlarmActive));
         }
-
-        [Fact]
-        public void EthernetSettings_SetThenReadBackAfterTheReboot()
-        {
-            StartIndexer();
-            var project = NewProject("Ethernet");
-            Assert.True(Connect(project));
-
-            _Engine.SetIpSettings(IpSettingTypes.SubnetMask, IpSettingPorts.PortA, "255.255.0.0");
-            _Engine.SetIpSettings(IpSettingTypes.IpAddress, IpSettingPorts.PortB, "10.1.2.3");
-            _Engine.SetIpSettings(IpSettingTypes.DefaultGateway, IpSettingPorts.Gateway, "10.1.2.254");
-            _Engine.Reboot();
-
-            Assert.Equal(1, _Indexer.RebootCount);
-            Assert.Equal(ConnectionStatuses.Disconnected, _Properties.ConnectionStatus);
-            Assert.True(Connect(project));
-            Assert.True(WaitFor(() => _Properties.PortASubnetMask == "255.255.0.0" && _Properties.PortBIpAddress == "10.1.2.3"
-                && _Properties.DefaultGateway == "10.1.2.254" && _Properties.PortAIpAddress == Address));
-        }
-
-        [Fact]
-        public void PingTest_Of127001Passes()
-        {
-            var statuses = new List<PingTestStatuses>();
-            var engine = (IndexerEngine)_Properties;
-            engine.PropertyChanged += (sender, e) =>
-            {
-                if (e.PropertyName == "PingStatus")
-                    statuses.Add(engine.PingStatus);
-            };
-
-            _Engine.PingTest(Address);
-
-            Assert.Equal(new[] { PingTestStatuses.InProgress, PingTestStatuses.Pass, PingTestStatuses.NotTested }, statuses.ToArray());
-        }
-
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void ArchiveInstall_CleanReplacesTheUserFilesAndAddReplaceKeepsThem(bool clean)
-        {
-            StartIndexer();
-            var project = NewProject("Archive");
-            Assert.True(Connect(project));
-            _Indexer.Files["/flash/user/data/Earlier.txt"] = new byte[] { 1 };
-
-            var installed = clean ? _Engine.RestoreDefaultArchive(project.AxisData.ConfigFlag)
-                : _Engine.UpdateArchive(Path.Combine(Path.GetDirectoryName(typeof(IndexerEngine).Assembly.Location), "Archives", "SgmLgc7R_EIP_DefaultNew.zip"));
-
-            Assert.True(installed);
-            Assert.True(_Indexer.Files.ContainsKey("/flash/placeholder.txt"));
-            Assert.Equal(!clean, _Indexer.Files.ContainsKey("/flash/user/data/Earlier.txt"));
-            Assert.Empty(_Indexer.Files.Keys.Where(k => k.StartsWith("/ramdisk/upload/")));
-        }
     }
 }

@@ -52,8 +52,7 @@ namespace WelvaRel.Tests
             EventLog.LogWarn("disk {0} is full", "C");
             NLog.LogManager.Flush();
 
-            var deadline = DateTime.Now.AddSeconds(10);
-            while (!EventLog.MemoryLog.ToArray().Any(i => i.Message == "disk C is full") && DateTime.Now < deadline) Thread.Sleep(50);
+            ProjectFolderTests.WaitFor(() => EventLog.MemoryLog.ToArray().Any(i => i.Message == "disk C is full"));
 
             Assert.Contains(EventLog.MemoryLog.ToArray(), i => i.Message == "disk C is full" && i.Severity == NLog.LogLevel.Warn);
             Assert.Contains("disk C is full", File.ReadAllText(Path.Combine(dir, "TraceLog.txt")));

@@ -41,7 +41,7 @@ namespace WelvaRel.Tests
                 Directory.Delete(_Directory, true);
         }
 
-        protected static bool WaitFor(Func<bool> condition, int seconds = 10)
+        internal static bool WaitFor(Func<bool> condition, int seconds = 10)
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())
