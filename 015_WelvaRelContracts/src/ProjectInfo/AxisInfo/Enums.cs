@@ -4,8 +4,6 @@ namespace WelvaRel.ProjectInfo.AxisInfo
     {
         Rotary,
         Linear,
-        Torque,
-        Force,
         NONLINEAR,
         Transmission,
         ContinuousStops,

@@ -119,14 +119,14 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
         /// </summary>
         public double ForwardLimits
         {
-            // Every motion type other than Torque reads the force limit. Returns 0 while no
+            // Every motion type other than Rotary reads the force limit. Returns 0 while no
             // project is loaded.
             get
             {
                 if (Project != null)
                     if (Project.ActiveProject != null)
                     {
-                        if (Project.ActiveProject.AxisData.ConfigFlag.MotionType != LoadTypes.Torque)
+                        if (Project.ActiveProject.AxisData.ConfigFlag.MotionType != LoadTypes.Rotary)
                             return Project.ActiveProject.AxisData.Options.Limits.ForwardForceLimit;
                         else
                             return Project.ActiveProject.AxisData.Options.Limits.ForwardTorqueLimit;
@@ -137,7 +137,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             // any assigned value is replaced by 800, e.g. setting 300 stores 800.
             set
             {
-                if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Torque)
+                if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                     Project.ActiveProject.AxisData.Options.Limits.ForwardTorqueLimit = UseLimits ? value : 800;    //800 - Default Limits for Torque & Force.
                 else
                     Project.ActiveProject.AxisData.Options.Limits.ForwardForceLimit = UseLimits ? value : 800;    //800 - Default Limits for Torque & Force.
@@ -158,7 +158,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
                 if (Project != null)
                     if (Project.ActiveProject != null)
                     {
-                        if (Project.ActiveProject.AxisData.ConfigFlag.MotionType != LoadTypes.Torque)
+                        if (Project.ActiveProject.AxisData.ConfigFlag.MotionType != LoadTypes.Rotary)
                             return Project.ActiveProject.AxisData.Options.Limits.ReverseForceLimit;
                         else
                             return Project.ActiveProject.AxisData.Options.Limits.ReverseTorqueLimit;
@@ -167,7 +167,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             }
             set
             {
-                if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Torque)
+                if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                     Project.ActiveProject.AxisData.Options.Limits.ReverseTorqueLimit = UseLimits ? value : 800;     //800 - Default Limits for Torque & Force.
                 else
                     Project.ActiveProject.AxisData.Options.Limits.ReverseForceLimit = UseLimits ? value : 800;      //800 - Default Limits for Torque & Force.
@@ -182,13 +182,13 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
         /// </summary>
         public bool UseLimits
         {
-            // Returns false while no project is loaded. Non-Torque types read the force flag.
+            // Returns false while no project is loaded. Non-Rotary types read the force flag.
             get
             {
                 if (Project != null)
                     if (Project.ActiveProject != null)
                     {
-                        if (Project.ActiveProject.AxisData.ConfigFlag.MotionType != LoadTypes.Torque)
+                        if (Project.ActiveProject.AxisData.ConfigFlag.MotionType != LoadTypes.Rotary)
                             return Project.ActiveProject.AxisData.Options.Limits.UseForceLimits;
                         else
                             return Project.ActiveProject.AxisData.Options.Limits.UseTorqueLimits;
@@ -197,7 +197,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             }
             set
             {
-                if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Torque)
+                if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                 {
                     // The flag must be written before the limits, because the limit setters read
                     // UseLimits. Turning it off makes both reassignments store 800, while turning
@@ -206,7 +206,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
                     ForwardLimits = Project.ActiveProject.AxisData.Options.Limits.ForwardTorqueLimit;
                     ReverseLimits = Project.ActiveProject.AxisData.Options.Limits.ReverseTorqueLimit;
                 }
-                else if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Force)
+                else if (Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.Linear)
                 {
                     Project.ActiveProject.AxisData.Options.Limits.UseForceLimits = value;
                     ForwardLimits = Project.ActiveProject.AxisData.Options.Limits.ForwardForceLimit;
