@@ -79,7 +79,7 @@ namespace WelvaRel.Tests
             Assert.True(engine.CheckProductType("127.0.0.1", project.AxisData.ConfigFlag, project.Drive));
 
             Assert.True(WaitFor(() => engine.ControllerFirmwareVersion == "1.2.3" && (double)ReadValue(engine, Tags.ActualPos) != 0
-                && engine.ServoAxisData.Position != 0 && engine.IndexerFlags.Any(f => f.State == FlagStates.High)));
+                && engine.ServoAxisData.Position != 0 && engine.IndexerFlags.Any(f => f.State == FlagStates.High) && engine.IsServoReady));
             Assert.Equal("192.168.1.1", engine.PortAIpAddress);
             Assert.Equal("255.255.255.0", engine.PortBSubnetMask);
             Assert.Equal("192.168.0.1", engine.DefaultGateway);
@@ -88,6 +88,7 @@ namespace WelvaRel.Tests
             Assert.Equal(ConnectionStatuses.Disconnected, engine.ConnectionStatus);
             Thread.Sleep(100);
             Assert.Equal(string.Empty, engine.ControllerFirmwareVersion);
+            Assert.False(engine.IsServoReady);
             Assert.Equal(0.0, ReadValue(engine, Tags.ActualPos));
             Assert.All(engine.IndexerTags.Where(t => t.Type == TagTypes.Boolean), t => Assert.Equal(false, t.ReadValue));
             Assert.All(engine.IndexerFlags, f => Assert.Equal(FlagStates.Off, f.State));

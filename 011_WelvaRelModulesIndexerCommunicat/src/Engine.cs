@@ -2545,6 +2545,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             ServoAxisData = new AxisStatusData(AxisTypes.Servo);
             ExternalEncoderAxisData = new AxisStatusData(AxisTypes.ExternalEncoder);
             IsAlarmActive = false;
+            IsServoReady = false;
             IsSequenceRunning = false;
             IsSequencePaused = false;
             IsSequenceCanceled = false;
