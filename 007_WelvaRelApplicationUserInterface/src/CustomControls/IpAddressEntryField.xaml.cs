@@ -25,7 +25,7 @@ namespace WelvaRel.Application.UserInterface.CustomControls
         /// </summary>
         public static readonly DependencyProperty IpAddressProperty =
             DependencyProperty.Register(
-                "IpAddress", typeof (IPAddress), typeof (IpAddressEntryField), new PropertyMetadata(null, OnIpAddressChanged));
+                "IpAddress", typeof (IPAddress), typeof (IpAddressEntryField), new PropertyMetadata(null));
 
         public IPAddress IpAddress
         {
@@ -52,41 +52,6 @@ namespace WelvaRel.Application.UserInterface.CustomControls
         }
 
         
-
-        /// <summary>
-        /// Shows the address in the four octet boxes; a null address empties them.
-        /// </summary>
-        private static void OnIpAddressChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            var field = (IpAddressEntryField)d;
-            var bytes = e.NewValue is IPAddress ? (e.NewValue as IPAddress).GetAddressBytes() : null;
-            var octets = new[] { field.OctetOne, field.OctetTwo, field.OctetThree, field.OctetFour };
-
-            for (int i = 0; i < octets.Length; i++)
-            {
-                octets[i].Text = bytes != null && bytes.Length == 4 ? bytes[i].ToString() : string.Empty;
-            }
-        }
-
-        /// <summary>
-        /// LostFocus bubbles up from each octet box. When all four hold a number from 0 to 255 they
-        /// become the new address; otherwise the address stays as it was.
-        /// </summary>
-        private void IpAddressEntryField_OnLostFocus(object sender, RoutedEventArgs e)
-        {
-            var bytes = new byte[4];
-            var octets = new[] { OctetOne, OctetTwo, OctetThree, OctetFour };
-
-            for (int i = 0; i < octets.Length; i++)
-            {
-                if (!byte.TryParse(octets[i].Text, out bytes[i]))
-                {
-                    return;
-                }
-            }
-
-            IpAddress = new IPAddress(bytes);
-        }
 
         private void TextBox_OnTextChanged(object sender, TextChangedEventArgs e)
         {
