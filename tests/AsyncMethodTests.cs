@@ -14,7 +14,9 @@ using WelvaRel.AsyncMethods.FileManagementCommunication;
 using WelvaRel.AsyncMethods.Monitor;
 using WelvaRel.Core;
 using WelvaRel.Core.ProjectInfo;
+using WelvaRel.FileManagement;
 using WelvaRel.IndexerCommunication;
+using WelvaRel.Modules.FileManagement.Engine.ProjectInfo;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
@@ -106,8 +108,10 @@ namespace WelvaRel.Tests
             string file;
             if (fileVersion == 1)
             {
-                var oldProject = new ProjectDataV1 { ProjectFile = PathOf("Old.lwp") };
+                var oldProject = new ProjectDataV1 { ProjectFile = PathOf("Old.lwp"), LastConnectedIpAddress = Address };
                 oldProject.TestSettings.JogSpeed = 12.5;
+                oldProject.SequenceData.Steps.Add(new StepData(1) { Comments = "first" });
+                oldProject.AxisData.Options.SerialResolution = SerialResolutionTypes.TWELVEBIT;
                 using (var writer = new StreamWriter(oldProject.ProjectFile))
                     new XmlSerializer(typeof(ProjectDataV1)).Serialize(writer, oldProject);
                 file = oldProject.ProjectFile;
@@ -135,12 +139,18 @@ namespace WelvaRel.Tests
             {
                 Assert.Equal(new int?[] { null, 3 }, new[] { opened, refused });
                 Assert.Same(before, project.ActiveProject);
+                Assert.Equal(3, Assert.Throws<InvalidFileVersionException>(() => _Files.ConvertXmlToProject(File.ReadAllText(file))).Version);
             }
             else
             {
                 Assert.Equal(new int?[] { fileVersion, null }, new[] { opened, refused });
                 Assert.Equal(Path.ChangeExtension(file, ".lwx"), project.ActiveProject.ProjectFile);
                 Assert.Equal(12.5, Convert.ToDouble(_Engine.IndexerTags.Single(t => t.Id == Tags.JogSpeed).WriteValue));
+                var upgraded = project.ActiveProject;
+                if (fileVersion == 1)
+                    Assert.Equal(new object[] { 2, Address, "first", ControllerTypes.Indexer, SerialResolutionTypes.TWELVEBIT },
+                        new object[] { upgraded.FileVersion, upgraded.LastConnectedIpAddress, upgraded.SequenceData.Steps.Single().Comments,
+                            upgraded.AxisData.ConfigFlag.ControllerType, upgraded.AxisData.Options.EncoderSettings.SerialResolution });
             }
         }
 
@@ -165,6 +175,17 @@ namespace WelvaRel.Tests
             var copied = steps.Single(s => s.StepNumber == 1);
             copied.Move.MoveType = MoveTypes.Incremental;
             copied.Move.Position = 90;
+            copied.Move.Speed = 10;
+            copied.Move.MoveDirection = MoveDirections.ClockwisePosition;
+            copied.PreMove.SetFlag.EnableFlag = true;
+            copied.PreMove.SetFlag.Number = 7;
+            copied.PreMove.SetFlag.State = FlagStates.High;
+            copied.PostMove.EnableTimeDelay = true;
+            copied.PostMove.TimeDelay = 250;
+            copied.Branching.JumpBranchFlag.EnableFlag = true;
+            copied.Branching.JumpBranchFlag.Number = 12;
+            copied.Branching.NextTrueStepNumber = 5;
+            copied.Branching.NextFalseStepNumber = 6;
             copied.Comments = "index";
             var paste = Resolve<IPasteStepMethod>();
             var clear = Resolve<IClearStepMethod>();
@@ -172,12 +193,13 @@ namespace WelvaRel.Tests
             Wait(h => paste.StepPasted += h, () => paste.Enqueue(copied, steps.Single(s => s.StepNumber == 3)));
 
             var target = steps.Single(s => s.StepNumber == 3);
-            Assert.Equal(new object[] { MoveTypes.Incremental, 90.0, "index" }, new object[] { target.Move.MoveType, target.Move.Position, target.Comments });
+            Assert.Equal(StepFields(copied), StepFields(target));
+            Assert.NotSame(copied.Move, target.Move);
 
             Wait(h => clear.StepCleared += h, () => clear.Enqueue(target));
 
             target = steps.Single(s => s.StepNumber == 3);
-            Assert.Equal(new object[] { 0.0, string.Empty }, new object[] { target.Move.Position, target.Comments });
+            Assert.Equal(StepFields(new StepData(3)), StepFields(target));
             Assert.Equal(90, copied.Move.Position);
         }
 
@@ -191,7 +213,8 @@ namespace WelvaRel.Tests
             var otherDrive = PathOf("Other.mmpx");
             File.WriteAllLines(otherDrive, new[] { "SERVO-TYPE,SGD7S-2R8D00A", "ServoControlType,2048", "UserPrm,100,40" });
             var drive = PathOf("Drive.mmpx");
-            File.WriteAllLines(drive, new[] { "SERVO-TYPE,SGD7S-2R8A00A", "ServoControlType,2048", "UserPrm,100,40", "UserPrm,207,16", "UserPrm,100,50" });
+            File.WriteAllLines(drive, new[] { "SERVO-TYPE,SGD7S-2R8A00A", "ServoControlType,2048", "[Servo]", "Servo;39,UserPrm,000,1", "UserPrm,100,40", "UserPrm,207,16",
+                "UserPrm,124,-1,1", "UserPrm,20E,65536", "UserPrm,ZZZ,12", "UserPrm,604,1", "UserPrm,100,x5", "UserPrm,100,50" });
 
             Wait(h => method.SigmaWinFileProjectTypeMismatched += h, () => method.Enqueue(otherDrive));
 
@@ -199,8 +222,10 @@ namespace WelvaRel.Tests
 
             Assert.True(Wait<bool>(h => method.ImportComplete += h, () => method.Enqueue(drive)));
 
-            // A repeated parameter keeps its first place and takes the last value.
-            Assert.Equal(new[] { "0100=50", "0207=16" }, parameters.Select(p => p.Parameter.ToString("X4") + "=" + p.Value));
+            // A repeated parameter keeps its first place and takes the last value; lines that are
+            // not a user parameter with a hexadecimal number and a whole value are skipped.
+            Assert.Equal(new[] { "0100=50:Uint16", "0207=16:Uint16", "0124=65535:Uint16", "020E=65536:Uint32" },
+                parameters.Select(p => p.Parameter.ToString("X4") + "=" + p.Value + ":" + p.ParameterType));
         }
 
         #endregion
@@ -235,6 +260,8 @@ namespace WelvaRel.Tests
 
             Assert.True(Connect());
             Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
+            Assert.True(_Engine.HardwareConfiguration.CommunicationMatch);
+            Assert.True(WaitFor(() => !string.IsNullOrEmpty(_Engine.ControllerFirmwareVersion)));
 
             Resolve<IDisconnectMethod>().Enqueue();
             WaitForQueuedMethods();
@@ -250,6 +277,8 @@ namespace WelvaRel.Tests
 
             Assert.False(Connect());
             Assert.Equal(ConnectionStatuses.Disconnected, _Engine.ConnectionStatus);
+            Assert.Equal(ControllerTypes.Sigma7, _Engine.HardwareConfiguration.Controller);
+            Assert.False(_Engine.HardwareConfiguration.CommunicationMatch);
 
             // As the mismatch prompt does: reconfigure, then connect again.
             Resolve<IReconfigureProjectMethod>().Enqueue();
@@ -267,29 +296,56 @@ namespace WelvaRel.Tests
             var sent = project.ActiveProject;
             sent.Properties.Customer = "Customer A";
             sent.AxisData.Units.LoadSettings.MachineCycle = 360;
+            sent.AxisData.Options.SCurveSettings.UseSCurveFilter = true;
+            sent.AxisData.Options.SCurveSettings.SCurveFilter = 3;
+            sent.AxisData.Options.Limits.ForwardTorqueLimit = 250;
             var step = sent.SequenceData.Steps.Single(s => s.StepNumber == 5);
             step.Move.MoveType = MoveTypes.Normal;
+            step.Move.Speed = 120.5;
             step.Move.Position = 33.25;
+            step.Move.Acceleration = 500;
+            step.Move.MoveDirection = MoveDirections.ClockwisePosition;
+            step.PreMove.WaitFlag.EnableFlag = true;
+            step.PreMove.WaitFlag.Number = 7;
+            step.PreMove.WaitFlag.State = FlagStates.High;
+            step.Branching.NextTrueStepNumber = 9;
+            step.Comments = "Clamp the part";
             var download = Resolve<IDownloadMethod>();
             var upload = Resolve<IUploadMethod>();
             Assert.True(Connect());
+            var sequenceTableResults = new List<bool>();
+            _Engine.SequenceTableDownloaded += (sender, success) => sequenceTableResults.Add(success);
 
             Assert.True(Wait<bool>(h => download.DownloadComplete += h, () => download.Enqueue(true, true)));
 
+            Assert.Equal(new[] { true }, sequenceTableResults);
+            var sentParameters = Parameters(sent);
+            var sentSteps = Steps(sent);
             Assert.Contains(Indexer.SequenceTablePath, _Indexer.Files.Keys);
             Assert.Contains("/flash/config/startup/axis.xml", _Indexer.Files.Keys);
 
             sent.Properties.Customer = "Customer B";
             sent.AxisData.Units.LoadSettings.MachineCycle = 1;
+            sent.AxisData.Options.Limits.ForwardTorqueLimit = 1;
+            sent.Drive.DriveParameters.First().Value = 1;
             step.Move.Position = 0;
+            step.Comments = string.Empty;
 
             Assert.True(Wait<bool>(h => upload.FileUploadCompleted += h, () => upload.Enqueue(true, true)));
 
             var read = project.ActiveProject;
             Assert.Equal("Customer A", read.Properties.Customer);
             Assert.Equal(360, read.AxisData.Units.LoadSettings.MachineCycle);
-            var readStep = read.SequenceData.Steps.Single(s => s.StepNumber == 5);
-            Assert.Equal(new object[] { MoveTypes.Normal, 33.25 }, new object[] { readStep.Move.MoveType, readStep.Move.Position });
+            Assert.True(read.AxisData.Options.SCurveSettings.UseSCurveFilter);
+            Assert.Equal(3, read.AxisData.Options.SCurveSettings.SCurveFilter);
+            Assert.Equal(250, read.AxisData.Options.Limits.ForwardTorqueLimit);
+            Assert.Equal(sentParameters, Parameters(read));
+            Assert.Equal(sentSteps, Steps(read));
+        }
+
+        private static string[] Parameters(IProjectData project)
+        {
+            return project.Drive.DriveParameters.OrderBy(p => p.Parameter).Select(p => p.Parameter.ToString("X4") + "=" + p.Value).ToArray();
         }
 
         [Fact]
@@ -377,16 +433,20 @@ namespace WelvaRel.Tests
         public void ResetActiveAlarmsAndAlarmHistory_ClearTheIndexersAlarms()
         {
             StartIndexer();
+            // Raised first, so the alarm reference that the read loop loads on start holds it.
+            _Indexer.RaiseAlarm(0x1A2B, "AXIS1", "Overload");
             Compose(typeof(EthernetDriver));
             Assert.True(Connect());
-            _Indexer.RaiseAlarm(0x1A2B, "AXIS1", "Overload");
-            Assert.True(WaitFor(() => _Engine.TsActiveAlarms.Count == 1 && _Engine.TsAlarmHistory.Count == 1));
+            Assert.True(WaitFor(() => _Engine.TsActiveAlarms.Count == 1 && _Engine.TsAlarmHistory.Count == 1 && _Engine.IsAlarmActive));
+            var active = _Engine.TsActiveAlarms.Single();
+            Assert.Equal(new[] { "00001A2B", "AXIS1", "Overload" }, new[] { active.AlarmCode, active.AlarmSource, active.Description });
+            Assert.Equal("00001A2B", _Engine.TsAlarmHistory.Single().AlarmCode);
 
             Resolve<IResetActiveAlarmsMethod>().Enqueue();
             Resolve<IResetAlarmHistoryMethod>().Enqueue();
             WaitForQueuedMethods();
 
-            Assert.True(WaitFor(() => _Engine.TsActiveAlarms.Count == 0 && _Engine.TsAlarmHistory.Count == 0));
+            Assert.True(WaitFor(() => _Engine.TsActiveAlarms.Count == 0 && _Engine.TsAlarmHistory.Count == 0 && !_Engine.IsAlarmActive));
         }
 
         #endregion

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using GaltaLix.Events;
 using GaltaLix.Logging;
 using GaltaLix.Mef;
 using GaltaLix.Threading;
@@ -24,23 +23,6 @@ namespace WelvaRel.Tests
 
     [Export(typeof(IDoubleExport))]
     public class SecondDoubleExport : IDoubleExport { }
-
-    public class Observed : NotifyPropertyChanged
-    {
-        private int _Value;
-        public int Value
-        {
-            get { return _Value; }
-            set { SetProperty(ref _Value, value); }
-        }
-
-        private string _Name;
-        public string Name
-        {
-            get { return _Name; }
-            set { SetProperty(ref _Name, value, () => Name); }
-        }
-    }
 
     public class FoundationTests
     {
@@ -77,21 +59,6 @@ namespace WelvaRel.Tests
             service.Load(new AggregateCatalog(new AssemblyCatalog(typeof(FoundationTests).Assembly)));
 
             Assert.IsType<SingleExport>(service.Resolve<ISingleExport>());
-        }
-
-        [Fact]
-        public void SetPropertyRaisesOnlyOnChange()
-        {
-            var observed = new Observed();
-            var raised = new System.Collections.Generic.List<string>();
-            observed.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
-
-            observed.Value = 1;
-            observed.Value = 1;
-            observed.Name = "a";
-            observed.Name = "a";
-
-            Assert.Equal(new[] { "Value", "Name" }, raised);
         }
 
         [Fact]

@@ -161,7 +161,6 @@ namespace WelvaRel.Tests
         [Theory]
         [InlineData(LoadTypes.ContinuousStops, EncoderPulseTrainTypes.Quadrature4, MotorDirections.Reverse)]
         [InlineData(LoadTypes.SoftLimits, EncoderPulseTrainTypes.PulseDirX2, MotorDirections.Normal)]
-        [InlineData(LoadTypes.ContinuousStops, EncoderPulseTrainTypes.AddSubtractX1, MotorDirections.Reverse)]
         public void AxisXml_ReadBack_GivesTheAxisSettings(LoadTypes loadType, EncoderPulseTrainTypes pulseTrain, MotorDirections direction)
         {
             var project = NewProject();

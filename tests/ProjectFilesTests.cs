@@ -1,12 +1,9 @@
-using System;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using WelvaRel.Core.ProjectInfo;
-using WelvaRel.FileManagement;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo;
-using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
 using WelvaRel.ProjectInfo.StepInfo;
@@ -73,113 +70,6 @@ namespace WelvaRel.Tests
             Assert.Equal(project.ProjectFile, opened.ProjectFile);
             Assert.Equal(_Files.ConvertProjectToXml(project), _Files.ConvertProjectToXml(opened));
             Assert.Equal(FlagStates.Negated, opened.SequenceData.Steps[4].PreMove.WaitFlag.State);
-        }
-
-        [Fact]
-        public void OpenVersion1File_IsUpgradedAndMovedToLwx()
-        {
-            var oldProject = new ProjectDataV1();
-            oldProject.ProjectFile = PathOf("old.lwp");
-            oldProject.LastConnectedIpAddress = "127.0.0.1";
-            oldProject.SequenceData.Steps.Add(new StepData(1) { Comments = "first" });
-            oldProject.AxisData.Options.SerialResolution = SerialResolutionTypes.TWELVEBIT;
-            using (var writer = new StreamWriter(oldProject.ProjectFile))
-                new XmlSerializer(typeof(ProjectDataV1)).Serialize(writer, oldProject);
-            Assert.DoesNotContain("FileVersion", File.ReadAllText(oldProject.ProjectFile));
-
-            int version;
-            var opened = _Files.OpenProject(oldProject.ProjectFile, out version);
-
-            Assert.Equal(1, version);
-            Assert.Equal(2, opened.FileVersion);
-            Assert.Equal(PathOf("old.lwx"), opened.ProjectFile);
-            Assert.Equal("127.0.0.1", opened.LastConnectedIpAddress);
-            Assert.Equal("first", opened.SequenceData.Steps.Single().Comments);
-            Assert.Equal(ControllerTypes.Indexer, opened.AxisData.ConfigFlag.ControllerType);
-            Assert.Equal(SerialResolutionTypes.TWELVEBIT, opened.AxisData.Options.EncoderSettings.SerialResolution);
-        }
-
-        [Fact]
-        public void OpenNewerFileVersion_IsRefused()
-        {
-            var xml = _Files.ConvertProjectToXml(NewProject()).Replace("<FileVersion>2</FileVersion>", "<FileVersion>3</FileVersion>");
-            File.WriteAllText(PathOf("newer.lwx"), xml);
-
-            int version;
-            var error = Assert.Throws<InvalidFileVersionException>(() => _Files.OpenProject(PathOf("newer.lwx"), out version));
-            Assert.Equal(3, error.Version);
-            Assert.Equal(3, Assert.Throws<InvalidFileVersionException>(() => _Files.ConvertXmlToProject(xml)).Version);
-        }
-
-        [Fact]
-        public void PasteStepCopiesAStep_ClearStepEmptiesIt()
-        {
-            var project = NewProject();
-            var source = project.SequenceData.Steps[0];
-            source.Move.MoveType = MoveTypes.Incremental;
-            source.Move.Position = 90;
-            source.Move.Speed = 10;
-            source.Move.MoveDirection = MoveDirections.ClockwisePosition;
-            source.PreMove.SetFlag.EnableFlag = true;
-            source.PreMove.SetFlag.Number = 7;
-            source.PreMove.SetFlag.State = FlagStates.High;
-            source.PostMove.EnableTimeDelay = true;
-            source.PostMove.TimeDelay = 250;
-            source.Branching.JumpBranchFlag.EnableFlag = true;
-            source.Branching.JumpBranchFlag.Number = 12;
-            source.Branching.NextTrueStepNumber = 5;
-            source.Branching.NextFalseStepNumber = 6;
-            source.Comments = "index";
-
-            _Files.PasteStep(project, source, 3);
-
-            var target = project.SequenceData.Steps.Single(s => s.StepNumber == 3);
-            Assert.Equal(StepFields(source), StepFields(target));
-            Assert.NotSame(source.Move, target.Move);
-
-            _Files.ClearStep(project, target);
-
-            Assert.Equal(StepFields(new StepData(3)), StepFields(target));
-            Assert.Equal(90, source.Move.Position);
-        }
-
-        [Fact]
-        public void ProjectToXmlAndBack_GivesTheSameProject()
-        {
-            var project = _Files.NewProject(ControllerTypes.Sigma5, CommunicationTypes.MechatrolinkIII, LoadTypes.Linear, VoltageTypes.Low_Voltage);
-            project.AxisData.EthernetSettings.PortA.IPAddress = "127.0.0.1";
-            project.AxisData.Options.TuningSettings.LoadLevel = LoadLevels.Heavy;
-
-            var xml = _Files.ConvertProjectToXml(project);
-            var copy = _Files.ConvertXmlToProject(xml);
-
-            Assert.Equal(xml, _Files.ConvertProjectToXml(copy));
-            Assert.Equal(ControllerTypes.Sigma5, copy.AxisData.ConfigFlag.ControllerType);
-            Assert.Equal(LoadLevels.Heavy, copy.AxisData.Options.TuningSettings.LoadLevel);
-            Assert.Equal(project.Drive.DriveParameters.Count, copy.Drive.DriveParameters.Count);
-        }
-
-        [Fact]
-        public void ReadSigmaWinPlusFile_ReadsUserParameters()
-        {
-            var file = PathOf("drive.mmpx");
-            File.WriteAllLines(file, new[]
-            {
-                "[Servo]",
-                "Servo;39,UserPrm,000,1",
-                "UserPrm,207,16",
-                "UserPrm,124,-1,1",
-                "UserPrm,20E,65536",
-                "UserPrm,ZZZ,12",
-                "UserPrm,604,1",
-                "UserPrm,100,x5",
-            });
-
-            var parameters = _Files.ReadSigmaWinPlusFile(file).ToList();
-
-            Assert.Equal<uint>(new uint[] { 0x207, 0x124, 0x20E }, parameters.Select(p => p.Parameter));
-            Assert.Equal<int>(new[] { 16, 65535, 65536 }, parameters.Select(p => p.Value));
-            Assert.Equal("Uint16 Uint16 Uint32", string.Join(" ", parameters.Select(p => p.ParameterType)));
         }
 
         [Fact]
