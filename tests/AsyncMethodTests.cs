@@ -168,6 +168,29 @@ namespace WelvaRel.Tests
         }
 
         [Fact]
+        public void SaveProjectAs_WritesTheProjectUnderTheNewName_AndMakesItTheActiveFile()
+        {
+            var project = Compose(typeof(SimulatorDriver));
+            project.ActiveProject.Properties.Customer = "Customer A";
+            var saveAs = Resolve<ISaveProjectAsMethod>();
+            // With no "ProjectDirectory" slot set, as here, no dialog is shown and the method
+            // names the file itself.
+            try
+            {
+                saveAs.Enqueue();
+                WaitForQueuedMethods();
+
+                Assert.Equal("TestString", project.ActiveProject.ProjectFile);
+                int version;
+                Assert.Equal("Customer A", _Files.OpenProject("TestString", out version).Properties.Customer);
+            }
+            finally
+            {
+                File.Delete("TestString");
+            }
+        }
+
+        [Fact]
         public void PasteStepThenClearStep_ChangeTheStepsOfTheActiveProject()
         {
             var project = Compose(typeof(SimulatorDriver));

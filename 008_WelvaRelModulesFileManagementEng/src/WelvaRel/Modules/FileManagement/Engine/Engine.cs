@@ -515,12 +515,12 @@ namespace WelvaRel.Modules.FileManagement.Engine
 		{
 			// If directory doesn't exist, create it so serialization will work
 			string directoryName = Path.GetDirectoryName(projectData.ProjectFile);
-			if (!Directory.Exists(directoryName))
+			// A path with no directory part (an empty directory name) is saved in the current directory.
+			if (directoryName != string.Empty && !Directory.Exists(directoryName))
 			{
 				EventLog.LogTrace("{0} does not exist. Creating...", directoryName);
 				// Serialization cannot create missing folders, so the directory must exist before
-				// Serialize runs. A path with no directory part makes GetDirectoryName return an
-				// empty string, and Directory.Exists then returns false.
+				// Serialize runs.
 				Directory.CreateDirectory(directoryName);
 			}
 
