@@ -20,7 +20,6 @@ using WelvaRel.Modules.FileManagement.Engine.ProjectInfo;
 using WelvaRel.Modules.FileManagement.Engine.ProjectInfo.Versioning.Version1;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
-using WelvaRel.ProjectInfo.StepInfo;
 using Xunit;
 using EthernetDriver = WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver.Driver;
 using IndexerEngine = WelvaRel.Modules.IndexerCommunication.Engine.Engine;
@@ -195,35 +194,23 @@ namespace WelvaRel.Tests
         {
             var project = Compose(typeof(SimulatorDriver));
             var steps = project.ActiveProject.SequenceData.Steps;
-            var copied = steps.Single(s => s.StepNumber == 1);
-            copied.Move.MoveType = MoveTypes.Incremental;
-            copied.Move.Position = 90;
-            copied.Move.Speed = 10;
-            copied.Move.MoveDirection = MoveDirections.ClockwisePosition;
-            copied.PreMove.SetFlag.EnableFlag = true;
-            copied.PreMove.SetFlag.Number = 7;
-            copied.PreMove.SetFlag.State = FlagStates.High;
-            copied.PostMove.EnableTimeDelay = true;
-            copied.PostMove.TimeDelay = 250;
-            copied.Branching.JumpBranchFlag.EnableFlag = true;
-            copied.Branching.JumpBranchFlag.Number = 12;
-            copied.Branching.NextTrueStepNumber = 5;
-            copied.Branching.NextFalseStepNumber = 6;
-            copied.Comments = "index";
+            var copied = steps.Single(s => s.StepNumber == 2);
+            FillStep(copied);
+            var copiedFields = StepFields(copied);
             var paste = Resolve<IPasteStepMethod>();
             var clear = Resolve<IClearStepMethod>();
 
             Wait(h => paste.StepPasted += h, () => paste.Enqueue(copied, steps.Single(s => s.StepNumber == 3)));
 
             var target = steps.Single(s => s.StepNumber == 3);
-            Assert.Equal(StepFields(copied), StepFields(target));
+            Assert.Equal(copiedFields, StepFields(target));
             Assert.NotSame(copied.Move, target.Move);
 
             Wait(h => clear.StepCleared += h, () => clear.Enqueue(target));
 
             target = steps.Single(s => s.StepNumber == 3);
             Assert.Equal(StepFields(new StepData(3)), StepFields(target));
-            Assert.Equal(90, copied.Move.Position);
+            Assert.Equal(copiedFields, StepFields(copied));
         }
 
         [Fact]
@@ -323,16 +310,7 @@ namespace WelvaRel.Tests
             sent.AxisData.Options.SCurveSettings.SCurveFilter = 3;
             sent.AxisData.Options.Limits.ForwardTorqueLimit = 250;
             var step = sent.SequenceData.Steps.Single(s => s.StepNumber == 5);
-            step.Move.MoveType = MoveTypes.Normal;
-            step.Move.Speed = 120.5;
-            step.Move.Position = 33.25;
-            step.Move.Acceleration = 500;
-            step.Move.MoveDirection = MoveDirections.ClockwisePosition;
-            step.PreMove.WaitFlag.EnableFlag = true;
-            step.PreMove.WaitFlag.Number = 7;
-            step.PreMove.WaitFlag.State = FlagStates.High;
-            step.Branching.NextTrueStepNumber = 9;
-            step.Comments = "Clamp the part";
+            FillStep(step);
             var download = Resolve<IDownloadMethod>();
             var upload = Resolve<IUploadMethod>();
             Assert.True(Connect());

@@ -221,28 +221,7 @@ namespace WelvaRel.Tests
         {
             var project = NewProject();
             foreach (var step in project.SequenceData.Steps)
-            {
-                var n = step.StepNumber;
-                var on = n % 2 == 0;
-                SetFlag(step.PreMove.WaitFlag, on, n % 90 + 1, FlagStates.High);
-                SetFlag(step.PreMove.SetFlag, !on, (n + 1) % 90 + 1, FlagStates.Negated);
-                SetFlag(step.PostMove.SetFlag, on, (n + 2) % 90 + 1, FlagStates.All);
-                SetFlag(step.PostMove.WaitFlag, !on, (n + 3) % 90 + 1, FlagStates.Low);
-                SetFlag(step.Branching.JumpBranchFlag, on, (n + 4) % 90 + 1, FlagStates.High);
-                step.Move.MoveType = on ? MoveTypes.Incremental : MoveTypes.HomingTorque;
-                step.Move.MoveDirection = on ? MoveDirections.CounterClockwisePosition : MoveDirections.ClockwisePosition;
-                step.Move.Acceleration = n + 0.5;
-                step.Move.Deceleration = n + 0.25;
-                step.Move.Speed = n * 10;
-                step.Move.Position = -n * 1.5;
-                step.Move.RegistrationSpeed = n + 3;
-                step.Move.RegistrationPosition = n + 4.75;
-                step.PostMove.EnableTimeDelay = on;
-                step.PostMove.TimeDelay = n * 10;
-                step.Branching.NextTrueStepNumber = n % 200 + 1;
-                step.Branching.NextFalseStepNumber = 201 - n;
-                step.Comments = "Step " + n;
-            }
+                FillStep(step);
             var send = new SendFileFunctionality();
             var tableFolder = send.GenerateSequenceTableCsv(project);
             var commentFile = send.GenerateCommentFile(_Files.ConvertProjectToXml(project), project.ProjectFile);
@@ -266,13 +245,6 @@ namespace WelvaRel.Tests
             var text = File.ReadAllText(new SendFileFunctionality().GenerateCurrentConfigurationFile(project));
 
             Assert.Equal(project.ProjectName + ",EtherNetIp,VffOff", text);
-        }
-
-        private static void SetFlag(IProjectFlag flag, bool enable, int number, FlagStates state)
-        {
-            flag.EnableFlag = enable;
-            flag.Number = number;
-            flag.State = state;
         }
     }
 }

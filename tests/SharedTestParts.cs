@@ -66,6 +66,41 @@ namespace WelvaRel.Tests
                 flag(s.Branching.JumpBranchFlag), s.Branching.NextTrueStepNumber, s.Branching.NextFalseStepNumber, s.Comments);
         }
 
+        /// <summary>
+        /// Sets every field of a step from its step number; even and odd steps enable different
+        /// flags and only even steps the time delay.
+        /// </summary>
+        protected static void FillStep(IStepData step)
+        {
+            var n = step.StepNumber;
+            var on = n % 2 == 0;
+            SetFlag(step.PreMove.WaitFlag, on, n % 90 + 1, FlagStates.High);
+            SetFlag(step.PreMove.SetFlag, !on, (n + 1) % 90 + 1, FlagStates.Negated);
+            SetFlag(step.PostMove.SetFlag, on, (n + 2) % 90 + 1, FlagStates.All);
+            SetFlag(step.PostMove.WaitFlag, !on, (n + 3) % 90 + 1, FlagStates.Low);
+            SetFlag(step.Branching.JumpBranchFlag, on, (n + 4) % 90 + 1, FlagStates.High);
+            step.Move.MoveType = on ? MoveTypes.Incremental : MoveTypes.HomingTorque;
+            step.Move.MoveDirection = on ? MoveDirections.CounterClockwisePosition : MoveDirections.ClockwisePosition;
+            step.Move.Acceleration = n + 0.5;
+            step.Move.Deceleration = n + 0.25;
+            step.Move.Speed = n * 10;
+            step.Move.Position = -n * 1.5;
+            step.Move.RegistrationSpeed = n + 3;
+            step.Move.RegistrationPosition = n + 4.75;
+            step.PostMove.EnableTimeDelay = on;
+            step.PostMove.TimeDelay = n * 10;
+            step.Branching.NextTrueStepNumber = n % 200 + 1;
+            step.Branching.NextFalseStepNumber = 201 - n;
+            step.Comments = "Step " + n;
+        }
+
+        private static void SetFlag(IProjectFlag flag, bool enable, int number, FlagStates state)
+        {
+            flag.EnableFlag = enable;
+            flag.Number = number;
+            flag.State = state;
+        }
+
         protected static string[] Steps(IProjectData project)
         {
             return project.SequenceData.Steps.OrderBy(s => s.StepNumber).Select(s => s.StepNumber + ":" + StepFields(s)).ToArray();
