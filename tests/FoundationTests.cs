@@ -38,6 +38,14 @@ namespace WelvaRel.Tests
 
             Assert.Contains(EventLog.MemoryLog.ToArray(), i => i.Message == "disk C is full" && i.Severity == NLog.LogLevel.Warn);
             Assert.Contains("disk C is full", File.ReadAllText(Path.Combine(dir, "TraceLog.txt")));
+
+            // A second Initialize closes the first configuration; the memory log is still trimmed
+            // to its 5000 items afterwards.
+            EventLog.Initialize(dir, true);
+            for (var i = 0; i < 5100; i++)
+                EventLog.LogDebug("entry {0}", i);
+            NLog.LogManager.Flush();
+            Assert.True(ProjectFolderTests.WaitFor(() => EventLog.MemoryLog.Count <= 5000));
         }
 
         [Fact]

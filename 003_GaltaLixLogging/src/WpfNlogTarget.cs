@@ -15,7 +15,7 @@ namespace GaltaLix.Logging
     /// </summary>
     public class WpfNlogTarget : TargetWithLayout
     {
-        private readonly Thread WorkerThread;
+        private Thread WorkerThread;
         private int _MaxItems = 5000;
         public int MaxItems
         {
@@ -82,6 +82,20 @@ namespace GaltaLix.Logging
             dispatcher.ThreadSafeInsert(0, item);
         }
         
+        /// <summary>
+        /// A target closed by an earlier configuration is initialized again by the next one, so the
+        /// cleanup thread that closing ended is started anew.
+        /// </summary>
+        protected override void InitializeTarget()
+        {
+            base.InitializeTarget();
+            if (!WorkerThread.IsAlive)
+            {
+                WorkerThread = new Thread(CleanupThread) { IsBackground = true };
+                WorkerThread.Start();
+            }
+        }
+
         protected override void CloseTarget()
         {
             WorkerThread.Abort();

@@ -67,9 +67,8 @@ namespace WelvaRel.Core.ProjectInfo
                 UpdateRecentProjects(ActiveProject.ProjectFile);
             }
 
-            // The check is on ProjectName but ProjectFile is recorded, so a named project with an
-            // empty file path still adds an empty entry.
-            if (!string.IsNullOrEmpty(project.ProjectName))
+            // A project with no file path yet (a new one) adds no entry.
+            if (!string.IsNullOrEmpty(project.ProjectFile))
             {
                 UpdateRecentProjects(project.ProjectFile);
             }
