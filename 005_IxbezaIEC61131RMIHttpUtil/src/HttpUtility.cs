@@ -54,10 +54,9 @@ namespace Ixbeza.IEC61131.RMI.HttpUtil
         public static string CreateNonMethodPostDataString()
         {
             StringBuilder postData = new StringBuilder();
-            postData.Append(CreateBoundaryPostDataString());
-            // Together with the boundary before it, this gives a boundary line, a line break and
-            // then "--". The form data has no part content here; this body only frames the
-            // uploaded file.
+            postData.Append(boundary_);
+            // The boundary followed by "--" is the closing delimiter. The form data has no part
+            // content here; this body only frames the uploaded file.
             postData.Append("--");
             postData.Append(CRLF_ + CRLF_);
             return postData.ToString();
