@@ -252,6 +252,12 @@ namespace WelvaRel.Tests
             Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
             Assert.True(Wait<bool>(h => download.DownloadComplete += h, () => download.Enqueue(true, true)));
 
+            // The simulator keeps no files, so an upload fails, reports it and leaves the
+            // connection as it was.
+            var upload = Resolve<IUploadMethod>();
+            Assert.False(Wait<bool>(h => upload.FileUploadCompleted += h, () => upload.Enqueue(true, false)));
+            Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
+
             // A new project drops the connection to the indexer.
             var newProject = Resolve<INewProjectMethod>();
             Wait(h => newProject.NewProjectCreated += h, () => newProject.Enqueue(Tuple.Create(ControllerTypes.Sigma7, CommunicationTypes.EtherNetIp, LoadTypes.Rotary, VoltageTypes.Low_Voltage)));

@@ -104,11 +104,14 @@ namespace WelvaRel.Application.AsyncMethods.Connection
                 pos = projectXml.IndexOf("<StepNumber>", System.StringComparison.Ordinal) - 8 - Environment.NewLine.Length;
                 var endPos = projectXml.IndexOf("</Branching>", System.StringComparison.Ordinal) + 12;
                 // If the span is not valid here (pos at 0 or below, or the end not after the
-                // start), nothing is removed. The loop then finds the same "<StepNumber>" again
-                // and never ends.
+                // start), nothing is removed and stripping stops.
                 if (pos > 0 && endPos > pos)
                 {
                     projectXml = projectXml.Remove(pos, (endPos - pos));
+                }
+                else
+                {
+                    break;
                 }
             }
         }

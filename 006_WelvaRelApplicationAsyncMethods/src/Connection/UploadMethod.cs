@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using GaltaLix.Events;
+using GaltaLix.Logging;
 using WelvaRel.AsyncMethods.AsyncMethods;
 using WelvaRel.AsyncMethods.Connection;
 using WelvaRel.FileManagement;
@@ -48,36 +49,46 @@ namespace WelvaRel.Application.AsyncMethods.Connection
         {
             IndexerEngine.ConnectionStatus = ConnectionStatuses.Working;
             var fileReadSuccess = false;
-            if (includeAxis)
+            try
             {
-                IndexerEngine.ReadAxisXml(Project.ActiveProject);
-                IndexerEngine.ReadUserDataXml(Project.ActiveProject);
-                IndexerEngine.ReadDriveParameters(Project.ActiveProject);
-                // ReadComments returns a local file path, or null when there are no comments. With
-                // null, success stays false.
-                var filepath = IndexerEngine.ReadComments(Project.ActiveProject);
-                if (filepath != null)
+                if (includeAxis)
                 {
-                    var uploadedInfo = FileManagementEngine.ConvertXmlToProject(System.IO.File.ReadAllText(filepath));
-                    if (uploadedInfo == null)
+                    IndexerEngine.ReadAxisXml(Project.ActiveProject);
+                    IndexerEngine.ReadUserDataXml(Project.ActiveProject);
+                    IndexerEngine.ReadDriveParameters(Project.ActiveProject);
+                    // ReadComments returns a local file path, or null when there are no comments. With
+                    // null, success stays false.
+                    var filepath = IndexerEngine.ReadComments(Project.ActiveProject);
+                    if (filepath != null)
                     {
-                        // When the comments cannot be parsed, the result is reported as failed,
-                        // even though the axis data was read.
-                        fileReadSuccess = false;
-                    }
-                    else
-                    {
-                        IndexerEngine.ParseAxisComments(Project.ActiveProject, uploadedInfo);
-                        fileReadSuccess = true;
+                        var uploadedInfo = FileManagementEngine.ConvertXmlToProject(System.IO.File.ReadAllText(filepath));
+                        if (uploadedInfo == null)
+                        {
+                            // When the comments cannot be parsed, the result is reported as failed,
+                            // even though the axis data was read.
+                            fileReadSuccess = false;
+                        }
+                        else
+                        {
+                            IndexerEngine.ParseAxisComments(Project.ActiveProject, uploadedInfo);
+                            fileReadSuccess = true;
+                        }
                     }
                 }
+                if (includeSequence)
+                {
+                    IndexerEngine.ReadSequenceTable(Project.ActiveProject);
+                    // Reading the sequence sets success to true, even if the axis comment step failed
+                    // before it.
+                    fileReadSuccess = true;
+                }
             }
-            if (includeSequence)
+            catch (Exception e)
             {
-                IndexerEngine.ReadSequenceTable(Project.ActiveProject);
-                // Reading the sequence sets success to true, even if the axis comment step failed
-                // before it.
-                fileReadSuccess = true;
+                // A failed read reports the upload as failed instead of ending the worker
+                // thread with the status left at Working.
+                EventLog.LogError("Upload failed: {0}", e.Message);
+                fileReadSuccess = false;
             }
             // The event is raised before the status goes back to Connected.
             EventHelper.FireEvent(this, FileUploadCompleted, fileReadSuccess);

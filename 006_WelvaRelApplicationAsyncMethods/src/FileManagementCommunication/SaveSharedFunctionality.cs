@@ -39,8 +39,8 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
             // only when that slot is set.
             if (AppDomain.CurrentDomain.GetData("ProjectDirectory") != null)
             {
-                // The project name is used as the default file name when it exists. Note that, as
-                // written, it is not given the .lwx extension.
+                // The project name is used as the default file name when it exists; the dialog
+                // adds the .lwx extension.
                 var defaultFileName = string.IsNullOrEmpty(Project.ActiveProject.ProjectName) ? "Untitled.lwx" : Project.ActiveProject.ProjectName;
                 var saveFileDialog = new SaveFileDialog
                 {
@@ -49,7 +49,8 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
                     Title = "Save As",
                     Filter = "Project Files (.lwx)|*.lwx",
                     FilterIndex = 1,
-                    DefaultExt = AppDomain.CurrentDomain.GetData("ProjectDirectory").ToString(),
+                    DefaultExt = ".lwx",
+                    InitialDirectory = AppDomain.CurrentDomain.GetData("ProjectDirectory").ToString(),
                     FileName = defaultFileName
 
                 };

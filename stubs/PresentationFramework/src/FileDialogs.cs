@@ -22,6 +22,7 @@ namespace Microsoft.Win32
         public string Filter { get; set; }
         public int FilterIndex { get; set; }
         public string DefaultExt { get; set; }
+        public string InitialDirectory { get; set; }
         public string FileName { get; set; }
     }
 
