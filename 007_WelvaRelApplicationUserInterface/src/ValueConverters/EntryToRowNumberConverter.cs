@@ -33,9 +33,8 @@ namespace WelvaRel.Application.UserInterface.ValueConverters
             int i = 0;
             foreach (object o in listBox.Items)
             {
-                // Matches by substring of ToString, so the first item whose text contains the
-                // entry's text wins, which may be an earlier item.
-                if (o.ToString().Contains(item.ToString()))
+                // The entry itself is matched, not an item whose text merely contains its text.
+                if (Equals(o, item))
                 {
                     // One-based row number.
                     i = listBox.Items.IndexOf(o) + 1;

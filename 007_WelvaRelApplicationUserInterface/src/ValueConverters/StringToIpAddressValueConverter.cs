@@ -15,8 +15,8 @@ namespace WelvaRel.Application.UserInterface.ValueConverters
             if (value is String)
             {
                 String[] numbers = (value as String).Split('.');
-                // Only a string with exactly four dot-separated parts is converted. Anything else
-                // returns null.
+                // Only a string with exactly four dot-separated byte values is converted. Anything
+                // else returns null.
                 if (numbers.Length == 4)
                 {
                     Byte[] bytes = new Byte[4];
@@ -27,6 +27,10 @@ namespace WelvaRel.Application.UserInterface.ValueConverters
                         if (Byte.TryParse(numbers[i], out b))
                         {
                             bytes[i] = b;
+                        }
+                        else
+                        {
+                            return null;
                         }
                     }
 

@@ -187,7 +187,8 @@ namespace WelvaRel.Application.UserInterface.Screens.ParentScreens
                     Title = "Select a project to open",
                     FileName = "*.lwx; *.lwe",
                     FilterIndex = 1,
-                    DefaultExt = AppDomain.CurrentDomain.GetData("ProjectDirectory").ToString(),
+                    DefaultExt = ".lwx",
+                    InitialDirectory = AppDomain.CurrentDomain.GetData("ProjectDirectory").ToString(),
                 };
 
                 if (openFileDialog.ShowDialog() == true)
@@ -197,7 +198,7 @@ namespace WelvaRel.Application.UserInterface.Screens.ParentScreens
                     {
                         // Any other extension is blanked, so OpenProject shows the file-not-found
                         // popup instead of queuing the file.
-                        if (!(resultingFile.EndsWith(".lwe") || resultingFile.EndsWith(".lwx")))
+                        if (!(resultingFile.EndsWith(".lwe", StringComparison.OrdinalIgnoreCase) || resultingFile.EndsWith(".lwx", StringComparison.OrdinalIgnoreCase)))
                         {
                             resultingFile = String.Empty;
                         }

@@ -69,13 +69,12 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.EthernetSet
 
         public override bool Initialize()
         {
-            // The project is refreshed from the controller only while the link is in one of these
-            // states. In every other state the project keeps the addresses it already holds.
+            // The project is refreshed from the controller only while the link is up, when the
+            // engine holds the addresses it read. While connecting they are not read yet and while
+            // disconnecting they are being cleared, so the project keeps the addresses it holds.
             if (IndexerEngine.ConnectionStatus == ConnectionStatuses.Connected ||
-                IndexerEngine.ConnectionStatus == ConnectionStatuses.Connecting ||
                 IndexerEngine.ConnectionStatus == ConnectionStatuses.Updating ||
-                IndexerEngine.ConnectionStatus == ConnectionStatuses.DownloadingFiles ||
-                IndexerEngine.ConnectionStatus == ConnectionStatuses.Disconnecting)
+                IndexerEngine.ConnectionStatus == ConnectionStatuses.DownloadingFiles)
             {
                 // Once a reboot is pending, the project holds the addresses the user just sent, so
                 // copying the engine's values here would overwrite them.

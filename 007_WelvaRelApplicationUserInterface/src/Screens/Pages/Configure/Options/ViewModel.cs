@@ -503,6 +503,8 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
                 FirePropertyChanged("SCurveFilter");
                 FirePropertyChanged("UseSCurveFilter");
                 FirePropertyChanged("Power");
+                BrakeDelaySetting = Project.ActiveProject.AxisData.Options.EncoderSettings.BrakeDelaySetting;
+                RegenResistance = Project.ActiveProject.AxisData.Options.RegenResistance;
             }
         }
 

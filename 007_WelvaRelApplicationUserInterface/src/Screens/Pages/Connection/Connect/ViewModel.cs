@@ -109,7 +109,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
             {
                 SetProperty(ref _SelectedIpAddress, value);
                 // The parsed address follows every change of the selected text. Text that is null,
-                // empty or not four dot-separated parts gives null.
+                // empty, not four dot-separated parts or has a part that is not a byte gives null.
                 CurrentIpAddress = ConvertStringToIpAddress(SelectedIpAddress);
             }
         }
@@ -165,9 +165,10 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
         public ViewModel()
             : base()
         {
-            ConnectCommand = new RelayCommand(p => ConnectAndUpdateRecentConnections());
+            // Connect and ping need an address that parses.
+            ConnectCommand = new RelayCommand(p => ConnectAndUpdateRecentConnections(), c => CurrentIpAddress != null);
             DisconnectCommand = new RelayCommand(p => DisconnectMethod.Enqueue());
-            PingTestCommand = new RelayCommand(p => PingTestMethod.Enqueue(CurrentIpAddress.ToString()));
+            PingTestCommand = new RelayCommand(p => PingTestMethod.Enqueue(CurrentIpAddress.ToString()), c => CurrentIpAddress != null);
 
             RecentIpAddresses = new ThreadSafeObservableCollection<string>();
             // The saved order is kept, so the most recently used address comes first.
@@ -222,6 +223,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
                         else
                         {
                             GaltaLix.Logging.EventLog.LogWarn("Invalid IP Address: {0}", ipString);
+                            return null;
                         }
                     }
                     return new IPAddress(address);

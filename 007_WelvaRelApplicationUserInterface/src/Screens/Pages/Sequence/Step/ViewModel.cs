@@ -383,8 +383,8 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                     ActiveStep.Move.MoveType = MoveType;
                     IsBlendedMovePartOne = false;
                     // Leaving a blend first move sets step N+1's move type to None. Its flags are
-                    // left as they are.
-                    if (PreviousMoveType == WelvaRel.ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove)
+                    // left as they are. A blend's part two leaves the step after it alone.
+                    if (PreviousMoveType == WelvaRel.ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove && !IsBlendedMovePartTwo)
                     {
                         move = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
                         if (move != null)
@@ -392,6 +392,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                             move.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.NoMove;
                         }
                     }
+                    IsBlendedMovePartTwo = false;
                     break;
             }
         }
@@ -434,9 +435,11 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
             }
             else
             {
-                // Reverting goes through the setter, so PreviousMoveType becomes
-                // BlendedMoveFirstMove and the default case runs for the restored type.
-                MoveType = PreviousMoveType;
+                // The step still holds the type it had, so reverting writes the backing field as
+                // Initialize does and leaves step N+1 alone.
+                _MoveType = PreviousMoveType;
+                FirePropertyChanged("MoveType");
+                IsBlendedMovePartOne = false;
             }
         }
     }

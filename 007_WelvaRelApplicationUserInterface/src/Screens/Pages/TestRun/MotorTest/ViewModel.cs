@@ -334,16 +334,16 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.MotorTest
         }
 
         /// <summary>
-        /// The flag is flipped first, and the popup is then chosen from the new value. A true
-        /// result shows the disable warning; a false result shows the enable warning.
+        /// The popup is chosen from the state the controller reports: with test mode off the
+        /// enable warning, with it on the disable warning. The popup writes the tag.
         /// </summary>
         private void EnableTestMode()
         {
-            TestModeEnabledTag.ReadValue = !(bool)TestModeEnabledTag.ReadValue;
-            if ((bool)TestModeEnabledTag.ReadValue) {
-                ApplicationViewModel.ChangePopup(DisableTestModeWarningViewModel);
-            } else {
+            var enable = !(bool)TestModeEnabledTag.ReadValue;
+            if (enable) {
                 ApplicationViewModel.ChangePopup(EnableTestModeWarningViewModel);
+            } else {
+                ApplicationViewModel.ChangePopup(DisableTestModeWarningViewModel);
             }
         }
 

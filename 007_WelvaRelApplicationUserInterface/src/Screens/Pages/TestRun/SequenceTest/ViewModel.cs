@@ -287,9 +287,12 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
         public override bool Deinitialize()
         {
             // Stores the tag's written starting step back into the project settings, the reverse
-            // of the write in Initialize. The cast to short needs WriteValue to hold a boxed
-            // short.
-            Project.ActiveProject.TestSettings.StartingStepNumber = (short)SequenceStartingStepTag.WriteValue;
+            // of the write in Initialize, skipped as there when the controller has no such tag.
+            // The cast to short needs WriteValue to hold a boxed short.
+            if (SequenceStartingStepTag != null)
+            {
+                Project.ActiveProject.TestSettings.StartingStepNumber = (short)SequenceStartingStepTag.WriteValue;
+            }
 
             return base.Deinitialize();
         }
@@ -346,17 +349,17 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
         
         private void EnableTestMode()
         {
-            // Flips the local value first, so the popup below is chosen from the new state, not
-            // the old one.
-            TestModeEnabledTag.ReadValue = !(bool)TestModeEnabledTag.ReadValue; // toggle button value
+            // The popup is chosen from the state the controller reports; the popup writes the
+            // tag.
+            var enable = !(bool)TestModeEnabledTag.ReadValue; // toggle button value
 
-            if ((bool)TestModeEnabledTag.ReadValue)
+            if (enable)
             {
-                ApplicationViewModel.ChangePopup(DisableTestModeWarningViewModel);
+                ApplicationViewModel.ChangePopup(EnableTestModeWarningViewModel);
             }
             else
             {
-                ApplicationViewModel.ChangePopup(EnableTestModeWarningViewModel);
+                ApplicationViewModel.ChangePopup(DisableTestModeWarningViewModel);
             }
         }
 
