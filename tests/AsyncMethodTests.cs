@@ -164,6 +164,14 @@ namespace WelvaRel.Tests
 
             int version;
             Assert.Equal("Customer A", _Files.OpenProject(PathOf("Project.lwx"), out version).Properties.Customer);
+
+            // A path that cannot be written (a folder) raises no ProjectSaved.
+            var saved = false;
+            save.ProjectSaved += (sender, e) => saved = true;
+            project.ActiveProject.ProjectFile = Path.GetDirectoryName(PathOf("Project.lwx"));
+            save.Enqueue();
+            WaitForQueuedMethods();
+            Assert.False(saved);
         }
 
         [Fact]
@@ -234,7 +242,7 @@ namespace WelvaRel.Tests
 
             // A repeated parameter keeps its first place and takes the last value; lines that are
             // not a user parameter with a hexadecimal number and a whole value are skipped.
-            Assert.Equal(new[] { "0100=50:Uint16", "0207=16:Uint16", "0124=65535:Uint16", "020E=65536:Uint32" },
+            Assert.Equal(new[] { "0100=50:Uint16", "0207=16:Uint16", "0124=65535:Uint16", "020E=65536:Uint32", "0604=1:Uint16" },
                 parameters.Select(p => p.Parameter.ToString("X4") + "=" + p.Value + ":" + p.ParameterType));
         }
 

@@ -70,6 +70,10 @@ namespace WelvaRel.Tests
             Assert.Equal(project.ProjectFile, opened.ProjectFile);
             Assert.Equal(_Files.ConvertProjectToXml(project), _Files.ConvertProjectToXml(opened));
             Assert.Equal(FlagStates.Negated, opened.SequenceData.Steps[4].PreMove.WaitFlag.State);
+
+            // A file cut short is refused, not opened as a default project under its path.
+            File.WriteAllText(project.ProjectFile, text.Substring(0, text.Length / 2));
+            Assert.Throws<WelvaRel.FileManagement.InvalidFileVersionException>(() => _Files.OpenProject(project.ProjectFile, out version));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using GaltaLix.Events;
+using GaltaLix.Logging;
 using WelvaRel.AsyncMethods.AsyncMethods;
 using WelvaRel.AsyncMethods.FileManagementCommunication;
 using WelvaRel.Info.FileManagement;
@@ -48,8 +49,16 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
 
                 if (!string.IsNullOrEmpty(Project.ActiveProject.ProjectFile))
                 {
-                    FileManagementEngine.SaveActiveProject(Project.ActiveProject);
-                    EventHelper.FireEvent(this, ProjectSaved);
+                    try
+                    {
+                        FileManagementEngine.SaveActiveProject(Project.ActiveProject);
+                        EventHelper.FireEvent(this, ProjectSaved);
+                    }
+                    catch (Exception e)
+                    {
+                        // A project that was not written raises no ProjectSaved.
+                        EventLog.LogWarn("Project not saved: {0}", e.Message);
+                    }
                 }
 
                 // The project is set as active again even if the save was cancelled, so listeners

@@ -127,9 +127,8 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
             set
             {
                 SetProperty(ref _Power, value);
-                // This sets the regen field to its own value, so it raises no change and does not
-                // clamp the wattage to the new power.
-                SetProperty(ref _PermissableRegenWattage, _PermissableRegenWattage);
+                // The wattage goes through its setter again, so it is clamped to the new power.
+                PermissableRegenWattage = _PermissableRegenWattage;
                 FirePropertyChanged("Power");
             }
         }

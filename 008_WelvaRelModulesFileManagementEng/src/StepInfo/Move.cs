@@ -110,11 +110,10 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.StepInfo
 
     void CalculateMoveTime()
     {
-      // While any input is near zero, MoveTime keeps its last value, so the zeros set in the
-      // constructor leave it at zero.
+      // While any input is near zero, there is no move to time, so MoveTime is zero.
       if (Math.Abs(this.Speed) < TOLERANCE || Math.Abs(this.Acceleration) < TOLERANCE ||         
           Math.Abs(this.Deceleration) < TOLERANCE || Math.Abs(this.Position) < TOLERANCE)
-      { return; }
+      { this.MoveTime = TimeSpan.Zero; return; }
      
       double distance = Math.Abs(this.Position);
 

@@ -48,9 +48,9 @@ namespace WelvaRel.Modules.FileManagement.Engine
         private const string SIGMA_WIN_PLUS_USER_PARAMETER_TOKEN = "UserPrm,";
 
         /// <summary>
-        /// The largest valid SigmaWIN+ parameter code is 1539 (0x603).
+        /// The largest valid SigmaWIN+ parameter code is 1540 (0x604), the highest one a project holds.
         /// </summary>
-        private const int MAX_SIGMA_WIN_PLUS_PARAMETER_CODE = 1539;
+        private const int MAX_SIGMA_WIN_PLUS_PARAMETER_CODE = 1540;
 
         /// <summary>
         /// Some SigmaWIN+ parameter values can have negative values that are larger than 7FFF.
@@ -335,8 +335,9 @@ namespace WelvaRel.Modules.FileManagement.Engine
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed, so a failed save is invisible to the caller.
+                // Errors are logged and passed on, so the caller knows the save failed.
                 EventLog.LogError("Error serializing project data: {0}", ex);
+                throw;
             }
         }
 
@@ -445,15 +446,15 @@ namespace WelvaRel.Modules.FileManagement.Engine
                 {
                     EventLog.LogError("Error deserializing project: {0}", ex);
 
-	                // Only a version error is rethrown. Any other failure is logged and falls
-	                // through to the fresh default project below.
+	                // A version error is rethrown; any other failure means the file could not be
+	                // read, which is reported the same way.
 	                if (ex is InvalidFileVersionException)
 	                    throw;
+	                throw new InvalidFileVersionException(version);
                 }
             }
-            // A failed or wrongly typed load returns a new Sigma5, three-axis EtherCAT, rotary,
-            // 200 V project instead of null. Callers cannot tell this default apart from real file
-            // content.
+            // A wrongly typed load returns a new Sigma5, three-axis EtherCAT, rotary, 200 V
+            // project instead of null.
             return NewProject(ControllerTypes.Sigma5, CommunicationTypes.EtherCatThreeAxis, AxisInfo.LoadTypes.Rotary,
                               VoltageTypes.Low_Voltage);
         }
