@@ -58,6 +58,20 @@ namespace WelvaRel.Tests
         }
 
         [Fact]
+        public void Driver_ReportsAWrittenIpSetting_AndDisconnectsAfterTheLinkDropped()
+        {
+            StartIndexer();
+            var driver = new EthernetDriver();
+            Assert.True(driver.Connect(Address));
+
+            Assert.True(driver.SetIpSettings(IpSettingTypes.SubnetMask, IpSettingPorts.PortA, "255.255.0.0"));
+
+            _Indexer.Stop();
+            driver.Disconnect();
+            Assert.Null(driver.IndexerConnection);
+        }
+
+        [Fact]
         public void MotorAndSequenceTestCommands_WrittenAsTags_ReachTheIndexer_AndAMomentaryOneDropsOnceRead()
         {
             StartIndexer();

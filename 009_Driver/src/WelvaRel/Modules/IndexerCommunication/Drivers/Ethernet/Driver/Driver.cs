@@ -120,8 +120,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 for (var i = 0; i < 4; i++)
                 {
                     byte b;
-                    // An octet that fails to parse is logged but left as 0 and the connect still
-                    // goes ahead, so "10.0.x.5" becomes 10.0.0.5.
+                    // An octet that fails to parse fails the connect, as any other invalid address.
                     if (Byte.TryParse(ipBytes[i], out b))
                     {
                         bytes[i] = b;
@@ -129,6 +128,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                     else
                     {
                         EventLog.LogWarn("Indexer connection failed. Invalid IP Address: {0}", ipAddress);
+                        return false;
                     }
                 }
                 try
@@ -160,12 +160,19 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         }
 
         /// <summary>
-        /// The address is read before the try block, so calling this with no connection throws
-        /// instead of being logged.
+        /// The address is read for the log only, so a link that has dropped still disconnects and
+        /// clears the connection.
         /// </summary>
         public void Disconnect()
         {
-            EventLog.LogTrace("Disconnecting from indexer at {0}", IndexerConnection.IPSettings.GetIPAddress(CurrentTarget));
+            try
+            {
+                EventLog.LogTrace("Disconnecting from indexer at {0}", IndexerConnection.IPSettings.GetIPAddress(CurrentTarget));
+            }
+            catch (Exception e)
+            {
+                EventLog.LogWarn("Indexer address could not be read before disconnecting: {0}", e.Message);
+            }
             try
             {
                 IndexerConnection.Disconnect();
@@ -520,8 +527,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         }
 
         /// <summary>
-        /// The new values target the reboot settings and only apply after the unit restarts. The
-        /// method returns false on every path, including success.
+        /// The new values target the reboot settings and only apply after the unit restarts.
+        /// Returns true once the setting was written, false on an error.
         /// </summary>
         public bool SetIpSettings(IpSettingTypes ipType, IpSettingPorts ipPort, string ipAddress)
         {
@@ -540,6 +547,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                         IndexerConnection.IPUnitSettings.SetGateway(ipAddress, RebootTarget);
                         break;
                 }
+                return true;
             }
             catch (Exception e)
             {
@@ -603,13 +611,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 // encoded body is all ASCII.
                 stream.Write(System.Text.Encoding.UTF8.GetBytes(strPostdingData), 0, strPostdingData.Length);
                 stream.Close();
-                var response = httpWebRequest.GetResponse();
-                var stream2 = response.GetResponseStream();
-                var reader = new System.IO.StreamReader(stream2);
-                reader.ReadToEnd();
-                reader.Close();
-                stream2.Close();
-                response.Close();
+                // The response and its reader are closed on an error too.
+                using (var response = httpWebRequest.GetResponse())
+                using (var reader = new System.IO.StreamReader(response.GetResponseStream()))
+                {
+                    reader.ReadToEnd();
+                }
                 return true;
 
             }
