@@ -434,6 +434,13 @@ namespace WelvaRel.Tests
             Assert.True(_Indexer.Files.ContainsKey("/flash/placeholder.txt"));
             Assert.Equal(!clean, _Indexer.Files.ContainsKey("/flash/user/data/Earlier.txt"));
             Assert.Empty(_Indexer.Files.Keys.Where(k => k.StartsWith("/ramdisk/upload/")));
+            if (!clean)
+            {
+                // The indexer refuses a file it cannot unpack, and the install reports it.
+                var notAnArchive = PathOf("NotAnArchive.zip");
+                File.WriteAllText(notAnArchive, "text");
+                Assert.False(Wait<bool>(h => installAddReplace.InstallComplete += h, () => installAddReplace.Enqueue(notAnArchive)));
+            }
         }
 
         [Fact]

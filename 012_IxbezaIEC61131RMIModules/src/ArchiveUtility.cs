@@ -209,15 +209,15 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				resp.Close();
 				return srv_response;
 			}
-			catch (WebException e)
+			catch (WebException)
 			{
-				// Errors come back as message text instead of being thrown, and the interface
-				// methods discard the returned string.
-				return e.Message;
+				// Errors are thrown on to the caller of the interface method, which discards the
+				// returned response text.
+				throw;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				return e.Message;
+				throw;
 			}
 		}
 
