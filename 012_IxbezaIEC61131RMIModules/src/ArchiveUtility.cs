@@ -117,6 +117,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		protected string PostInstallArchive(string filePath, bool clean)
 		{
 			string fileName;
+			FileStream fileStream = null;
 			
 			try
 			{
@@ -167,7 +168,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				byte[] boundaryBytes = this.GetBoundaryBytes();
 
 				FileInfo fileInfo = new FileInfo(filePath);
-				FileStream fileStream = fileInfo.Open(FileMode.Open, FileAccess.Read);
+				fileStream = fileInfo.Open(FileMode.Open, FileAccess.Read);
 				BinaryReader fileReader = new BinaryReader(fileStream);
 
 				// ContentLength must equal the bytes written below: method fields, file header,
@@ -219,6 +220,14 @@ namespace Ixbeza.IEC61131.RMI.Modules
 			{
 				throw;
 			}
+			finally
+			{
+				// A failed upload releases the archive file too.
+				if (fileStream != null)
+				{
+					fileStream.Close();
+				}
+			}
 		}
 
 
@@ -267,16 +276,17 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				HttpWebResponse webResponse = (HttpWebResponse) req.GetResponse();
 				StreamReader sr = new StreamReader(webResponse.GetResponseStream());
 				string srv_response = sr.ReadToEnd();
+				webResponse.Close();
 
 				return srv_response;
 			}
-			catch (WebException e)
+			catch (WebException)
 			{
-				return e.Message;
+				throw;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				return e.Message;
+				throw;
 			}
 		}
 
@@ -331,16 +341,17 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				HttpWebResponse webResponse = (HttpWebResponse) req.GetResponse();
 				StreamReader sr = new StreamReader(webResponse.GetResponseStream());
 				string srv_response = sr.ReadToEnd();
+				webResponse.Close();
 
 				return srv_response;
 			}
-			catch (WebException e)
+			catch (WebException)
 			{
-				return e.Message;
+				throw;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				return e.Message;
+				throw;
 			}
 		}
 
