@@ -38,8 +38,8 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		/// </summary>
 		protected HttpWebResponse PostCreateArchive()
 		{
-			// Any failure while building or sending the request gives null, and CreateArchive then
-			// skips writing a local file.
+			// Any failure while building or sending the request is thrown to the caller of
+			// CreateArchive, and no local file is written.
 			try
 			{
 				// encode 
@@ -59,13 +59,14 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				Stream stream = req.GetRequestStream();
 
 				stream.Write(bytes, 0, bytes.Length);
+				stream.Close();
 
 				HttpWebResponse response = (HttpWebResponse)req.GetResponse();
 				return response;
 			}
 			catch
 			{
-				return null;
+				throw;
 			}
 		}
 
@@ -74,18 +75,19 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		/// </summary>
 		protected bool WriteArchiveFromController(string filePath, HttpWebResponse response)
 		{
+			FileStream fileDownload = null;
 			try
 			{
 				Stream responseStream = response.GetResponseStream();
-				FileStream fileDownload = new FileStream(filePath, FileMode.Create);
+				fileDownload = new FileStream(filePath, FileMode.Create);
 				BinaryReader byteDownload = new BinaryReader(responseStream);
 
 				byte downloadData;
 				// Exactly ContentLength bytes are copied. If the length is unknown (-1) or zero,
 				// the loop never runs and an empty file is written.
 				long downloadByteCount = response.ContentLength;
-				// If the stream ends early, ReadByte throws and the catch swallows it. The partial
-				// file is kept and the method still returns true.
+				// If the stream ends early, ReadByte throws and the catch ends the copy with bytes
+				// still missing: the partial file is removed and the method returns false.
 				try
 				{
 					for(;downloadByteCount > 0; --downloadByteCount)
@@ -101,11 +103,21 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				fileDownload.Flush();
 				fileDownload.Close();
 				byteDownload.Close();
+				if (downloadByteCount > 0)
+				{
+					File.Delete(filePath);
+				}
 
-				return true;
+				return downloadByteCount <= 0;
 			}
 			catch
 			{
+				// A failed write releases the response and the file too.
+				response.Close();
+				if (fileDownload != null)
+				{
+					fileDownload.Close();
+				}
 				return false;
 			}
 		}
@@ -389,9 +401,9 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		public void CreateArchive(string filePath)
 		{
 			HttpWebResponse response = this.PostCreateArchive();
-			if (response != null)
+			if (response != null && !this.WriteArchiveFromController(filePath, response))
 			{
-				this.WriteArchiveFromController(filePath, response);
+				throw new IOException(string.Format("The archive from the controller could not be written to {0}", filePath));
 			}
 		}
 
