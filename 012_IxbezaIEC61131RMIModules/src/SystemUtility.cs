@@ -24,8 +24,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 
 		public void InitializeSRAM()
 		{
-			// Result text is discarded, so callers get no error from this method even when the
-			// post fails.
+			// The response text is discarded; a failed post is thrown to the caller.
 			PostInitializeSRAM();
 		}
 
@@ -57,33 +56,35 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				// ContentLength counts UTF-8 bytes, not characters; it must be set before
 				// GetRequestStream or the write fails.
 				w.ContentLength = data.Length;
-				Stream st = w.GetRequestStream();
-				st.Write(data, 0, data.Length);
-				st.Close();
+				using (Stream st = w.GetRequestStream())
+				{
+					st.Write(data, 0, data.Length);
+				}
 				// These settings come after the body has been sent, so they do not change the
 				// request already in progress.
 				w.ContentType = "";
 			   	w.KeepAlive = true;
 
 				// Get response
+				HttpWebResponse resp = (HttpWebResponse) w.GetResponse();
 				if (w.HaveResponse)
 				{
-					HttpWebResponse resp = (HttpWebResponse) w.GetResponse();
 					StreamReader sr = new StreamReader(resp.GetResponseStream());
 					String strResponseXML = sr.ReadToEnd();
+					resp.Close();
 					return strResponseXML;
 				}
 				return "";
 			}
-			catch(WebException e)
+			catch(WebException)
 			{
-				// Errors are returned as text rather than thrown, so a caller of this method
-				// cannot tell a failure message from a response body.
-				return e.Message;
+				// Errors are thrown on rather than returned as text, so a caller of this method
+				// can tell a failure from a response body.
+				throw;
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				return e.Message;
+				throw;
 			}
 		}
 	}
