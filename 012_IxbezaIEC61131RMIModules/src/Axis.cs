@@ -487,21 +487,21 @@ namespace Ixbeza.IEC61131.RMI.Modules {
 			}
 
 			public bool Overlaps(AxisStatus m1, AxisStatus m2) {
-				if(m1.enabled == m2.enabled) return true;
-				if(m1.fault == m2.fault) return true;
-				if(m1.warning == m2.warning) return true;
-				if(m1.moving == m2.moving) return true;
-				if(m1.power == m2.power) return true;
-				if(m1.onTarget == m2.onTarget) return true;
-				if(m1.motionDone == m2.motionDone) return true;
-				if(m1.latchCmp == m2.latchCmp) return true;
-				if(m1.cmdReady == m2.cmdReady) return true;
-				if(m1.mLock == m2.mLock) return true;
-				if(m1.zPoint == m2.zPoint) return true;
-				if(m1.posSet == m2.posSet) return true;
-				if(m1.trqLim == m2.trqLim) return true;
-				if(m1.positiveLim == m2.positiveLim) return true;
-				if(m1.negativeLim == m2.negativeLim) return true;
+				if(m1.enabled && m2.enabled) return true;
+				if(m1.fault && m2.fault) return true;
+				if(m1.warning && m2.warning) return true;
+				if(m1.moving && m2.moving) return true;
+				if(m1.power && m2.power) return true;
+				if(m1.onTarget && m2.onTarget) return true;
+				if(m1.motionDone && m2.motionDone) return true;
+				if(m1.latchCmp && m2.latchCmp) return true;
+				if(m1.cmdReady && m2.cmdReady) return true;
+				if(m1.mLock && m2.mLock) return true;
+				if(m1.zPoint && m2.zPoint) return true;
+				if(m1.posSet && m2.posSet) return true;
+				if(m1.trqLim && m2.trqLim) return true;
+				if(m1.positiveLim && m2.positiveLim) return true;
+				if(m1.negativeLim && m2.negativeLim) return true;
 				return false;
 			}
 		}
