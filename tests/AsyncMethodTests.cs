@@ -264,6 +264,7 @@ namespace WelvaRel.Tests
             // connection as it was.
             var upload = Resolve<IUploadMethod>();
             Assert.False(Wait<bool>(h => upload.FileUploadCompleted += h, () => upload.Enqueue(true, false)));
+            WaitForQueuedMethods();
             Assert.Equal(ConnectionStatuses.Connected, _Engine.ConnectionStatus);
 
             // A new project drops the connection to the indexer.
