@@ -99,6 +99,8 @@ namespace GaltaLix.Logging
         protected override void CloseTarget()
         {
             WorkerThread.Abort();
+            // Waits until the thread has ended, so a later InitializeTarget sees it stopped.
+            WorkerThread.Join();
             base.CloseTarget();
         }
     }
