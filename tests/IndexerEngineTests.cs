@@ -211,6 +211,8 @@ namespace WelvaRel.Tests
 
             var copy = NewProject();
             Assert.True(new ReadFileFunctionality().ParseDriveParameters(new SendFileFunctionality().GenerateDriveParameterXml(project), copy));
+            // The read leaves the file free to be written again.
+            new SendFileFunctionality().GenerateDriveParameterXml(project);
 
             Assert.Equal(project.Drive.DriveParameters.Select(p => Tuple.Create(p.Parameter, p.Value, p.ParameterType)),
                 copy.Drive.DriveParameters.Select(p => Tuple.Create(p.Parameter, p.Value, p.ParameterType)));
@@ -227,9 +229,12 @@ namespace WelvaRel.Tests
             var commentFile = send.GenerateCommentFile(_Files.ConvertProjectToXml(project), project.ProjectFile);
 
             var copy = NewProject();
+            var sequence = NewProject().SequenceData;
             var read = new ReadFileFunctionality();
             Assert.True(read.ParseSequenceTable(tableFolder + "/SeqTbl.csv", copy));
-            Assert.True(read.ParseSequenceTable(tableFolder + "/SeqTbl.csv", NewProject().SequenceData));
+            Assert.True(read.ParseSequenceTable(tableFolder + "/SeqTbl.csv", sequence));
+            // The reads leave the table free to be written again.
+            send.GenerateSequenceTableCsv(project);
             Assert.True(read.ParseSequenceComments(commentFile, copy));
 
             Assert.Equal(200 * 22 * sizeof(double), new FileInfo(tableFolder + "/SeqTblBinary.bin").Length);

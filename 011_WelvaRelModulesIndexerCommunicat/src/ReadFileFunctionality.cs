@@ -224,7 +224,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 			// Nothing here catches errors, so a bad number from Convert below throws to the
 			// caller.
-			using(var reading = XmlReader.Create(File.OpenRead(fullPath)))
+			using(var reading = XmlReader.Create(File.OpenRead(fullPath), new XmlReaderSettings { CloseInput = true }))
 			{
 				reading.ReadToFollowing("driveParameters");
 
@@ -276,194 +276,195 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 			{
 				try
 				{
-					var file = new StreamReader(fullPath);
-
-					string line;
-					var stepCount = 1; //180 for legacy MDrive, 200 for MDrive +
-
-					// At most 200 lines are taken. stepCount starts at 1 and rises once per line.
-					while((line = file.ReadLine()) != null && stepCount <= 200)
+					using(var file = new StreamReader(fullPath))
 					{
-						var values = line.Split(','); 
+						string line;
+						var stepCount = 1; //180 for legacy MDrive, 200 for MDrive +
 
-						// Split always returns at least one element, so every line, even a blank
-						// one, counts toward the 200.
-						if(values.Any())
+						// At most 200 lines are taken. stepCount starts at 1 and rises once per line.
+						while((line = file.ReadLine()) != null && stepCount <= 200)
 						{
-							stepCount++;
+							var values = line.Split(','); 
 
-							int stepIndex;
-							// Lines whose first column is not an integer, or whose step number is
-							// not in the project, are skipped without error.
-							if(int.TryParse(values[0], out stepIndex))
+							// Split always returns at least one element, so every line, even a blank
+							// one, counts toward the 200.
+							if(values.Any())
 							{
-								var stepInfo = projectData.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == stepIndex);
+								stepCount++;
 
-								if(stepInfo != null)
+								int stepIndex;
+								// Lines whose first column is not an integer, or whose step number is
+								// not in the project, are skipped without error.
+								if(int.TryParse(values[0], out stepIndex))
 								{
-									for(var i = 1; i < values.Count(); i++)
+									var stepInfo = projectData.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == stepIndex);
+
+									if(stepInfo != null)
 									{
-										int value;
-										// Each column is parsed both as int and as double, and
-										// each case uses one of them. A failed parse yields 0,
-										// which disables a flag or casts to the enum member with
-										// value 0.
-										int.TryParse(values[i], out value);
-
-										double doubleValue;
-										double.TryParse(values[i], out doubleValue);
-
-										switch(i)
+										for(var i = 1; i < values.Count(); i++)
 										{
-											case 1: //PreMove WaitFlag Number
-												// Flag numbers outside 1 to 90 store 0 and disable
-												// the flag.
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PreMove.WaitFlag.Number = value;
-													stepInfo.PreMove.WaitFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PreMove.WaitFlag.Number = 0;
-													stepInfo.PreMove.WaitFlag.EnableFlag = false;
-												}
-												break;
+											int value;
+											// Each column is parsed both as int and as double, and
+											// each case uses one of them. A failed parse yields 0,
+											// which disables a flag or casts to the enum member with
+											// value 0.
+											int.TryParse(values[i], out value);
 
-											case 2: //PreMove WaitFlag Condition
-												stepInfo.PreMove.WaitFlag.State = (FlagStates)value;
-												break;
+											double doubleValue;
+											double.TryParse(values[i], out doubleValue);
 
-											case 3: //PreMove SetFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PreMove.SetFlag.Number = value;
-													stepInfo.PreMove.SetFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PreMove.SetFlag.Number = 0;
-													stepInfo.PreMove.SetFlag.EnableFlag = false;
-												}
-												break;
+											switch(i)
+											{
+												case 1: //PreMove WaitFlag Number
+													// Flag numbers outside 1 to 90 store 0 and disable
+													// the flag.
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PreMove.WaitFlag.Number = value;
+														stepInfo.PreMove.WaitFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PreMove.WaitFlag.Number = 0;
+														stepInfo.PreMove.WaitFlag.EnableFlag = false;
+													}
+													break;
 
-											case 4: //PreMove SetFlag Condition
-												stepInfo.PreMove.SetFlag.State = (FlagStates)value;
-												break;
+												case 2: //PreMove WaitFlag Condition
+													stepInfo.PreMove.WaitFlag.State = (FlagStates)value;
+													break;
 
-											case 5: //Move MoveType
-												stepInfo.Move.MoveType = (MoveTypes)value;
-												break;
+												case 3: //PreMove SetFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PreMove.SetFlag.Number = value;
+														stepInfo.PreMove.SetFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PreMove.SetFlag.Number = 0;
+														stepInfo.PreMove.SetFlag.EnableFlag = false;
+													}
+													break;
 
-											case 6: //Move Acceleration
-												stepInfo.Move.Acceleration = doubleValue;
-												break;
+												case 4: //PreMove SetFlag Condition
+													stepInfo.PreMove.SetFlag.State = (FlagStates)value;
+													break;
 
-											case 7: //Move Deceleration
-												stepInfo.Move.Deceleration = doubleValue;
-												break;
+												case 5: //Move MoveType
+													stepInfo.Move.MoveType = (MoveTypes)value;
+													break;
 
-											case 8: //Move Speed
-												stepInfo.Move.Speed = doubleValue;
-												break;
+												case 6: //Move Acceleration
+													stepInfo.Move.Acceleration = doubleValue;
+													break;
 
-											case 9: //Move Position
-												stepInfo.Move.Position = doubleValue;
-												break;
+												case 7: //Move Deceleration
+													stepInfo.Move.Deceleration = doubleValue;
+													break;
 
-											case 10: //Move MoveDirection
-												stepInfo.Move.MoveDirection = (MoveDirections)value;
-												break;
+												case 8: //Move Speed
+													stepInfo.Move.Speed = doubleValue;
+													break;
 
-											case 11: //Move RegistrationSpeed
-												stepInfo.Move.RegistrationSpeed = doubleValue;
-												break;
+												case 9: //Move Position
+													stepInfo.Move.Position = doubleValue;
+													break;
 
-											case 12: //Move RegistrationPosition
-												stepInfo.Move.RegistrationPosition = doubleValue;
-												break;
+												case 10: //Move MoveDirection
+													stepInfo.Move.MoveDirection = (MoveDirections)value;
+													break;
 
-											case 13: //PostMove SetFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PostMove.SetFlag.Number = value;
-													stepInfo.PostMove.SetFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PostMove.SetFlag.Number = 0;
-													stepInfo.PostMove.SetFlag.EnableFlag = false;
-												}
-												break;
+												case 11: //Move RegistrationSpeed
+													stepInfo.Move.RegistrationSpeed = doubleValue;
+													break;
 
-											case 14: //PostMove SetFlag Condition
-												stepInfo.PostMove.SetFlag.State = (FlagStates)value;
-												break;
+												case 12: //Move RegistrationPosition
+													stepInfo.Move.RegistrationPosition = doubleValue;
+													break;
 
-											case 15: //PostMove WaitFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PostMove.WaitFlag.Number = value;
-													stepInfo.PostMove.WaitFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PostMove.WaitFlag.Number = 0;
-													stepInfo.PostMove.WaitFlag.EnableFlag = false;
-												}
-												break;
+												case 13: //PostMove SetFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PostMove.SetFlag.Number = value;
+														stepInfo.PostMove.SetFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PostMove.SetFlag.Number = 0;
+														stepInfo.PostMove.SetFlag.EnableFlag = false;
+													}
+													break;
 
-											case 16: // PostMove WaitFlag Condition
-												stepInfo.PostMove.WaitFlag.State = (FlagStates)value;
-												break;
+												case 14: //PostMove SetFlag Condition
+													stepInfo.PostMove.SetFlag.State = (FlagStates)value;
+													break;
 
-											case 17: //PostMove Delay
-												// Zero or negative delays disable the delay and
-												// store 0.
-												if(value > 0)
-												{
-													stepInfo.PostMove.TimeDelay = value;
-													stepInfo.PostMove.EnableTimeDelay = true;
-												}
-												else
-												{
-													stepInfo.PostMove.TimeDelay = 0;
-													stepInfo.PostMove.EnableTimeDelay = false;
-												}
-												break;
+												case 15: //PostMove WaitFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PostMove.WaitFlag.Number = value;
+														stepInfo.PostMove.WaitFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PostMove.WaitFlag.Number = 0;
+														stepInfo.PostMove.WaitFlag.EnableFlag = false;
+													}
+													break;
 
-											case 18: //Branching JumpBranchFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.Branching.JumpBranchFlag.Number = value;
-													stepInfo.Branching.JumpBranchFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.Branching.JumpBranchFlag.Number = 0;
-													stepInfo.Branching.JumpBranchFlag.EnableFlag = false;
-												}
-												break;
+												case 16: // PostMove WaitFlag Condition
+													stepInfo.PostMove.WaitFlag.State = (FlagStates)value;
+													break;
 
-											case 19: //Branching JumpBranchFlag Condition
-												stepInfo.Branching.JumpBranchFlag.State = (FlagStates)value;
-												break;
+												case 17: //PostMove Delay
+													// Zero or negative delays disable the delay and
+													// store 0.
+													if(value > 0)
+													{
+														stepInfo.PostMove.TimeDelay = value;
+														stepInfo.PostMove.EnableTimeDelay = true;
+													}
+													else
+													{
+														stepInfo.PostMove.TimeDelay = 0;
+														stepInfo.PostMove.EnableTimeDelay = false;
+													}
+													break;
 
-											case 20: //Branching nextTrueStepNumber
-												// Branch targets outside 1 to 200 are stored as 0.
-												stepInfo.Branching.NextTrueStepNumber = CheckSequenceStepNumber(value) ? value : 0;
-												break;
+												case 18: //Branching JumpBranchFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.Branching.JumpBranchFlag.Number = value;
+														stepInfo.Branching.JumpBranchFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.Branching.JumpBranchFlag.Number = 0;
+														stepInfo.Branching.JumpBranchFlag.EnableFlag = false;
+													}
+													break;
 
-											case 21: //Branching nextFalseStepNumber
-												stepInfo.Branching.NextFalseStepNumber = CheckSequenceStepNumber(value) ? value : 0;
-												break;
+												case 19: //Branching JumpBranchFlag Condition
+													stepInfo.Branching.JumpBranchFlag.State = (FlagStates)value;
+													break;
+
+												case 20: //Branching nextTrueStepNumber
+													// Branch targets outside 1 to 200 are stored as 0.
+													stepInfo.Branching.NextTrueStepNumber = CheckSequenceStepNumber(value) ? value : 0;
+													break;
+
+												case 21: //Branching nextFalseStepNumber
+													stepInfo.Branching.NextFalseStepNumber = CheckSequenceStepNumber(value) ? value : 0;
+													break;
+											}
 										}
 									}
 								}
+								else continue;
 							}
 							else continue;
 						}
-						else continue;
 					}
 				}
 				catch(Exception ex)
@@ -490,180 +491,181 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 			{
 				try
 				{
-					var file = new StreamReader(fullPath);
-
-					string line;
-					var stepCount = 1; //180 for legacy MDrive, 200 for MDrive +
-
-					while((line = file.ReadLine()) != null && stepCount <= 200)
+					using(var file = new StreamReader(fullPath))
 					{
-						var values = line.Split(',');
+						string line;
+						var stepCount = 1; //180 for legacy MDrive, 200 for MDrive +
 
-						if(values.Any())
+						while((line = file.ReadLine()) != null && stepCount <= 200)
 						{
-							stepCount++;
+							var values = line.Split(',');
 
-							int stepIndex;
-							if(int.TryParse(values[0], out stepIndex))
+							if(values.Any())
 							{
-								var stepInfo = sequenceData.Steps.FirstOrDefault(s => s.StepNumber == stepIndex);
+								stepCount++;
 
-								if(stepInfo != null)
+								int stepIndex;
+								if(int.TryParse(values[0], out stepIndex))
 								{
-									for(var i = 1; i < values.Count(); i++)
+									var stepInfo = sequenceData.Steps.FirstOrDefault(s => s.StepNumber == stepIndex);
+
+									if(stepInfo != null)
 									{
-										int value;
-										int.TryParse(values[i], out value);
-
-										double doubleValue;
-										double.TryParse(values[i], out doubleValue);
-
-										switch(i)
+										for(var i = 1; i < values.Count(); i++)
 										{
-											case 1: //PreMove WaitFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PreMove.WaitFlag.Number = value;
-													stepInfo.PreMove.WaitFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PreMove.WaitFlag.Number = 0;
-													stepInfo.PreMove.WaitFlag.EnableFlag = false;
-												}
-												break;
+											int value;
+											int.TryParse(values[i], out value);
 
-											case 2: //PreMove WaitFlag Condition
-												stepInfo.PreMove.WaitFlag.State = (FlagStates)value;
-												break;
+											double doubleValue;
+											double.TryParse(values[i], out doubleValue);
 
-											case 3: //PreMove SetFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PreMove.SetFlag.Number = value;
-													stepInfo.PreMove.SetFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PreMove.SetFlag.Number = 0;
-													stepInfo.PreMove.SetFlag.EnableFlag = false;
-												}
-												break;
+											switch(i)
+											{
+												case 1: //PreMove WaitFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PreMove.WaitFlag.Number = value;
+														stepInfo.PreMove.WaitFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PreMove.WaitFlag.Number = 0;
+														stepInfo.PreMove.WaitFlag.EnableFlag = false;
+													}
+													break;
 
-											case 4: //PreMove SetFlag Condition
-												stepInfo.PreMove.SetFlag.State = (FlagStates)value;
-												break;
+												case 2: //PreMove WaitFlag Condition
+													stepInfo.PreMove.WaitFlag.State = (FlagStates)value;
+													break;
 
-											case 5: //Move MoveType
-												stepInfo.Move.MoveType = (MoveTypes)value;
-												break;
+												case 3: //PreMove SetFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PreMove.SetFlag.Number = value;
+														stepInfo.PreMove.SetFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PreMove.SetFlag.Number = 0;
+														stepInfo.PreMove.SetFlag.EnableFlag = false;
+													}
+													break;
 
-											case 6: //Move Acceleration
-												stepInfo.Move.Acceleration = doubleValue;
-												break;
+												case 4: //PreMove SetFlag Condition
+													stepInfo.PreMove.SetFlag.State = (FlagStates)value;
+													break;
 
-											case 7: //Move Deceleration
-												stepInfo.Move.Deceleration = doubleValue;
-												break;
+												case 5: //Move MoveType
+													stepInfo.Move.MoveType = (MoveTypes)value;
+													break;
 
-											case 8: //Move Speed
-												stepInfo.Move.Speed = doubleValue;
-												break;
+												case 6: //Move Acceleration
+													stepInfo.Move.Acceleration = doubleValue;
+													break;
 
-											case 9: //Move Position
-												stepInfo.Move.Position = doubleValue;
-												break;
+												case 7: //Move Deceleration
+													stepInfo.Move.Deceleration = doubleValue;
+													break;
 
-											case 10: //Move MoveDirection
-												stepInfo.Move.MoveDirection = (MoveDirections)value;
-												break;
+												case 8: //Move Speed
+													stepInfo.Move.Speed = doubleValue;
+													break;
 
-											case 11: //Move RegistrationSpeed
-												stepInfo.Move.RegistrationSpeed = doubleValue;
-												break;
+												case 9: //Move Position
+													stepInfo.Move.Position = doubleValue;
+													break;
 
-											case 12: //Move RegistrationPosition
-												stepInfo.Move.RegistrationPosition = doubleValue;
-												break;
+												case 10: //Move MoveDirection
+													stepInfo.Move.MoveDirection = (MoveDirections)value;
+													break;
 
-											case 13: //PostMove SetFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PostMove.SetFlag.Number = value;
-													stepInfo.PostMove.SetFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PostMove.SetFlag.Number = 0;
-													stepInfo.PostMove.SetFlag.EnableFlag = false;
-												}
-												break;
+												case 11: //Move RegistrationSpeed
+													stepInfo.Move.RegistrationSpeed = doubleValue;
+													break;
 
-											case 14: //PostMove SetFlag Condition
-												stepInfo.PostMove.SetFlag.State = (FlagStates)value;
-												break;
+												case 12: //Move RegistrationPosition
+													stepInfo.Move.RegistrationPosition = doubleValue;
+													break;
 
-											case 15: //PostMove WaitFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.PostMove.WaitFlag.Number = value;
-													stepInfo.PostMove.WaitFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.PostMove.WaitFlag.Number = 0;
-													stepInfo.PostMove.WaitFlag.EnableFlag = false;
-												}
-												break;
+												case 13: //PostMove SetFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PostMove.SetFlag.Number = value;
+														stepInfo.PostMove.SetFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PostMove.SetFlag.Number = 0;
+														stepInfo.PostMove.SetFlag.EnableFlag = false;
+													}
+													break;
 
-											case 16: // PostMove WaitFlag Condition
-												stepInfo.PostMove.WaitFlag.State = (FlagStates)value;
-												break;
+												case 14: //PostMove SetFlag Condition
+													stepInfo.PostMove.SetFlag.State = (FlagStates)value;
+													break;
 
-											case 17: //PostMove Delay
-												if(value > 0)
-												{
-													stepInfo.PostMove.TimeDelay = value;
-													stepInfo.PostMove.EnableTimeDelay = true;
-												}
-												else
-												{
-													stepInfo.PostMove.TimeDelay = 0;
-													stepInfo.PostMove.EnableTimeDelay = false;
-												}
-												break;
+												case 15: //PostMove WaitFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.PostMove.WaitFlag.Number = value;
+														stepInfo.PostMove.WaitFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.PostMove.WaitFlag.Number = 0;
+														stepInfo.PostMove.WaitFlag.EnableFlag = false;
+													}
+													break;
 
-											case 18: //Branching JumpBranchFlag Number
-												if(CheckFlagNumber(value))
-												{
-													stepInfo.Branching.JumpBranchFlag.Number = value;
-													stepInfo.Branching.JumpBranchFlag.EnableFlag = true;
-												}
-												else
-												{
-													stepInfo.Branching.JumpBranchFlag.Number = 0;
-													stepInfo.Branching.JumpBranchFlag.EnableFlag = false;
-												}
-												break;
+												case 16: // PostMove WaitFlag Condition
+													stepInfo.PostMove.WaitFlag.State = (FlagStates)value;
+													break;
 
-											case 19: //Branching JumpBranchFlag Condition
-												stepInfo.Branching.JumpBranchFlag.State = (FlagStates)value;
-												break;
+												case 17: //PostMove Delay
+													if(value > 0)
+													{
+														stepInfo.PostMove.TimeDelay = value;
+														stepInfo.PostMove.EnableTimeDelay = true;
+													}
+													else
+													{
+														stepInfo.PostMove.TimeDelay = 0;
+														stepInfo.PostMove.EnableTimeDelay = false;
+													}
+													break;
 
-											case 20: //Branching nextTrueStepNumber
-												stepInfo.Branching.NextTrueStepNumber = CheckSequenceStepNumber(value) ? value : 0;
-												break;
+												case 18: //Branching JumpBranchFlag Number
+													if(CheckFlagNumber(value))
+													{
+														stepInfo.Branching.JumpBranchFlag.Number = value;
+														stepInfo.Branching.JumpBranchFlag.EnableFlag = true;
+													}
+													else
+													{
+														stepInfo.Branching.JumpBranchFlag.Number = 0;
+														stepInfo.Branching.JumpBranchFlag.EnableFlag = false;
+													}
+													break;
 
-											case 21: //Branching nextFalseStepNumber
-												stepInfo.Branching.NextFalseStepNumber = CheckSequenceStepNumber(value) ? value : 0;
-												break;
+												case 19: //Branching JumpBranchFlag Condition
+													stepInfo.Branching.JumpBranchFlag.State = (FlagStates)value;
+													break;
+
+												case 20: //Branching nextTrueStepNumber
+													stepInfo.Branching.NextTrueStepNumber = CheckSequenceStepNumber(value) ? value : 0;
+													break;
+
+												case 21: //Branching nextFalseStepNumber
+													stepInfo.Branching.NextFalseStepNumber = CheckSequenceStepNumber(value) ? value : 0;
+													break;
+											}
 										}
 									}
 								}
+								else continue;
 							}
 							else continue;
 						}
-						else continue;
 					}
 					return true;
 				}
