@@ -236,6 +236,8 @@ namespace WelvaRel.Tests
             // The reads leave the table free to be written again.
             send.GenerateSequenceTableCsv(project);
             Assert.True(read.ParseSequenceComments(commentFile, copy));
+            // A copy of the sequence keeps every field, the time delay's switch too.
+            Assert.Equal(project.SequenceData.Steps.Select(StepFields), new IndexerSequence(project.SequenceData.Steps).Steps.Select(StepFields));
 
             Assert.Equal(200 * 22 * sizeof(double), new FileInfo(tableFolder + "/SeqTblBinary.bin").Length);
             Assert.Equal(Steps(project), Steps(copy));

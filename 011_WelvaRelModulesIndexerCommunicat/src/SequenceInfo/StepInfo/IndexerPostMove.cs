@@ -52,12 +52,14 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine.SequenceInfo.StepInfo
         }
 
         /// <summary>
-        /// EnableTimeDelay is not copied from the source and stays false.
+        /// Each flag is copied into a new object; the time delay and its switch are copied as they
+        /// stand.
         /// </summary>
         public IndexerPostMove(IPostMove postMove)
         {
             WaitFlag = new IndexerProjectFlag(postMove.WaitFlag);
             SetFlag = new IndexerProjectFlag(postMove.SetFlag);
+            EnableTimeDelay = postMove.EnableTimeDelay;
             TimeDelay = postMove.TimeDelay;
         }
     }
