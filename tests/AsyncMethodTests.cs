@@ -236,6 +236,13 @@ namespace WelvaRel.Tests
             // not a user parameter with a hexadecimal number and a whole value are skipped.
             Assert.Equal(new[] { "0100=50:Uint16", "0207=16:Uint16", "0124=65535:Uint16", "020E=65536:Uint32" },
                 parameters.Select(p => p.Parameter.ToString("X4") + "=" + p.Value + ":" + p.ParameterType));
+
+            // A linear axis's file without the scale pitch (Pn282) still gives the settings after it.
+            project.ActiveProject.AxisData.ConfigFlag.MotionType = LoadTypes.Linear;
+            var linear = PathOf("Linear.mmpx");
+            File.WriteAllLines(linear, new[] { "SERVO-TYPE,SGD7S-2R8A00A", "ServoControlType,1024", "UserPrm,402,300" });
+            Assert.True(Wait<bool>(h => method.ImportComplete += h, () => method.Enqueue(linear)));
+            Assert.Equal(300, project.ActiveProject.AxisData.Options.Limits.ForwardTorqueLimit);
         }
 
         #endregion

@@ -1746,7 +1746,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 if (projectData.AxisData.ConfigFlag.MotionType == LoadTypes.Linear)
                 {
                     //LinearScale Pitch
-                    IDriveParameter DriveParameter642 = projectData.Drive.DriveParameters.First(dp => dp.Parameter == 642);
+                    IDriveParameter DriveParameter642 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 642);
                     if (DriveParameter642 != null)
                     {
                         // The value is in hundredths and int division truncates, so 2050 gives 20.
