@@ -848,9 +848,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 {
                     readFileFunctionality.SaveReadFile(readFileDirectory, fileContents);
                     EventLog.LogTrace("Successfully read {0} file to indexer", readFileDirectory);
-                    if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData))
+                    if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData) && this.ParseDriveParameters(projectData))
                     {
-                        this.ParseDriveParameters(projectData);
                         EventLog.LogTrace("Successfully parsed {0} file from indexer", readFileDirectory);
                     }
                     else
@@ -871,6 +870,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             catch (Exception e)
             {
                 EventLog.LogWarn("Error Import {0} from Dirve", e);
+                StartReading();
             }
             return false;
         }
@@ -1296,9 +1296,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             {
                 readFileFunctionality.SaveReadFile(readFileDirectory, fileContents);
                 EventLog.LogTrace("Successfully read {0} file to indexer", readFileDirectory);
-                if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData))
+                if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData) && this.ParseDriveParameters(projectData))
                 {
-                    this.ParseDriveParameters(projectData);
                     EventLog.LogTrace("Successfully parsed {0} file from indexer", readFileDirectory);
                 }
                 else
@@ -1944,7 +1943,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             }
             catch (Exception ex)
             {
-                EventLog.LogWarn("Error Parsing file", ex);
+                EventLog.LogWarn("Error Parsing file: {0}", ex);
             }
             return false;
         }
