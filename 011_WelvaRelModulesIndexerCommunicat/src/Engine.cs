@@ -2726,8 +2726,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             {
                 case AlarmTypes.Active:
                     indexerAlarms = IndexerCommunicationDriver.GetActiveIndexerAlarms();
-                    // The active list is rebuilt only when the number of alarms changes.
-                    if (indexerAlarms.Count() != alarmCollection.Count)
+                    // The active list is rebuilt when the number of alarms or their codes change.
+                    if (indexerAlarms.Count() != alarmCollection.Count || !indexerAlarms.Select(a => a.AlarmCode).SequenceEqual(alarmCollection.Select(a => a.AlarmCode)))
                     {
                         updateAlarms = true;
                     }
