@@ -848,9 +848,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 {
                     readFileFunctionality.SaveReadFile(readFileDirectory, fileContents);
                     EventLog.LogTrace("Successfully read {0} file to indexer", readFileDirectory);
-                    if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData))
+                    if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData) && this.ParseDriveParameters(projectData))
                     {
-                        this.ParseDriveParameters(projectData);
                         EventLog.LogTrace("Successfully parsed {0} file from indexer", readFileDirectory);
                     }
                     else
@@ -871,6 +870,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             catch (Exception e)
             {
                 EventLog.LogWarn("Error Import {0} from Dirve", e);
+                StartReading();
             }
             return false;
         }
@@ -1296,9 +1296,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             {
                 readFileFunctionality.SaveReadFile(readFileDirectory, fileContents);
                 EventLog.LogTrace("Successfully read {0} file to indexer", readFileDirectory);
-                if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData))
+                if (readFileFunctionality.ParseDriveParameters(readFileDirectory, projectData) && this.ParseDriveParameters(projectData))
                 {
-                    this.ParseDriveParameters(projectData);
                     EventLog.LogTrace("Successfully parsed {0} file from indexer", readFileDirectory);
                 }
                 else
@@ -1746,7 +1745,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 if (projectData.AxisData.ConfigFlag.MotionType == LoadTypes.Linear)
                 {
                     //LinearScale Pitch
-                    IDriveParameter DriveParameter642 = projectData.Drive.DriveParameters.First(dp => dp.Parameter == 642);
+                    IDriveParameter DriveParameter642 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 642);
                     if (DriveParameter642 != null)
                     {
                         // The value is in hundredths and int division truncates, so 2050 gives 20.
@@ -1944,7 +1943,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             }
             catch (Exception ex)
             {
-                EventLog.LogWarn("Error Parsing file", ex);
+                EventLog.LogWarn("Error Parsing file: {0}", ex);
             }
             return false;
         }
@@ -2727,8 +2726,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             {
                 case AlarmTypes.Active:
                     indexerAlarms = IndexerCommunicationDriver.GetActiveIndexerAlarms();
-                    // The active list is rebuilt only when the number of alarms changes.
-                    if (indexerAlarms.Count() != alarmCollection.Count)
+                    // The active list is rebuilt when the number of alarms or their codes change.
+                    if (indexerAlarms.Count() != alarmCollection.Count || !indexerAlarms.Select(a => a.AlarmCode).SequenceEqual(alarmCollection.Select(a => a.AlarmCode)))
                     {
                         updateAlarms = true;
                     }
