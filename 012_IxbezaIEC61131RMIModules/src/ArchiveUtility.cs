@@ -40,34 +40,27 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		{
 			// Any failure while building or sending the request is thrown to the caller of
 			// CreateArchive, and no local file is written.
-			try
-			{
-				// encode 
-				byte[] bytes = System.Text.Encoding.UTF8.GetBytes(CREATE_METHOD_);
+			// encode 
+			byte[] bytes = System.Text.Encoding.UTF8.GetBytes(CREATE_METHOD_);
 
-				// Create the request and insert encoded post data
-				// additional headers such as Cache-Control="no-cache"
-				HttpWebRequest req = (HttpWebRequest)WebRequest.Create(
-					string.Format(CREATE_URI_FORMAT_BASE_, connection_.IpAddress));
+			// Create the request and insert encoded post data
+			// additional headers such as Cache-Control="no-cache"
+			HttpWebRequest req = (HttpWebRequest)WebRequest.Create(
+				string.Format(CREATE_URI_FORMAT_BASE_, connection_.IpAddress));
 
-				req.Method = "POST";
-				req.ContentType = "application/x-www-form-urlencoded";
-				req.ContentLength = bytes.Length;
-				req.KeepAlive = true;
-				req.Headers.Add("Cache-Control", "no-cache");
+			req.Method = "POST";
+			req.ContentType = "application/x-www-form-urlencoded";
+			req.ContentLength = bytes.Length;
+			req.KeepAlive = true;
+			req.Headers.Add("Cache-Control", "no-cache");
 
-				Stream stream = req.GetRequestStream();
+			Stream stream = req.GetRequestStream();
 
-				stream.Write(bytes, 0, bytes.Length);
-				stream.Close();
+			stream.Write(bytes, 0, bytes.Length);
+			stream.Close();
 
-				HttpWebResponse response = (HttpWebResponse)req.GetResponse();
-				return response;
-			}
-			catch
-			{
-				throw;
-			}
+			HttpWebResponse response = (HttpWebResponse)req.GetResponse();
+			return response;
 		}
 
 		/// <summary>
@@ -124,7 +117,8 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		#endregion
 		#region ARCHIVE INSTALLATION
 		/// <summary>
-		/// Post command to controller to install archive
+		/// Post command to controller to install archive. A failure is thrown to the caller of the
+		/// interface method, which discards the returned response text.
 		/// </summary>
 		protected string PostInstallArchive(string filePath, bool clean)
 		{
@@ -222,16 +216,6 @@ namespace Ixbeza.IEC61131.RMI.Modules
 				resp.Close();
 				return srv_response;
 			}
-			catch (WebException)
-			{
-				// Errors are thrown on to the caller of the interface method, which discards the
-				// returned response text.
-				throw;
-			}
-			catch (Exception)
-			{
-				throw;
-			}
 			finally
 			{
 				// A failed upload releases the archive file too.
@@ -248,58 +232,47 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		/// </summary>
 		protected string PostCleanUserDirectory(string userDirectoryPath)
 		{
-			try
-			{
-				// enforce page-wide boundary guid update
-				HttpUtility.UpdateBoundary();
+			// enforce page-wide boundary guid update
+			HttpUtility.UpdateBoundary();
 
-				// Create the request 
-				// additional headers such as Cache-Control="no-cache"
-				HttpWebRequest req = HttpUtility.CreatePostRequest(
-					string.Format(INSTALL_URI_FORMAT_BASE_, connection_.IpAddress));
+			// Create the request 
+			// additional headers such as Cache-Control="no-cache"
+			HttpWebRequest req = HttpUtility.CreatePostRequest(
+				string.Format(INSTALL_URI_FORMAT_BASE_, connection_.IpAddress));
 
-				req.Headers.Add("Accept-Encoding", "gzip, deflate");
+			req.Headers.Add("Accept-Encoding", "gzip, deflate");
 
-				req.KeepAlive = true;
+			req.KeepAlive = true;
 
-				// Create method post
-				string[] fieldTypes = { "cleanUserDir" };
-				string[] methodValues = { String.Format("<dir>{0}</dir>", userDirectoryPath) };
+			// Create method post
+			string[] fieldTypes = { "cleanUserDir" };
+			string[] methodValues = { String.Format("<dir>{0}</dir>", userDirectoryPath) };
 
-				string methodString = HttpUtility.CreateMethodPostDataString(fieldTypes, methodValues);
-				byte[] methodBytes = System.Text.Encoding.UTF8.GetBytes(methodString);
+			string methodString = HttpUtility.CreateMethodPostDataString(fieldTypes, methodValues);
+			byte[] methodBytes = System.Text.Encoding.UTF8.GetBytes(methodString);
 
-				byte[] boundaryBytes = this.GetBoundaryBytes();
+			byte[] boundaryBytes = this.GetBoundaryBytes();
 
-				// With no file part, the declared length is just the method fields plus the
-				// closing boundary.
-				long postLength = methodBytes.Length + boundaryBytes.Length;
+			// With no file part, the declared length is just the method fields plus the
+			// closing boundary.
+			long postLength = methodBytes.Length + boundaryBytes.Length;
 
-				req.ContentLength = postLength;
-				
-				Stream stream = req.GetRequestStream();
-				stream.Write(methodBytes, 0, methodBytes.Length);
-				stream.Write(boundaryBytes, 0, boundaryBytes.Length);
-				stream.Close();
+			req.ContentLength = postLength;
+			
+			Stream stream = req.GetRequestStream();
+			stream.Write(methodBytes, 0, methodBytes.Length);
+			stream.Write(boundaryBytes, 0, boundaryBytes.Length);
+			stream.Close();
 
-				// standard handling
-				req.KeepAlive = true;
-				req.ContentType = ""; // set after request has been sent
-				HttpWebResponse webResponse = (HttpWebResponse) req.GetResponse();
-				StreamReader sr = new StreamReader(webResponse.GetResponseStream());
-				string srv_response = sr.ReadToEnd();
-				webResponse.Close();
+			// standard handling
+			req.KeepAlive = true;
+			req.ContentType = ""; // set after request has been sent
+			HttpWebResponse webResponse = (HttpWebResponse) req.GetResponse();
+			StreamReader sr = new StreamReader(webResponse.GetResponseStream());
+			string srv_response = sr.ReadToEnd();
+			webResponse.Close();
 
-				return srv_response;
-			}
-			catch (WebException)
-			{
-				throw;
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			return srv_response;
 		}
 
 		/// <summary>
@@ -307,64 +280,53 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		/// </summary>
 		protected string PostDeleteRamdiskUserFiles(string userDirectoryPath, List<string> fileNameList)
 		{
-			try
+			// update file path list
+			string userUploadFilesPathString = "";
+			foreach(string fileName in fileNameList)
 			{
-				// update file path list
-				string userUploadFilesPathString = "";
-				foreach(string fileName in fileNameList)
-				{
-					// Each name becomes "../dir/name". For example, dir "user" and file "a.txt"
-					// give <filename>../user/a.txt</filename>. An empty list sends an empty value.
-					userUploadFilesPathString += String.Format("<filename>../{0}/{1}</filename>", userDirectoryPath, fileName);
-				}
-
-				// enforce page-wide boundary guid update
-				HttpUtility.UpdateBoundary();
-
-				// Create the request 
-				// additional headers such as Cache-Control="no-cache"
-				HttpWebRequest req = HttpUtility.CreatePostRequest(
-					string.Format(INSTALL_URI_FORMAT_BASE_, connection_.IpAddress));
-
-				req.Headers.Add("Accept-Encoding", "gzip, deflate");
-				req.KeepAlive = true;
-
-				// Create method post
-				string[] fieldTypes = { "deleteFileUpload" };
-				string[] methodValues = { userUploadFilesPathString };
-
-				string methodString = HttpUtility.CreateMethodPostDataString(fieldTypes, methodValues);
-				byte[] methodBytes = System.Text.Encoding.UTF8.GetBytes(methodString);
-
-				byte[] boundaryBytes = this.GetBoundaryBytes();
-
-				long postLength = methodBytes.Length + boundaryBytes.Length;
-
-				req.ContentLength = postLength;
-				
-				Stream stream = req.GetRequestStream();
-				stream.Write(methodBytes, 0, methodBytes.Length);
-				stream.Write(boundaryBytes, 0, boundaryBytes.Length);
-				stream.Close();
-
-				// standard handling
-				req.KeepAlive = true;
-				req.ContentType = ""; // set after request has been sent
-				HttpWebResponse webResponse = (HttpWebResponse) req.GetResponse();
-				StreamReader sr = new StreamReader(webResponse.GetResponseStream());
-				string srv_response = sr.ReadToEnd();
-				webResponse.Close();
-
-				return srv_response;
+				// Each name becomes "../dir/name". For example, dir "user" and file "a.txt"
+				// give <filename>../user/a.txt</filename>. An empty list sends an empty value.
+				userUploadFilesPathString += String.Format("<filename>../{0}/{1}</filename>", userDirectoryPath, fileName);
 			}
-			catch (WebException)
-			{
-				throw;
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+
+			// enforce page-wide boundary guid update
+			HttpUtility.UpdateBoundary();
+
+			// Create the request 
+			// additional headers such as Cache-Control="no-cache"
+			HttpWebRequest req = HttpUtility.CreatePostRequest(
+				string.Format(INSTALL_URI_FORMAT_BASE_, connection_.IpAddress));
+
+			req.Headers.Add("Accept-Encoding", "gzip, deflate");
+			req.KeepAlive = true;
+
+			// Create method post
+			string[] fieldTypes = { "deleteFileUpload" };
+			string[] methodValues = { userUploadFilesPathString };
+
+			string methodString = HttpUtility.CreateMethodPostDataString(fieldTypes, methodValues);
+			byte[] methodBytes = System.Text.Encoding.UTF8.GetBytes(methodString);
+
+			byte[] boundaryBytes = this.GetBoundaryBytes();
+
+			long postLength = methodBytes.Length + boundaryBytes.Length;
+
+			req.ContentLength = postLength;
+			
+			Stream stream = req.GetRequestStream();
+			stream.Write(methodBytes, 0, methodBytes.Length);
+			stream.Write(boundaryBytes, 0, boundaryBytes.Length);
+			stream.Close();
+
+			// standard handling
+			req.KeepAlive = true;
+			req.ContentType = ""; // set after request has been sent
+			HttpWebResponse webResponse = (HttpWebResponse) req.GetResponse();
+			StreamReader sr = new StreamReader(webResponse.GetResponseStream());
+			string srv_response = sr.ReadToEnd();
+			webResponse.Close();
+
+			return srv_response;
 		}
 
 		/// <summary>
@@ -401,7 +363,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		public void CreateArchive(string filePath)
 		{
 			HttpWebResponse response = this.PostCreateArchive();
-			if (response != null && !this.WriteArchiveFromController(filePath, response))
+			if (!this.WriteArchiveFromController(filePath, response))
 			{
 				throw new IOException(string.Format("The archive from the controller could not be written to {0}", filePath));
 			}

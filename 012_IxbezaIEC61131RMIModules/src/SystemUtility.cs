@@ -35,57 +35,44 @@ namespace Ixbeza.IEC61131.RMI.Modules
 
 		protected String PostInitializeSRAM()
 		{
-			try
+			// Create request
+			String url;
+			url = String.Format(URI_FORMAT_BASE_,
+				connection_.IpAddress);
+			HttpWebRequest w = (HttpWebRequest)WebRequest.Create(url);
+			w.Method = "POST";
+			w.ContentType = "application/x-www-form-urlencoded";
+			w.Headers.Add("Accept-Encoding", "gzip, deflate");
+			w.Headers.Add("Cache-Control", "no-cache");
+			w.KeepAlive = true;
+			// The form field value is sent unescaped; the XML markup goes in the body exactly
+			// as written.
+			String postData = "method_invocation=<?xml version=\"1.0\"?>";
+			postData += "<webPost function=\"initializeSRAM\">";
+			postData += "</webPost>\r\n";
+			byte[] data = Encoding.UTF8.GetBytes(postData);
+			// ContentLength counts UTF-8 bytes, not characters; it must be set before
+			// GetRequestStream or the write fails.
+			w.ContentLength = data.Length;
+			using (Stream st = w.GetRequestStream())
 			{
-				// Create request
-				String url;
-				url = String.Format(URI_FORMAT_BASE_,
-					connection_.IpAddress);
-				HttpWebRequest w = (HttpWebRequest)WebRequest.Create(url);
-				w.Method = "POST";
-				w.ContentType = "application/x-www-form-urlencoded";
-				w.Headers.Add("Accept-Encoding", "gzip, deflate");
-				w.Headers.Add("Cache-Control", "no-cache");
-				w.KeepAlive = true;
-				// The form field value is sent unescaped; the XML markup goes in the body exactly
-				// as written.
-				String postData = "method_invocation=<?xml version=\"1.0\"?>";
-				postData += "<webPost function=\"initializeSRAM\">";
-				postData += "</webPost>\r\n";
-				byte[] data = Encoding.UTF8.GetBytes(postData);
-				// ContentLength counts UTF-8 bytes, not characters; it must be set before
-				// GetRequestStream or the write fails.
-				w.ContentLength = data.Length;
-				using (Stream st = w.GetRequestStream())
-				{
-					st.Write(data, 0, data.Length);
-				}
-				// These settings come after the body has been sent, so they do not change the
-				// request already in progress.
-				w.ContentType = "";
-			   	w.KeepAlive = true;
+				st.Write(data, 0, data.Length);
+			}
+			// These settings come after the body has been sent, so they do not change the
+			// request already in progress.
+			w.ContentType = "";
+		   	w.KeepAlive = true;
 
-				// Get response
-				HttpWebResponse resp = (HttpWebResponse) w.GetResponse();
-				if (w.HaveResponse)
-				{
-					StreamReader sr = new StreamReader(resp.GetResponseStream());
-					String strResponseXML = sr.ReadToEnd();
-					resp.Close();
-					return strResponseXML;
-				}
-				return "";
-			}
-			catch(WebException)
+			// Get response
+			HttpWebResponse resp = (HttpWebResponse) w.GetResponse();
+			if (w.HaveResponse)
 			{
-				// Errors are thrown on rather than returned as text, so a caller of this method
-				// can tell a failure from a response body.
-				throw;
+				StreamReader sr = new StreamReader(resp.GetResponseStream());
+				String strResponseXML = sr.ReadToEnd();
+				resp.Close();
+				return strResponseXML;
 			}
-			catch(Exception)
-			{
-				throw;
-			}
+			return "";
 		}
 	}
 }
