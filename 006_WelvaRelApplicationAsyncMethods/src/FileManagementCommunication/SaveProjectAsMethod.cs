@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using GaltaLix.Events;
-using GaltaLix.Logging;
 using WelvaRel.AsyncMethods.AsyncMethods;
 using WelvaRel.AsyncMethods.FileManagementCommunication;
 using Microsoft.Win32;
@@ -46,17 +45,11 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
                 if (!string.IsNullOrEmpty(newProjectFile))
                 {
                     Project.ActiveProject.ProjectFile = newProjectFile;
-                    try
+                    if (SaveActiveProject())
                     {
-                        FileManagementEngine.SaveActiveProject(Project.ActiveProject);
                         // The same project is set as active again, so listeners see the new file path.
                         Project.SetActiveProject(Project.ActiveProject);
                         EventHelper.FireEvent(this, ProjectSaved);
-                    }
-                    catch (Exception e)
-                    {
-                        // A project that was not written raises no ProjectSaved.
-                        EventLog.LogWarn("Project not saved: {0}", e.Message);
                     }
                 }
             }

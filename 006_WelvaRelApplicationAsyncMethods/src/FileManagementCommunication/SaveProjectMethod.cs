@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using GaltaLix.Events;
-using GaltaLix.Logging;
 using WelvaRel.AsyncMethods.AsyncMethods;
 using WelvaRel.AsyncMethods.FileManagementCommunication;
 using WelvaRel.Info.FileManagement;
@@ -49,15 +48,9 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
 
                 if (!string.IsNullOrEmpty(Project.ActiveProject.ProjectFile))
                 {
-                    try
+                    if (SaveActiveProject())
                     {
-                        FileManagementEngine.SaveActiveProject(Project.ActiveProject);
                         EventHelper.FireEvent(this, ProjectSaved);
-                    }
-                    catch (Exception e)
-                    {
-                        // A project that was not written raises no ProjectSaved.
-                        EventLog.LogWarn("Project not saved: {0}", e.Message);
                     }
                 }
 

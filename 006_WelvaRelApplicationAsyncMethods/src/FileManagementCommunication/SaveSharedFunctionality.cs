@@ -30,6 +30,23 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
 
         #region Run
         /// <summary>
+        /// Writes the active project to its file; false when it could not be written (the engine
+        /// logs why), so the caller raises no ProjectSaved.
+        /// </summary>
+        protected bool SaveActiveProject()
+        {
+            try
+            {
+                FileManagementEngine.SaveActiveProject(Project.ActiveProject);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Returns the chosen path, or an empty string if the user cancelled. Runs a modal dialog,
         /// so it needs a thread that can show UI.
         /// </summary>
