@@ -263,9 +263,7 @@ namespace Ixbeza.IEC61131.RMI.HttpUtil
          * ---------------------------------------------------- */
         private string ExtractFileName(string filePath)
         {
-            string fileName = Path.GetFileName(filePath);
-
-            return fileName;
+            return Path.GetFileName(filePath);
         }
 
         /* ----------------------------------------------------
