@@ -133,8 +133,7 @@ namespace Ixbeza.IEC61131.RMI.HttpUtil
                 controlText);
 
             //return the data in a byte array
-            byte[] postBytes = Encoding.UTF8.GetBytes(controlData);
-            return postBytes;
+            return Encoding.UTF8.GetBytes(controlData);
         }
     }
 }
