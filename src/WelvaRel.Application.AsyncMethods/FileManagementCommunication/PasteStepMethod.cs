@@ -36,11 +36,11 @@ namespace WelvaRel.Application.AsyncMethods.FileManagementCommunication
 
         #region Run
 
-        protected override void Run(IStepData param1, IStepData param2)
+        protected override void Run(IStepData stepToPasteFrom, IStepData stepToPasteTo)
         {
-            // param1 is the source step data. Only the StepNumber of param2 is used, to give the
+            // stepToPasteFrom is the source step data. Only the StepNumber of stepToPasteTo is used, to give the
             // destination.
-            FileManagementEngine.PasteStep(Project.ActiveProject, param1, param2.StepNumber);
+            FileManagementEngine.PasteStep(Project.ActiveProject, stepToPasteFrom, stepToPasteTo.StepNumber);
             // Raised only after PasteStep returns.
             EventHelper.FireEvent(this, StepPasted);
         }
