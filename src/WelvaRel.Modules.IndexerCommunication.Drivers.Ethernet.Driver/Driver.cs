@@ -28,8 +28,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// Filled by CheckProductType and copied into the returned configuration; left at the prior
         /// value when the XML text does not parse as an integer, since TryParse writes 0.
         /// </summary>
-        public int driveratedpower;
-        public int driveratedvoltage;
+        public int DriveRatedPower;
+        public int DriveRatedVoltage;
         public int MotorResolution;
 
         private Controller _IndexerConnection;
@@ -317,8 +317,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 var ratedPower = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/ratedPower");
                 if (ratedPower != null)
                 {
-                    int.TryParse(ratedPower.InnerText, out driveratedpower);
-                    hardwareConfiguration.drivepower = driveratedpower;
+                    int.TryParse(ratedPower.InnerText, out DriveRatedPower);
+                    hardwareConfiguration.drivepower = DriveRatedPower;
                 }
 
                 var ampModel = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/model");
@@ -338,8 +338,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 var voltage = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/voltage");
                 if (voltage != null)
                 {
-                    int.TryParse(voltage.InnerText, out driveratedvoltage);
-                    hardwareConfiguration.voltage = driveratedvoltage;
+                    int.TryParse(voltage.InnerText, out DriveRatedVoltage);
+                    hardwareConfiguration.voltage = DriveRatedVoltage;
                 }
 
                 var resolution = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/encoder/resolution");
