@@ -318,7 +318,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 if (ratedPower != null)
                 {
                     int.TryParse(ratedPower.InnerText, out DriveRatedPower);
-                    hardwareConfiguration.drivepower = DriveRatedPower;
+                    hardwareConfiguration.DrivePower = DriveRatedPower;
                 }
 
                 var ampModel = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/model");

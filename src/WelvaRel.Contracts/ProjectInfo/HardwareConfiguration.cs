@@ -33,7 +33,7 @@ namespace WelvaRel.ProjectInfo
         /// <summary>The drive serves every communication type, so the project's always matches.</summary>
         public bool CommunicationAgnostic { get; set; }
         /// <summary>Rated power of the drive in watts.</summary>
-        public int drivepower { get; set; }
+        public int DrivePower { get; set; }
         public SpecificationTypes Specification { get; set; }
         /// <summary>Motor encoder counts per revolution.</summary>
         public int EncoderResolution { get; set; }
