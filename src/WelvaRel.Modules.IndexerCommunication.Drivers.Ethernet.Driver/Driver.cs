@@ -711,7 +711,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                     {
 
                         var alarmItems = alarmNode.ChildNodes;
-                        var alarm = new IndexeralarmReference();
+                        var alarm = new IndexerAlarmReference();
                         foreach (var alarmItem in alarmItems)
                         {
                             var textItem = alarmItem as XmlNode;

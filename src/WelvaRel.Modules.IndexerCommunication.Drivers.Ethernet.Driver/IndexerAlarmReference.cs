@@ -5,7 +5,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
     /// <summary>
     /// One entry of the indexer's alarm reference list, filled field by field from its XML.
     /// </summary>
-    internal class IndexeralarmReference : IIndexerAlarmReference
+    internal class IndexerAlarmReference : IIndexerAlarmReference
     {
         #region | Properties |
 
