@@ -82,7 +82,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
 
         #endregion
 
-        #region | Interface Memebers |
+        #region | Interface Members |
         /// <summary>
         /// True only when the indexer answers a version request; a null IndexerConnection throws
         /// here and is logged as a disconnect.
