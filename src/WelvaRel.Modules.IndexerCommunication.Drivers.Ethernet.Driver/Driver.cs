@@ -603,13 +603,13 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 arrParameters[0] = "";
                 HttpUtility.CreateFilePostDataString("/post/ops/alarmhistory.xml", "utf-8");
                 HttpUtility.CreateMethodPostDataString(arrMethodName, arrParameters);
-                var strPostdingData =
+                var strPostingData =
                     "method_invocation=%3C%3Fxml+version%3D%221.0%22+encoding%3D%22utf-8%22%3F%3E%3CwebPost+function%3D%22clearAlarmHistory%22%3E%3C%2FwebPost%3E%0D%0A";
                 var stream = httpWebRequest.GetRequestStream();
                 stream.Flush();
                 // The length is the string length, which equals the byte count only because the
                 // encoded body is all ASCII.
-                stream.Write(System.Text.Encoding.UTF8.GetBytes(strPostdingData), 0, strPostdingData.Length);
+                stream.Write(System.Text.Encoding.UTF8.GetBytes(strPostingData), 0, strPostingData.Length);
                 stream.Close();
                 // The response and its reader are closed on an error too.
                 using (var response = httpWebRequest.GetResponse())
