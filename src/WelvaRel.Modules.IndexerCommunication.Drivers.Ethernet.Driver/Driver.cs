@@ -482,27 +482,27 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         public bool ReadFlag(IFlag flag, ICollection<ITag> tagList)
         {
             ITag tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags1_32);
-            int intTemp = flag.Number;
+            int bitIndex = flag.Number;
             if (flag.Number <= 32)
             {
-                intTemp = flag.Number - 1;
+                bitIndex = flag.Number - 1;
                 tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags1_32);
 
             }
             else if (flag.Number <= 64)
             {
-                intTemp = flag.Number - 33;
+                bitIndex = flag.Number - 33;
                 tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags33_64);
             }
             else if (flag.Number <= 90)
             {
-                intTemp = flag.Number - 65;
+                bitIndex = flag.Number - 65;
                 tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags65_90);
             }
             if (tag != null && tag.ReadValue != null)
             {
                 //non 0 values in the array are considered true
-                if ((1L << intTemp & (long)(ulong)tag.ReadValue) != 0)
+                if ((1L << bitIndex & (long)(ulong)tag.ReadValue) != 0)
                 {
                     // The state toggles between the two pairs, so a flag that stays set alternates
                     // between Triggered and NotTriggeredFailed on each read; the clear branch
