@@ -31,7 +31,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
             return true;
         }
         /// <see cref="IDriver.Connect"/>
-        public bool Connect(string ipAddres)
+        public bool Connect(string ipAddress)
         {
 
             return true;
