@@ -356,8 +356,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                     var motorType = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/motor/type");
                     if (motorType != null)
                     {
-                        var type = motorType.InnerText;
-                        switch (type)
+                        switch (motorType.InnerText)
                         {
                             case "linear":
                                 hardwareConfiguration.Motion = AxisInfo.LoadTypes.Linear;
