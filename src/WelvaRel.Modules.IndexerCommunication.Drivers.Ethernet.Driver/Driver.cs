@@ -28,8 +28,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// Filled by CheckProductType and copied into the returned configuration; left at the prior
         /// value when the XML text does not parse as an integer, since TryParse writes 0.
         /// </summary>
-        public int driveratedpower;
-        public int driveratedvoltage;
+        public int DriveRatedPower;
+        public int DriveRatedVoltage;
         public int MotorResolution;
 
         private Controller _IndexerConnection;
@@ -82,7 +82,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
 
         #endregion
 
-        #region | Interface Memebers |
+        #region | Interface Members |
         /// <summary>
         /// True only when the indexer answers a version request; a null IndexerConnection throws
         /// here and is logged as a disconnect.
@@ -317,8 +317,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 var ratedPower = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/ratedPower");
                 if (ratedPower != null)
                 {
-                    int.TryParse(ratedPower.InnerText, out driveratedpower);
-                    hardwareConfiguration.drivepower = driveratedpower;
+                    int.TryParse(ratedPower.InnerText, out DriveRatedPower);
+                    hardwareConfiguration.DrivePower = DriveRatedPower;
                 }
 
                 var ampModel = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/model");
@@ -338,8 +338,8 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 var voltage = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/voltage");
                 if (voltage != null)
                 {
-                    int.TryParse(voltage.InnerText, out driveratedvoltage);
-                    hardwareConfiguration.voltage = driveratedvoltage;
+                    int.TryParse(voltage.InnerText, out DriveRatedVoltage);
+                    hardwareConfiguration.voltage = DriveRatedVoltage;
                 }
 
                 var resolution = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/encoder/resolution");
@@ -356,8 +356,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                     var motorType = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/motor/type");
                     if (motorType != null)
                     {
-                        var type = motorType.InnerText;
-                        switch (type)
+                        switch (motorType.InnerText)
                         {
                             case "linear":
                                 hardwareConfiguration.Motion = AxisInfo.LoadTypes.Linear;
@@ -482,27 +481,27 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         public bool ReadFlag(IFlag flag, ICollection<ITag> tagList)
         {
             ITag tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags1_32);
-            int intTemp = flag.Number;
+            int bitIndex = flag.Number;
             if (flag.Number <= 32)
             {
-                intTemp = flag.Number - 1;
+                bitIndex = flag.Number - 1;
                 tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags1_32);
 
             }
             else if (flag.Number <= 64)
             {
-                intTemp = flag.Number - 33;
+                bitIndex = flag.Number - 33;
                 tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags33_64);
             }
             else if (flag.Number <= 90)
             {
-                intTemp = flag.Number - 65;
+                bitIndex = flag.Number - 65;
                 tag = tagList.FirstOrDefault(t => t.Id == Tags.Flags65_90);
             }
             if (tag != null && tag.ReadValue != null)
             {
                 //non 0 values in the array are considered true
-                if ((1L << intTemp & (long)(ulong)tag.ReadValue) != 0)
+                if ((1L << bitIndex & (long)(ulong)tag.ReadValue) != 0)
                 {
                     // The state toggles between the two pairs, so a flag that stays set alternates
                     // between Triggered and NotTriggeredFailed on each read; the clear branch
@@ -603,13 +602,13 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 arrParameters[0] = "";
                 HttpUtility.CreateFilePostDataString("/post/ops/alarmhistory.xml", "utf-8");
                 HttpUtility.CreateMethodPostDataString(arrMethodName, arrParameters);
-                var strPostdingData =
+                var strPostingData =
                     "method_invocation=%3C%3Fxml+version%3D%221.0%22+encoding%3D%22utf-8%22%3F%3E%3CwebPost+function%3D%22clearAlarmHistory%22%3E%3C%2FwebPost%3E%0D%0A";
                 var stream = httpWebRequest.GetRequestStream();
                 stream.Flush();
                 // The length is the string length, which equals the byte count only because the
                 // encoded body is all ASCII.
-                stream.Write(System.Text.Encoding.UTF8.GetBytes(strPostdingData), 0, strPostdingData.Length);
+                stream.Write(System.Text.Encoding.UTF8.GetBytes(strPostingData), 0, strPostingData.Length);
                 stream.Close();
                 // The response and its reader are closed on an error too.
                 using (var response = httpWebRequest.GetResponse())
@@ -711,7 +710,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                     {
 
                         var alarmItems = alarmNode.ChildNodes;
-                        var alarm = new IndexeralarmReference();
+                        var alarm = new IndexerAlarmReference();
                         foreach (var alarmItem in alarmItems)
                         {
                             var textItem = alarmItem as XmlNode;
@@ -868,7 +867,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// Builds the current drive parameter file for AXIS1 on the ramdisk; errors go to the
         /// console, not the event log.
         /// </summary>
-        public bool createcurrentparam()
+        public bool CreateCurrentParam()
         {
             try
             {
@@ -890,7 +889,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// <summary>
         /// Applies the flash parameter file to AXIS1 with the reboot flag set.
         /// </summary>
-        public bool writecurrentparam()
+        public bool WriteCurrentParam()
         {
             try
             {
