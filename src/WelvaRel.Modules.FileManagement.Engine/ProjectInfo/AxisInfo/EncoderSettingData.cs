@@ -23,7 +23,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
     int _MultiTurnLimitSetting;
     int _BrakeDelaySetting;
     MotorDirections _MotorDirection;
-    SerialResolutionTypes _SerialResoluiton;
+    SerialResolutionTypes _SerialResolution;
     MotorDirections _LinearScaleDirection;
     bool _MotorBrakeEnabled;
     bool _HallSensorsEnabled;
@@ -108,8 +108,8 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
 
     public SerialResolutionTypes SerialResolution
     {
-      get { return _SerialResoluiton; }
-      set { SetProperty<SerialResolutionTypes>(ref _SerialResoluiton, value); }
+      get { return _SerialResolution; }
+      set { SetProperty<SerialResolutionTypes>(ref _SerialResolution, value); }
     }
 
     public MotorDirections LinearScaleDirection
