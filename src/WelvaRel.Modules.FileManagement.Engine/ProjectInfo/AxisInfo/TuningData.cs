@@ -31,7 +31,7 @@ namespace WelvaRel.Modules.FileManagement.Engine.ProjectInfo.AxisInfo
 
         #endregion
 
-        #region UseVelocityFeedForw
+        #region UseVelocityFeedForward
 
         private bool _UseVelocityFeedForward;
 
