@@ -766,18 +766,18 @@ namespace WelvaRel.Modules.FileManagement.Engine
 
                 // Save the parameter value, which will be trailing the end of the line, after the hex code, comma, and "UserPrm," and examine comments (off).
                 // First get the substring following the comma after the code, then set the parameter value string minus the comments.
-                string remainingLineAfterSigmaWinPlusParameterValue = projectFileLine.Substring(SIGMA_WIN_PLUS_USER_PARAMETER_TOKEN.Length + SIGMA_WIN_PLUS_HEX_CODE_LENGTH + 1);
-                int commaIndex = remainingLineAfterSigmaWinPlusParameterValue.IndexOf(",");
+                string remainingLineAfterSigmaWinPlusParameterCode = projectFileLine.Substring(SIGMA_WIN_PLUS_USER_PARAMETER_TOKEN.Length + SIGMA_WIN_PLUS_HEX_CODE_LENGTH + 1);
+                int commaIndex = remainingLineAfterSigmaWinPlusParameterCode.IndexOf(",");
                 string sigmaWinPlusParameterValueString;
                 // no comment flag
                 if (commaIndex <= 0)
                 {
-                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterValue.Substring(0);
+                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterCode.Substring(0);
 
                 }
                 else
                 {
-                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterValue.Substring(0, commaIndex);
+                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterCode.Substring(0, commaIndex);
                 }
 
                 // Check that the code was successfully parsed, and if so, make sure it's within the range of valid servomotor codes.
