@@ -819,7 +819,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
         {
             // These placeholders remain in use when the file has no matching lines, and then the
             // default branches below apply.
-            char[] ControllerType = new char[100];
+            char[] servoTypeLine = new char[100];
             char[] configurationFlags = new char[32];
             foreach (string line in File.ReadAllLines(fileName))
             {
@@ -833,16 +833,16 @@ namespace WelvaRel.Modules.FileManagement.Engine
                 }
                 if (line.Contains("SERVO-TYPE"))
                 {
-                    ControllerType = line.ToCharArray();
+                    servoTypeLine = line.ToCharArray();
                 }
             }
 
             ControllerTypes? ctType;
             // Characters 14 and 20 of the SERVO-TYPE line pick the controller and the voltage. If
-            // no such line was found, ControllerType is still 100 NUL characters, so both lookups
+            // no such line was found, servoTypeLine is still 100 NUL characters, so both lookups
             // fall to default and give null. If a SERVO-TYPE line is shorter than 21 characters,
             // indexing it throws IndexOutOfRangeException.
-            switch (ControllerType[14])
+            switch (servoTypeLine[14])
             {
                 case '7':
                     ctType = ControllerTypes.Sigma7;
@@ -856,7 +856,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             }
 
             VoltageTypes? voltage;
-            switch (ControllerType[20])
+            switch (servoTypeLine[20])
             {
                 case 'A':
                     voltage = VoltageTypes.Low_Voltage;
