@@ -416,7 +416,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
                             serializer = new XmlSerializer(typeof(ProjectDataV1));
                             break;
                         // ProjectFile Version 2 (System Release 3 SetupMoco 2.x, LogicTOOLS 3.x)
-                        case 2:
+                        case ProjectData.VERSION:
                             serializer = new XmlSerializer(typeof(ProjectData));
                             break;
                         default:
@@ -613,7 +613,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             IProjectData project = Deserialize( projectName, version);
 	        // A file upgraded from version 1 gets a .lwx path, so the next save writes a new file
 	        // and leaves the old one alone.
-	        if( version == 2 )
+	        if( version == ProjectData.VERSION )
 		        project.ProjectFile = projectName;
             else
             {
