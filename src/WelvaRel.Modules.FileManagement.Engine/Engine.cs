@@ -416,7 +416,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
                             serializer = new XmlSerializer(typeof(ProjectDataV1));
                             break;
                         // ProjectFile Version 2 (System Release 3 SetupMoco 2.x, LogicTOOLS 3.x)
-                        case 2:
+                        case ProjectData.VERSION:
                             serializer = new XmlSerializer(typeof(ProjectData));
                             break;
                         default:
@@ -613,7 +613,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             IProjectData project = Deserialize( projectName, version);
 	        // A file upgraded from version 1 gets a .lwx path, so the next save writes a new file
 	        // and leaves the old one alone.
-	        if( version == 2 )
+	        if( version == ProjectData.VERSION )
 		        project.ProjectFile = projectName;
             else
             {
@@ -766,18 +766,18 @@ namespace WelvaRel.Modules.FileManagement.Engine
 
                 // Save the parameter value, which will be trailing the end of the line, after the hex code, comma, and "UserPrm," and examine comments (off).
                 // First get the substring following the comma after the code, then set the parameter value string minus the comments.
-                string remainingLineAfterSigmaWinPlusParameterValue = projectFileLine.Substring(SIGMA_WIN_PLUS_USER_PARAMETER_TOKEN.Length + SIGMA_WIN_PLUS_HEX_CODE_LENGTH + 1);
-                int commaIndex = remainingLineAfterSigmaWinPlusParameterValue.IndexOf(",");
+                string remainingLineAfterSigmaWinPlusParameterCode = projectFileLine.Substring(SIGMA_WIN_PLUS_USER_PARAMETER_TOKEN.Length + SIGMA_WIN_PLUS_HEX_CODE_LENGTH + 1);
+                int commaIndex = remainingLineAfterSigmaWinPlusParameterCode.IndexOf(",");
                 string sigmaWinPlusParameterValueString;
                 // no comment flag
                 if (commaIndex <= 0)
                 {
-                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterValue.Substring(0);
+                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterCode.Substring(0);
 
                 }
                 else
                 {
-                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterValue.Substring(0, commaIndex);
+                    sigmaWinPlusParameterValueString = remainingLineAfterSigmaWinPlusParameterCode.Substring(0, commaIndex);
                 }
 
                 // Check that the code was successfully parsed, and if so, make sure it's within the range of valid servomotor codes.
@@ -819,7 +819,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
         {
             // These placeholders remain in use when the file has no matching lines, and then the
             // default branches below apply.
-            char[] ControllerType = new char[100];
+            char[] servoTypeLine = new char[100];
             char[] configurationFlags = new char[32];
             foreach (string line in File.ReadAllLines(fileName))
             {
@@ -833,16 +833,16 @@ namespace WelvaRel.Modules.FileManagement.Engine
                 }
                 if (line.Contains("SERVO-TYPE"))
                 {
-                    ControllerType = line.ToCharArray();
+                    servoTypeLine = line.ToCharArray();
                 }
             }
 
             ControllerTypes? ctType;
             // Characters 14 and 20 of the SERVO-TYPE line pick the controller and the voltage. If
-            // no such line was found, ControllerType is still 100 NUL characters, so both lookups
+            // no such line was found, servoTypeLine is still 100 NUL characters, so both lookups
             // fall to default and give null. If a SERVO-TYPE line is shorter than 21 characters,
             // indexing it throws IndexOutOfRangeException.
-            switch (ControllerType[14])
+            switch (servoTypeLine[14])
             {
                 case '7':
                     ctType = ControllerTypes.Sigma7;
@@ -856,7 +856,7 @@ namespace WelvaRel.Modules.FileManagement.Engine
             }
 
             VoltageTypes? voltage;
-            switch (ControllerType[20])
+            switch (servoTypeLine[20])
             {
                 case 'A':
                     voltage = VoltageTypes.Low_Voltage;
