@@ -38,9 +38,9 @@ namespace WelvaRel.Tests
         private IndexerEngine _Engine;
 
         /// <summary>
-        /// 006, 008, 011 and one driver as assembly catalogs; Project and ThreadManager from 001
-        /// (whose assembly holds a WPF class) as a type catalog. Starts with a new Sigma 7
-        /// EtherNet/IP rotary project saved nowhere yet.
+        /// The async methods, both engines and one driver as assembly catalogs; Project and
+        /// ThreadManager from WelvaRel.Core (whose assembly holds a WPF class) as a type catalog.
+        /// Starts with a new Sigma 7 EtherNet/IP rotary project saved nowhere yet.
         /// </summary>
         private IProject Compose(Type driver)
         {

@@ -13,7 +13,7 @@ namespace WelvaRel.Tests
 {
     /// <summary>
     /// What the project and indexer tests share: a folder of their own for project files, removed
-    /// after each test, the file management engine as 006 imports it, and bounded waits.
+    /// after each test, the file management engine as the async methods import it, and bounded waits.
     /// </summary>
     public abstract class ProjectFolderTests : IDisposable
     {

@@ -1,5 +1,5 @@
 // STAND-IN, not WPF: Mono has no PresentationFramework, so a method that names its file dialogs
-// cannot even be compiled there. This holds only the dialog members 006 calls, so that the tests
+// cannot even be compiled there. This holds only the dialog members the async methods call, so that the tests
 // can run Save As; it is copied beside the tests alone, never beside the program. No window can be
 // shown here, so ShowDialog answers as a closed dialog does (no choice made).
 [assembly: System.Reflection.AssemblyVersion("4.0.0.0")]
