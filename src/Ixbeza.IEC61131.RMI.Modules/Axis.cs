@@ -84,8 +84,8 @@ namespace Ixbeza.IEC61131.RMI.Modules {
 				dataPublisher_.Publish(eDataEvent, eDataEvent.axis);
 			} else
 			if(evt.evt is AxisStatusEvent) {
-				AxisStatusEvent eDataEvent = (AxisStatusEvent)evt.evt;
-				statusPublisher_.Publish(eDataEvent, eDataEvent.status, eDataEvent.axis);
+				AxisStatusEvent eStatusEvent = (AxisStatusEvent)evt.evt;
+				statusPublisher_.Publish(eStatusEvent, eStatusEvent.status, eStatusEvent.axis);
 			}
 		}
 		/// <summary>
