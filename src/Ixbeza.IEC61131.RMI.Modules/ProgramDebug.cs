@@ -65,10 +65,9 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadBoolReply)r;
-                // The inner assignment adds nothing; value always ends up equal to the reply's
-                // value, and the out parameter is set even when success is false, so check the
-                // return value before trusting it.
-                value = ((value = cr.value));
+                // The out parameter is set even when success is false, so check the return value
+                // before trusting it.
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -92,7 +91,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadUINT8Reply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -115,7 +114,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadSINT8Reply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -136,7 +135,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadUINT16Reply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -157,7 +156,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadSINT16Reply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -180,7 +179,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadUINT32Reply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -201,7 +200,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadSINT32Reply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -222,7 +221,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadFloatReply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -243,7 +242,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadDoubleReply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
@@ -265,7 +264,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
             else
             {
                 var cr = (CommTypes.ReadStringReply)r;
-                value = ((value = cr.value));
+                value = cr.value;
                 return cr.success;
             }
         }
