@@ -48,8 +48,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 
 			// The absolute XPath matches only alarmRecord elements under webContent/ssiEnvelope.
 			// Records anywhere else are ignored.
-			XmlNodeList nodes = doc.SelectNodes(ALARM_RECORD_XPATH_);
-			return nodes;
+			return doc.SelectNodes(ALARM_RECORD_XPATH_);
 
 		}
 
@@ -62,8 +61,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 			System.Xml.Serialization.XmlSerializer serializer =
 				new System.Xml.Serialization.XmlSerializer(typeof(AlarmRecord));
 
-			object record = serializer.Deserialize(reader);
-			return (AlarmRecord)record;
+			return (AlarmRecord)serializer.Deserialize(reader);
 
 		}
 

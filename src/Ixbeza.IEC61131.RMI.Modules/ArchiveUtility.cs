@@ -59,8 +59,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 			stream.Write(bytes, 0, bytes.Length);
 			stream.Close();
 
-			HttpWebResponse response = (HttpWebResponse)req.GetResponse();
-			return response;
+			return (HttpWebResponse)req.GetResponse();
 		}
 
 		/// <summary>
@@ -334,8 +333,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		/// </summary>
 		private byte[] GetBoundaryBytes()
 		{
-			byte[] bytes = HttpUtility.GetBoundaryBytes("uploadButton", "Upload");
-			return bytes;
+			return HttpUtility.GetBoundaryBytes("uploadButton", "Upload");
 		}
 		#endregion
 
