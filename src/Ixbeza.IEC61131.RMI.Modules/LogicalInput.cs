@@ -183,7 +183,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 			{
 				// Masks overlap when they share at least one set bit. For example, 0x6 and 0x3
 				// overlap on 0x2, while 0x4 and 0x3 do not.
-				return (m1 & m2) != 0 ? true : false;
+				return (m1 & m2) != 0;
 			}
 		}
 	}
