@@ -39,7 +39,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		}
 		#endregion
 
-		#region Comm Messagings Handling
+		#region Comm Messaging Handling
 		public void AddAnalogInputEventHandler(Ixbeza.IEC61131.RMI.Util.Subscriber<AnalogInputEvent>.EventOccurred handler, UInt64 id)
 		{
 			this.publisher_.Subscribe(handler, id);

@@ -40,7 +40,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 		}
 		#endregion
 
-		#region Comm Messagings Handling
+		#region Comm Messaging Handling
 		public void AddAnalogOutputEventHandler(Ixbeza.IEC61131.RMI.Util.Subscriber<AnalogOutputEvent>.EventOccurred handler, UInt64 id)
 		{
 			this.publisher_.Subscribe(handler, id);
