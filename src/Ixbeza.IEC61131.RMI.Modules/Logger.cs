@@ -88,11 +88,11 @@ public class Logger : ILogger
       // its last; log 3 gives "log3Subscription".
       logPublisher_.SubscriptionListNotEmpty += delegate(object sender, CompositePublisher<LogEvent, UInt64>.CompositePublisherEvent evt)
       {
-         Acknowledge(new CommTypes.SubscribeLogEvent { logID = evt.key, subscription = "log" + evt.key + "Subscription" });
+         SendLogCommand(new CommTypes.SubscribeLogEvent { logID = evt.key, subscription = "log" + evt.key + "Subscription" });
       };
       logPublisher_.SubscriptionListEmpty += delegate(object sender, CompositePublisher<LogEvent, UInt64>.CompositePublisherEvent evt)
       {
-         Acknowledge(new CommTypes.UnsubscribeLogEvent { logID = evt.key, subscription = "log" + evt.key + "Subscription" });
+         SendLogCommand(new CommTypes.UnsubscribeLogEvent { logID = evt.key, subscription = "log" + evt.key + "Subscription" });
       };
    }
 
@@ -111,22 +111,22 @@ public class Logger : ILogger
 
    public virtual void StartLogging(UInt64 logID)
    {
-      Acknowledge(new CommTypes.StartLogging { logID = logID });
+      SendLogCommand(new CommTypes.StartLogging { logID = logID });
    }
 
    public virtual void StopLogging(UInt64 logID)
    {
-      Acknowledge(new CommTypes.StopLogging { logID = logID });
+      SendLogCommand(new CommTypes.StopLogging { logID = logID });
    }
 
    public virtual void SaveLog(UInt64 logID, String logFile)
    {
-      Acknowledge(new CommTypes.SaveLog { logID = logID, logFile = logFile });
+      SendLogCommand(new CommTypes.SaveLog { logID = logID, logFile = logFile });
    }
 
    public virtual void DeleteLog(UInt64 logID)
    {
-      Acknowledge(new CommTypes.DeleteLog { logID = logID });
+      SendLogCommand(new CommTypes.DeleteLog { logID = logID });
    }
 
    public void AddLogEventHandler(Subscriber<LogEvent>.EventOccurred handler, UInt64 logID)
@@ -147,7 +147,7 @@ public class Logger : ILogger
    /// <summary>
    /// Sends a request whose only answer is an AckReply.
    /// </summary>
-   protected void Acknowledge(Object c)
+   protected void SendLogCommand(Object c)
    {
       Object r = connection_.Send("Logger", c, typeof(AckReply));
 
