@@ -26,7 +26,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
         {
             CommTypes.SetHostname cmd = new  CommTypes.SetHostname();
             cmd.hostname = hostname;
-            // target is sent as given; the shown code puts no range on it.
+            // target is sent as given; this code puts no range on it.
             cmd.target = target;
 
             object reply = connection_.Send("IPUnitSettings", cmd, typeof(AckReply));

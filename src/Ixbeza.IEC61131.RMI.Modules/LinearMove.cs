@@ -47,7 +47,7 @@ namespace Ixbeza.IEC61131.RMI.Modules
 
         /// <summary>
         /// Same as MoveLinear, but velocity, acceleration and deceleration are arrays rather than
-        /// single values; the shown code does not check their lengths against pos.
+        /// single values; this code does not check their lengths against pos.
         /// </summary>
         public virtual UInt64 MoveLinearWithConstraints(string axisGroup,double [] pos,double [] vel,double [] accel,
             double [] decel)
