@@ -318,7 +318,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 if (ratedPower != null)
                 {
                     int.TryParse(ratedPower.InnerText, out driveratedpower);
-                    hardwareConfiguration.drivepower = driveratedpower;
+                    hardwareConfiguration.DrivePower = driveratedpower;
                 }
 
                 var ampModel = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/amp/model");
@@ -339,7 +339,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 if (voltage != null)
                 {
                     int.TryParse(voltage.InnerText, out driveratedvoltage);
-                    hardwareConfiguration.voltage = driveratedvoltage;
+                    hardwareConfiguration.Voltage = driveratedvoltage;
                 }
 
                 var resolution = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/encoder/resolution");

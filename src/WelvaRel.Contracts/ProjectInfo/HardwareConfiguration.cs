@@ -26,14 +26,14 @@ namespace WelvaRel.ProjectInfo
         public CommunicationTypes Communication { get; set; }
         public LoadTypes Motion { get; set; }
         /// <summary>Rated voltage of the drive: 100, 200 or 400.</summary>
-        public int voltage { get; set; }
+        public int Voltage { get; set; }
         public bool ControllerMatch { get; set; }
         public bool CommunicationMatch { get; set; }
         public bool MotionMatch { get; set; }
         /// <summary>The drive serves every communication type, so the project's always matches.</summary>
         public bool CommunicationAgnostic { get; set; }
         /// <summary>Rated power of the drive in watts.</summary>
-        public int drivepower { get; set; }
+        public int DrivePower { get; set; }
         public SpecificationTypes Specification { get; set; }
         /// <summary>Motor encoder counts per revolution.</summary>
         public int EncoderResolution { get; set; }

@@ -82,17 +82,17 @@ namespace WelvaRel.Core.ProjectInfo
         /// </summary>
         public void ModifyActiveProject(HardwareConfiguration config)
         {
-            if (config.voltage == 100)
+            if (config.Voltage == 100)
             {
                 ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Low_Voltage;
             }
-            else if (config.voltage == 200)
+            else if (config.Voltage == 200)
             {
                 ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Low_Voltage;
             }
-            else if (config.voltage == 400)
+            else if (config.Voltage == 400)
             {
                 ActiveProject.Drive.VoltageType = VoltageTypes.Volt400;
                 ActiveProject.AxisData.ConfigFlag.VoltageType = VoltageTypes.Volt400;
@@ -112,15 +112,15 @@ namespace WelvaRel.Core.ProjectInfo
             if (!config.CommunicationMatch)
             {
                 ActiveProject.AxisData.ConfigFlag.CommunicationType = config.Communication;
-                if (config.voltage == 100)
+                if (config.Voltage == 100)
                 {
                     ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
-                else if (config.voltage == 200)
+                else if (config.Voltage == 200)
                 {
                     ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
-                else if (config.voltage == 400)
+                else if (config.Voltage == 400)
                 {
                     ActiveProject.Drive.VoltageType = VoltageTypes.Volt400;
                 }
@@ -128,15 +128,15 @@ namespace WelvaRel.Core.ProjectInfo
             if (!config.MotionMatch)
             {
                 ActiveProject.AxisData.ConfigFlag.MotionType = config.Motion;
-                if (config.voltage == 100)
+                if (config.Voltage == 100)
                 {
                     ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
-                else if (config.voltage == 200)
+                else if (config.Voltage == 200)
                 {
                     ActiveProject.Drive.VoltageType = VoltageTypes.Low_Voltage;
                 }
-                else if (config.voltage == 400)
+                else if (config.Voltage == 400)
                 {
                     ActiveProject.Drive.VoltageType = VoltageTypes.Volt400;
                 }

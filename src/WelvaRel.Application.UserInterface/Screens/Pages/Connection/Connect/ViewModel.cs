@@ -278,7 +278,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
         /// </summary>
         private void ConnectMethod_ProductCheckComplete(object sender, bool e)
         {
-            Project.ActiveProject.AxisData.Options.Power = IndexerEngine.HardwareConfiguration.drivepower;
+            Project.ActiveProject.AxisData.Options.Power = IndexerEngine.HardwareConfiguration.DrivePower;
             Project.ActiveProject.AxisData.Options.PermissableRegenWattage = Project.ActiveProject.AxisData.Options.PermissableRegenWattage;
 
             if (!e)
