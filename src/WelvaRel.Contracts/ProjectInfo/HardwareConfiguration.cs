@@ -19,7 +19,7 @@ namespace WelvaRel.ProjectInfo
             _MatchesAnyProject = matchesAnyProject;
             ConfigFound = matchesAnyProject;
             // The 20 bit motor encoder until the driver reads the motor's resolution.
-            EncoderResolution = 1048576;
+            EncoderResolution = (int)SerialResolutionTypes.Bits20;
         }
 
         public ControllerTypes Controller { get; set; }
