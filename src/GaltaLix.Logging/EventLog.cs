@@ -46,13 +46,13 @@ namespace GaltaLix.Logging
             var config = new LoggingConfiguration();
             // The doubled braces survive interpolation as single braces, leaving an NLog date
             // renderer evaluated when the header is written.
-            var v = $"\r\n\r\nEvent Log initialized ${{date:format=MM/dd/yyyy HH\\:mm\\:ss}}\r\nVersion: {Assembly.GetExecutingAssembly().GetName().Version}\r\n-------------------------------------------------------------------------------";
+            var header = $"\r\n\r\nEvent Log initialized ${{date:format=MM/dd/yyyy HH\\:mm\\:ss}}\r\nVersion: {Assembly.GetExecutingAssembly().GetName().Version}\r\n-------------------------------------------------------------------------------";
 
             // Rotates at 1024*1024 = 1,048,576 bytes, with archives named by number up to 1000
             // files.
             var target = new FileTarget
             {
-                Header = v,
+                Header = header,
                 Layout = "${longdate}\t${level}\t${message}\r\n",
                 FileName = logDir + "/TraceLog.txt",
                 ArchiveFileName = logDir + "/TraceLog.{#}.txt",
