@@ -72,14 +72,12 @@ namespace GaltaLix.Logging
 
         private void AddItem(LogEventInfo logEventInfo, Layout layout)
         {
-            var dispatcher = _MemoryItems;
-
             var item = new WpfLogItem
             {
                 Timestamp = logEventInfo.TimeStamp, Severity = logEventInfo.Level, Message = layout.Render(logEventInfo),
             };
             // Inserting at the front keeps the newest message at the top of the bound list.
-            dispatcher.ThreadSafeInsert(0, item);
+            _MemoryItems.ThreadSafeInsert(0, item);
         }
         
         /// <summary>
