@@ -128,11 +128,11 @@ namespace GaltaLix.Mef
 				}
 				else if (catalog is AssemblyCatalog)
 				{
-					var assemblyName = (catalog as AssemblyCatalog).Assembly;
+					var assembly = (catalog as AssemblyCatalog).Assembly;
 
 					// Assembly catalogs are deduplicated by the loaded assembly they wrap, not by
 					// file path.
-					if (!Catalog.Catalogs.OfType<AssemblyCatalog>().Any(c => c.Assembly.Equals(assemblyName)))
+					if (!Catalog.Catalogs.OfType<AssemblyCatalog>().Any(c => c.Assembly.Equals(assembly)))
 					{
 						Catalog.Catalogs.Add(catalog);
 					}
