@@ -12,7 +12,7 @@ namespace WelvaRel.Core.UserInterface
         {
             // Each catalog is built from the assembly of a known type, so those assemblies are
             // loaded here and a missing one fails at this call.
-            var catalog = new AggregateCatalog
+            return new AggregateCatalog
             {
                 Catalogs =
                 {
@@ -22,7 +22,6 @@ namespace WelvaRel.Core.UserInterface
                     new AssemblyCatalog(typeof(WelvaRel.Application.AsyncMethods.FileManagementCommunication.NewProjectMethod).Assembly)
                 }
             };
-            return catalog;
         }
     }
 }
