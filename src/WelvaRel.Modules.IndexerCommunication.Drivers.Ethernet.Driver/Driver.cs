@@ -339,7 +339,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
                 if (voltage != null)
                 {
                     int.TryParse(voltage.InnerText, out DriveRatedVoltage);
-                    hardwareConfiguration.voltage = DriveRatedVoltage;
+                    hardwareConfiguration.Voltage = DriveRatedVoltage;
                 }
 
                 var resolution = xmdlLoadAxis.SelectSingleNode("//AxisConfigList/AxisConfig/encoder/resolution");

@@ -19,14 +19,14 @@ namespace WelvaRel.ProjectInfo
             _MatchesAnyProject = matchesAnyProject;
             ConfigFound = matchesAnyProject;
             // The 20 bit motor encoder until the driver reads the motor's resolution.
-            EncoderResolution = 1048576;
+            EncoderResolution = (int)SerialResolutionTypes.Bits20;
         }
 
         public ControllerTypes Controller { get; set; }
         public CommunicationTypes Communication { get; set; }
         public LoadTypes Motion { get; set; }
         /// <summary>Rated voltage of the drive: 100, 200 or 400.</summary>
-        public int voltage { get; set; }
+        public int Voltage { get; set; }
         public bool ControllerMatch { get; set; }
         public bool CommunicationMatch { get; set; }
         public bool MotionMatch { get; set; }
