@@ -868,7 +868,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// Builds the current drive parameter file for AXIS1 on the ramdisk; errors go to the
         /// console, not the event log.
         /// </summary>
-        public bool createcurrentparam()
+        public bool CreateCurrentParam()
         {
             try
             {
@@ -890,7 +890,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Ethernet.Driver
         /// <summary>
         /// Applies the flash parameter file to AXIS1 with the reboot flag set.
         /// </summary>
-        public bool writecurrentparam()
+        public bool WriteCurrentParam()
         {
             try
             {

@@ -173,13 +173,13 @@ namespace WelvaRel.Modules.IndexerCommunication.Drivers.Simulator.Driver
         {
             return true;
         }
-        /// <see cref="IDriver.createcurrentparam"/>
-        public bool createcurrentparam()
+        /// <see cref="IDriver.CreateCurrentParam"/>
+        public bool CreateCurrentParam()
         {
             return true;
         }
-        /// <see cref="IDriver.writecurrentparam"/>
-        public bool writecurrentparam()
+        /// <see cref="IDriver.WriteCurrentParam"/>
+        public bool WriteCurrentParam()
         {
             return true;
         }

@@ -836,7 +836,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         {
             // The unit is asked to produce the current parameters. Axis1DrivePn.XML is then read
             // from CurrentDriveParamLocation instead of DriveParamLocation.
-            IndexerCommunicationDriver.createcurrentparam();
+            IndexerCommunicationDriver.CreateCurrentParam();
                 
             StopReading();
             var readFileDirectory = (readFileFunctionality.CreateReadFilesFolder(projectData.ProjectFile) + "/Axis1DrivePn.XML");
@@ -1013,7 +1013,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 EventLog.LogWarn("Error sending {0} to indexer", sendFileDirectory);
             }
             // This is called even when the send failed.
-            IndexerCommunicationDriver.writecurrentparam();
+            IndexerCommunicationDriver.WriteCurrentParam();
             StartReading();
         }
 
@@ -1195,7 +1195,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     EventLog.LogWarn("Error sending {0} to indexer", driveFileDirectory);
                 }
             }
-            IndexerCommunicationDriver.writecurrentparam();
+            IndexerCommunicationDriver.WriteCurrentParam();
             StartReading();
             // Returns true only when the install and the release of the halt both succeeded.
             return archiveSuccessful && setProgramSuccessful;
@@ -1215,7 +1215,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             //Read isProgramHalted to ensure it stop running
             IndexerCommunicationDriver.ReadTag(IndexerTags.FirstOrDefault(t => t.Id == Tags.IsProgramHalted));
             // This is the same halt, install and release order as RestoreDefaultArchive, but with
-            // AddReplace and without the drive parameter file or writecurrentparam.
+            // AddReplace and without the drive parameter file or WriteCurrentParam.
             bool archiveSuccessful = IndexerCommunicationDriver.InstallArchive(archiveLocation, ArchiveInstallationTypes.AddReplace);
             bool setProgramSuccessful = SetProgramHalt(false);
             StartReading();

@@ -14,12 +14,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
     [InheritedExport]
     public interface IDriver : INotifyPropertyChanged
     {
-        bool createcurrentparam();
+        bool CreateCurrentParam();
         bool CheckConnection();
         bool Connect(string ipAddress);
         void Disconnect();
         void Reboot();
-        bool writecurrentparam();
+        bool WriteCurrentParam();
         bool Ping(string ipAddress, int timeout);
         HardwareConfiguration CheckProductType(string ipAddress);
         string GetIpSettings(IpSettingTypes ipType, IpSettingPorts ipPorts);
