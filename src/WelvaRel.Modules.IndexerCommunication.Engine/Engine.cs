@@ -2469,7 +2469,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     IsHardwareBaseBlockOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsHardWareBaseBlock).ReadValue;
                     IsMotorBrakeOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsMotorBrake).ReadValue;
                     IsHomed = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.AxisHasBeenHomed).ReadValue;
-                    SequenceStepState = SetSequenceStepState();
+                    SequenceStepState = GetSequenceStepState();
                     // This is the time since the last restart, including the 10 ms wait.
                     ReadLoopTime = readThreadStopwatch.ElapsedMilliseconds;
                     readThreadStopwatch.Restart();
@@ -2815,10 +2815,10 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         }
 
         /// <summary>
-        /// This method sets the sequence step state of the engine.
+        /// This method gets the sequence step state of the engine.
         /// </summary>
         /// <returns>This is the sequence step state.</returns>
-        private SequenceStepStates SetSequenceStepState()
+        private SequenceStepStates GetSequenceStepState()
         {
             SequenceStepStates sequenceStepState = SequenceStepStates.None;
 
