@@ -1781,23 +1781,23 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 //Reverse Force Limit
                 //Use Force Limits
                 IDriveParameter DriveParameter1155 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 1155);
-                bool UsForceLimitOne = false;
+                bool UseForceLimitOne = false;
                 if (DriveParameter1155 != null)
                 {
                     // This uses the same 800 rule as the torque limits. It is read for every
                     // motion type, while GenerateDriveParameters writes these parameters only for
                     // linear axes.
-                    UsForceLimitOne = (DriveParameter1155.Value < 800);
+                    UseForceLimitOne = (DriveParameter1155.Value < 800);
                     projectData.AxisData.Options.Limits.ForwardForceLimit = DriveParameter1155.Value;
                 }
                 IDriveParameter DriveParameter1156 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 1156);
-                bool UsForceLimitTwo = false;
+                bool UseForceLimitTwo = false;
                 if (DriveParameter1156 != null)
                 {
-                    UsForceLimitTwo = (DriveParameter1156.Value < 800);
+                    UseForceLimitTwo = (DriveParameter1156.Value < 800);
                     projectData.AxisData.Options.Limits.ReverseForceLimit = DriveParameter1156.Value;
                 }
-                projectData.AxisData.Options.Limits.UseForceLimits = UsForceLimitTwo || UsForceLimitOne;
+                projectData.AxisData.Options.Limits.UseForceLimits = UseForceLimitTwo || UseForceLimitOne;
 
                 //Brake Delay
                 IDriveParameter DriveParameter1286 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 1286);
