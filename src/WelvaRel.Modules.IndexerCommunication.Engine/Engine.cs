@@ -1039,7 +1039,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 ITag commandSuccessTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableDone);
                 ITag commandErrorTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableError);
                 ITag isProgramHaltedTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.IsProgramHalted);
-                bool timeOutOccured = false;
+                bool timeOutOccurred = false;
                 // The handshake runs only when the unit reports the program halted. Otherwise no
                 // handshake is attempted and SequenceTableRebootRequired fires.
                 if ((bool)isProgramHaltedTag.ReadValue)
@@ -1085,14 +1085,14 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     }
                     else
                     {
-                        timeOutOccured = true;
+                        timeOutOccurred = true;
                     }
                 }
                 else
                 {
-                    timeOutOccured = true;
+                    timeOutOccurred = true;
                 }
-                if (timeOutOccured)
+                if (timeOutOccurred)
                 {
                     EventHelper.FireEvent(this, SequenceTableRebootRequired);
                 }
