@@ -2101,13 +2101,13 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 DriveParameter368 = new DriveParameter(368, 0, DriveParameterTypes.DriveSetting);
                 projectData.Drive.DriveParameters.Add(DriveParameter368);
             }
-            int temp1 = (int)projectData.AxisData.Options.TuningSettings.LoadLevel;
-            int temp2 = (int)projectData.AxisData.Options.TuningSettings.TuninglessRigidityLevel;
-            string ttlm = projectData.AxisData.Options.TuningSettings.UseTuninglessMode ? "1" : "0";
+            int loadLevel = (int)projectData.AxisData.Options.TuningSettings.LoadLevel;
+            int rigidityLevel = (int)projectData.AxisData.Options.TuningSettings.TuninglessRigidityLevel;
+            string tuninglessMode = projectData.AxisData.Options.TuningSettings.UseTuninglessMode ? "1" : "0";
             // The digits are joined and then parsed as hex. Load 1, rigidity 4 and tuningless on
             // give "1401", and 0x1401 is 5121. The third digit is always written as 0.
-            string temp3 =temp1 + "" + temp2 + "" + "0"  + "" + ttlm;
-            DriveParameter368.Value = Convert.ToInt32(temp3, 16);
+            string hexDigits =loadLevel + "" + rigidityLevel + "" + "0"  + "" + tuninglessMode;
+            DriveParameter368.Value = Convert.ToInt32(hexDigits, 16);
             #endregion X368
 
             #region X517
