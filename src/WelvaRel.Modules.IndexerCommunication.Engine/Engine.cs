@@ -1912,7 +1912,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                         else
                         {
                             temp = (((((double)DriveParameter1314.Value / (double)(int)projectData.AxisData.Options.EncoderSettings.SerialResolution)
-                                * ((double)projectData.AxisData.Units.LoadSettings.LinearScalePitch / 1000))
+                                * (projectData.AxisData.Units.LoadSettings.LinearScalePitch / 1000))
                                 * projectData.AxisData.Units.LoadSettings.FeedConstant));
                         }
 
@@ -2268,12 +2268,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 if (projectData.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                 {
                     // This is the inverse of the parse: 1800 / 360 × 1/1 × 1048576 = 5242880.
-                    temp = (double)((projectData.AxisData.Options.Limits.MaximumPositionError / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((projectData.AxisData.Options.Limits.MaximumPositionError / projectData.AxisData.Units.LoadSettings.FeedConstant)
                     * projectData.AxisData.Units.TransmissionSettings.InputRevs / projectData.AxisData.Units.TransmissionSettings.OutputRevs)* MotorEncoderResolution;
                 }
                 else
                 {
-                    temp = (double)((((projectData.AxisData.Options.Limits.MaximumPositionError / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((((projectData.AxisData.Options.Limits.MaximumPositionError / projectData.AxisData.Units.LoadSettings.FeedConstant)
                         * 1000) / projectData.AxisData.Units.LoadSettings.LinearScalePitch) * (int)projectData.AxisData.Options.EncoderSettings.SerialResolution);
                 }
             }
@@ -2312,12 +2312,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             {
                 if (projectData.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                 {
-                    temp = (double)((projectData.AxisData.Options.Limits.PositionCompletionWindow / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((projectData.AxisData.Options.Limits.PositionCompletionWindow / projectData.AxisData.Units.LoadSettings.FeedConstant)
                     * projectData.AxisData.Units.TransmissionSettings.InputRevs / projectData.AxisData.Units.TransmissionSettings.OutputRevs) * MotorEncoderResolution;
                 }
                 else
                 {
-                    temp = (double)((((projectData.AxisData.Options.Limits.PositionCompletionWindow / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((((projectData.AxisData.Options.Limits.PositionCompletionWindow / projectData.AxisData.Units.LoadSettings.FeedConstant)
                         * 1000) / projectData.AxisData.Units.LoadSettings.LinearScalePitch) * (int)projectData.AxisData.Options.EncoderSettings.SerialResolution);
                 }
             }
