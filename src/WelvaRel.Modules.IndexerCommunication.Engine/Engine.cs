@@ -2055,7 +2055,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             char[] tempbyte = DriveParameter011.Value.ToString("x4").ToCharArray();
             // Only the second hex digit changes and the others are kept, so 0x0000 becomes 0x0100
             // (256) for three phase.
-            tempbyte[1] = Convert.ToChar(projectData.AxisData.Options.PowerPhase == InputPowerPhases.SinglePhaseAC ? '0' : '1');
+            tempbyte[1] = projectData.AxisData.Options.PowerPhase == InputPowerPhases.SinglePhaseAC ? '0' : '1';
             DriveParameter011.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
             #endregion X011
 
@@ -2074,7 +2074,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     tempbyte = DriveParameter014.Value.ToString("x4").ToCharArray();
                     // Only the first hex digit changes. Starting from 0, Normal gives 0x1000
                     // (4096) and Reverse gives 0x3000 (12288).
-                    tempbyte[0] = Convert.ToChar(projectData.AxisData.ExternalEncoder.EncoderDirection == MotorDirections.Normal ? '1' : '3');
+                    tempbyte[0] = projectData.AxisData.ExternalEncoder.EncoderDirection == MotorDirections.Normal ? '1' : '3';
                     DriveParameter014.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
                 }
                 else
@@ -2088,7 +2088,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     }
                     tempbyte = DriveParameter014.Value.ToString("x4").ToCharArray();
                     // Disabling clears the first digit and keeps the rest.
-                    tempbyte[0] = Convert.ToChar('0');
+                    tempbyte[0] = '0';
                     DriveParameter014.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
                 }
             }
