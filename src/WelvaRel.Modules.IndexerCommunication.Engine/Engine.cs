@@ -12,7 +12,7 @@ using WelvaRel.Info.IndexerCommunication;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
-using sca = WelvaRel.ProjectInfo.StepInfo;
+using StepInfo = WelvaRel.ProjectInfo.StepInfo;
 using System.IO;
 using System.Reflection;
 using System.Collections;
@@ -2566,7 +2566,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
             foreach (IFlag flag in IndexerFlags)
             {
-                flag.State = sca.FlagStates.Off;
+                flag.State = StepInfo.FlagStates.Off;
             }
 
             // The alarm reference is emptied too; ReadLoop loads it again when it next starts. If
