@@ -31,18 +31,17 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 		public bool SaveReadFile(string outputFilePath, string fileText)
 		{
-			var outFileText = outputFilePath;
 			try
 			{
 				// The old file is deleted first so that appending below cannot leave earlier
 				// content behind.
-				if(File.Exists(outFileText))
-					File.Delete(outFileText);
+				if(File.Exists(outputFilePath))
+					File.Delete(outputFilePath);
 
 				// Create returns an open stream. It is closed at once so AppendAllText can open
 				// the same file.
-				File.Create(outFileText).Close();
-				File.AppendAllText(outFileText, fileText);
+				File.Create(outputFilePath).Close();
+				File.AppendAllText(outputFilePath, fileText);
 
 				return true;
 			}
