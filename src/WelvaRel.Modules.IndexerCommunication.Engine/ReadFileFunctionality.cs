@@ -695,7 +695,6 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 					while(doc.ReadToFollowing("Comments"))
 					{
-						var type = doc.NodeType;
 						var result = doc.ReadString();
 
 						// An empty comment leaves the step's existing comment unchanged.
