@@ -176,12 +176,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 				// Phase B Inverted...
 				node = axisFile.SelectSingleNode("//axisInfo/axisList/externalAxis/lioExtEncoder/invertPhaseB");
-				bool bVar;
+				bool invertPhaseB;
 				// true maps to Reverse and false to Normal. Text that is not a bool
 				// leaves the direction unchanged.
-				if(node != null && bool.TryParse(node.InnerText, out bVar))
+				if(node != null && bool.TryParse(node.InnerText, out invertPhaseB))
 				{
-					if(bVar)
+					if(invertPhaseB)
 						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Reverse;
 					else
 						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Normal;
