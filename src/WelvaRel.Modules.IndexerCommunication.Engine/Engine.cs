@@ -12,7 +12,7 @@ using WelvaRel.Info.IndexerCommunication;
 using WelvaRel.IndexerCommunication;
 using WelvaRel.ProjectInfo;
 using WelvaRel.ProjectInfo.AxisInfo;
-using sca = WelvaRel.ProjectInfo.StepInfo;
+using StepInfo = WelvaRel.ProjectInfo.StepInfo;
 using System.IO;
 using System.Reflection;
 using System.Collections;
@@ -1039,7 +1039,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 ITag commandSuccessTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableDone);
                 ITag commandErrorTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.ReadSeqTableError);
                 ITag isProgramHaltedTag = IndexerTags.FirstOrDefault(t => t.Id == Tags.IsProgramHalted);
-                bool timeOutOccured = false;
+                bool timeOutOccurred = false;
                 // The handshake runs only when the unit reports the program halted. Otherwise no
                 // handshake is attempted and SequenceTableRebootRequired fires.
                 if ((bool)isProgramHaltedTag.ReadValue)
@@ -1085,14 +1085,14 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     }
                     else
                     {
-                        timeOutOccured = true;
+                        timeOutOccurred = true;
                     }
                 }
                 else
                 {
-                    timeOutOccured = true;
+                    timeOutOccurred = true;
                 }
-                if (timeOutOccured)
+                if (timeOutOccurred)
                 {
                     EventHelper.FireEvent(this, SequenceTableRebootRequired);
                 }
@@ -1781,23 +1781,23 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 //Reverse Force Limit
                 //Use Force Limits
                 IDriveParameter DriveParameter1155 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 1155);
-                bool UsForceLimitOne = false;
+                bool UseForceLimitOne = false;
                 if (DriveParameter1155 != null)
                 {
                     // This uses the same 800 rule as the torque limits. It is read for every
                     // motion type, while GenerateDriveParameters writes these parameters only for
                     // linear axes.
-                    UsForceLimitOne = (DriveParameter1155.Value < 800);
+                    UseForceLimitOne = (DriveParameter1155.Value < 800);
                     projectData.AxisData.Options.Limits.ForwardForceLimit = DriveParameter1155.Value;
                 }
                 IDriveParameter DriveParameter1156 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 1156);
-                bool UsForceLimitTwo = false;
+                bool UseForceLimitTwo = false;
                 if (DriveParameter1156 != null)
                 {
-                    UsForceLimitTwo = (DriveParameter1156.Value < 800);
+                    UseForceLimitTwo = (DriveParameter1156.Value < 800);
                     projectData.AxisData.Options.Limits.ReverseForceLimit = DriveParameter1156.Value;
                 }
-                projectData.AxisData.Options.Limits.UseForceLimits = UsForceLimitTwo || UsForceLimitOne;
+                projectData.AxisData.Options.Limits.UseForceLimits = UseForceLimitTwo || UseForceLimitOne;
 
                 //Brake Delay
                 IDriveParameter DriveParameter1286 = projectData.Drive.DriveParameters.FirstOrDefault(dp => dp.Parameter == 1286);
@@ -1912,7 +1912,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                         else
                         {
                             temp = (((((double)DriveParameter1314.Value / (double)(int)projectData.AxisData.Options.EncoderSettings.SerialResolution)
-                                * ((double)projectData.AxisData.Units.LoadSettings.LinearScalePitch / 1000))
+                                * (projectData.AxisData.Units.LoadSettings.LinearScalePitch / 1000))
                                 * projectData.AxisData.Units.LoadSettings.FeedConstant));
                         }
 
@@ -2055,7 +2055,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             char[] tempbyte = DriveParameter011.Value.ToString("x4").ToCharArray();
             // Only the second hex digit changes and the others are kept, so 0x0000 becomes 0x0100
             // (256) for three phase.
-            tempbyte[1] = Convert.ToChar(projectData.AxisData.Options.PowerPhase == InputPowerPhases.SinglePhaseAC ? '0' : '1');
+            tempbyte[1] = projectData.AxisData.Options.PowerPhase == InputPowerPhases.SinglePhaseAC ? '0' : '1';
             DriveParameter011.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
             #endregion X011
 
@@ -2074,7 +2074,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     tempbyte = DriveParameter014.Value.ToString("x4").ToCharArray();
                     // Only the first hex digit changes. Starting from 0, Normal gives 0x1000
                     // (4096) and Reverse gives 0x3000 (12288).
-                    tempbyte[0] = Convert.ToChar(projectData.AxisData.ExternalEncoder.EncoderDirection == MotorDirections.Normal ? '1' : '3');
+                    tempbyte[0] = projectData.AxisData.ExternalEncoder.EncoderDirection == MotorDirections.Normal ? '1' : '3';
                     DriveParameter014.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
                 }
                 else
@@ -2088,7 +2088,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     }
                     tempbyte = DriveParameter014.Value.ToString("x4").ToCharArray();
                     // Disabling clears the first digit and keeps the rest.
-                    tempbyte[0] = Convert.ToChar('0');
+                    tempbyte[0] = '0';
                     DriveParameter014.Value = Int32.Parse(new string(tempbyte), System.Globalization.NumberStyles.HexNumber);
                 }
             }
@@ -2101,13 +2101,13 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 DriveParameter368 = new DriveParameter(368, 0, DriveParameterTypes.DriveSetting);
                 projectData.Drive.DriveParameters.Add(DriveParameter368);
             }
-            int temp1 = (int)projectData.AxisData.Options.TuningSettings.LoadLevel;
-            int temp2 = (int)projectData.AxisData.Options.TuningSettings.TuninglessRigidityLevel;
-            string ttlm = projectData.AxisData.Options.TuningSettings.UseTuninglessMode ? "1" : "0";
+            int loadLevel = (int)projectData.AxisData.Options.TuningSettings.LoadLevel;
+            int rigidityLevel = (int)projectData.AxisData.Options.TuningSettings.TuninglessRigidityLevel;
+            string tuninglessMode = projectData.AxisData.Options.TuningSettings.UseTuninglessMode ? "1" : "0";
             // The digits are joined and then parsed as hex. Load 1, rigidity 4 and tuningless on
             // give "1401", and 0x1401 is 5121. The third digit is always written as 0.
-            string temp3 =temp1 + "" + temp2 + "" + "0"  + "" + ttlm;
-            DriveParameter368.Value = Convert.ToInt32(temp3, 16);
+            string hexDigits =loadLevel + "" + rigidityLevel + "" + "0"  + "" + tuninglessMode;
+            DriveParameter368.Value = Convert.ToInt32(hexDigits, 16);
             #endregion X368
 
             #region X517
@@ -2268,12 +2268,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                 if (projectData.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                 {
                     // This is the inverse of the parse: 1800 / 360 × 1/1 × 1048576 = 5242880.
-                    temp = (double)((projectData.AxisData.Options.Limits.MaximumPositionError / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((projectData.AxisData.Options.Limits.MaximumPositionError / projectData.AxisData.Units.LoadSettings.FeedConstant)
                     * projectData.AxisData.Units.TransmissionSettings.InputRevs / projectData.AxisData.Units.TransmissionSettings.OutputRevs)* MotorEncoderResolution;
                 }
                 else
                 {
-                    temp = (double)((((projectData.AxisData.Options.Limits.MaximumPositionError / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((((projectData.AxisData.Options.Limits.MaximumPositionError / projectData.AxisData.Units.LoadSettings.FeedConstant)
                         * 1000) / projectData.AxisData.Units.LoadSettings.LinearScalePitch) * (int)projectData.AxisData.Options.EncoderSettings.SerialResolution);
                 }
             }
@@ -2312,12 +2312,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
             {
                 if (projectData.AxisData.ConfigFlag.MotionType == LoadTypes.Rotary)
                 {
-                    temp = (double)((projectData.AxisData.Options.Limits.PositionCompletionWindow / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((projectData.AxisData.Options.Limits.PositionCompletionWindow / projectData.AxisData.Units.LoadSettings.FeedConstant)
                     * projectData.AxisData.Units.TransmissionSettings.InputRevs / projectData.AxisData.Units.TransmissionSettings.OutputRevs) * MotorEncoderResolution;
                 }
                 else
                 {
-                    temp = (double)((((projectData.AxisData.Options.Limits.PositionCompletionWindow / (double)projectData.AxisData.Units.LoadSettings.FeedConstant)
+                    temp = ((((projectData.AxisData.Options.Limits.PositionCompletionWindow / projectData.AxisData.Units.LoadSettings.FeedConstant)
                         * 1000) / projectData.AxisData.Units.LoadSettings.LinearScalePitch) * (int)projectData.AxisData.Options.EncoderSettings.SerialResolution);
                 }
             }
@@ -2469,7 +2469,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
                     IsHardwareBaseBlockOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsHardWareBaseBlock).ReadValue;
                     IsMotorBrakeOn = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.IsMotorBrake).ReadValue;
                     IsHomed = (bool)IndexerTags.FirstOrDefault(t => t.Id == Tags.AxisHasBeenHomed).ReadValue;
-                    SequenceStepState = SetSequenceStepState();
+                    SequenceStepState = GetSequenceStepState();
                     // This is the time since the last restart, including the 10 ms wait.
                     ReadLoopTime = readThreadStopwatch.ElapsedMilliseconds;
                     readThreadStopwatch.Restart();
@@ -2566,7 +2566,7 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
             foreach (IFlag flag in IndexerFlags)
             {
-                flag.State = sca.FlagStates.Off;
+                flag.State = StepInfo.FlagStates.Off;
             }
 
             // The alarm reference is emptied too; ReadLoop loads it again when it next starts. If
@@ -2815,10 +2815,10 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
         }
 
         /// <summary>
-        /// This method sets the sequence step state of the engine.
+        /// This method gets the sequence step state of the engine.
         /// </summary>
         /// <returns>This is the sequence step state.</returns>
-        private SequenceStepStates SetSequenceStepState()
+        private SequenceStepStates GetSequenceStepState()
         {
             SequenceStepStates sequenceStepState = SequenceStepStates.None;
 

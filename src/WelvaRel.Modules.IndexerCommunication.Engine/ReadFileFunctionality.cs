@@ -31,18 +31,17 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 		public bool SaveReadFile(string outputFilePath, string fileText)
 		{
-			var outFileText = outputFilePath;
 			try
 			{
 				// The old file is deleted first so that appending below cannot leave earlier
 				// content behind.
-				if(File.Exists(outFileText))
-					File.Delete(outFileText);
+				if(File.Exists(outputFilePath))
+					File.Delete(outputFilePath);
 
 				// Create returns an open stream. It is closed at once so AppendAllText can open
 				// the same file.
-				File.Create(outFileText).Close();
-				File.AppendAllText(outFileText, fileText);
+				File.Create(outputFilePath).Close();
+				File.AppendAllText(outputFilePath, fileText);
 
 				return true;
 			}
@@ -177,12 +176,12 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 				// Phase B Inverted...
 				node = axisFile.SelectSingleNode("//axisInfo/axisList/externalAxis/lioExtEncoder/invertPhaseB");
-				bool bVar;
+				bool invertPhaseB;
 				// true maps to Reverse and false to Normal. Text that is not a bool
 				// leaves the direction unchanged.
-				if(node != null && bool.TryParse(node.InnerText, out bVar))
+				if(node != null && bool.TryParse(node.InnerText, out invertPhaseB))
 				{
-					if(bVar)
+					if(invertPhaseB)
 						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Reverse;
 					else
 						projectData.AxisData.ExternalEncoder.EncoderDirection = MotorDirections.Normal;
@@ -696,7 +695,6 @@ namespace WelvaRel.Modules.IndexerCommunication.Engine
 
 					while(doc.ReadToFollowing("Comments"))
 					{
-						var type = doc.NodeType;
 						var result = doc.ReadString();
 
 						// An empty comment leaves the step's existing comment unchanged.
