@@ -22,9 +22,9 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
         #region Fields
         IProject _Project;
         ThreadSafeObservableCollection<MotorDirections> _MotorDirections;
-        ThreadSafeObservableCollection<TuninglessRigidityLevels> _TunelessRigidity;
+        ThreadSafeObservableCollection<TuninglessRigidityLevels> _TuninglessRigidity;
         IEngineProperties _IndexerEngine;
-        ThreadSafeObservableCollection<LoadLevels> _TunelessLoad;
+        ThreadSafeObservableCollection<LoadLevels> _TuninglessLoad;
         ThreadSafeObservableCollection<InputPowerPhases> _PowerPhases;
         IReadSigmaWinPlusFileMethod _ReadSigmaWinPlusFileMethod;
         #endregion //Fields
@@ -67,12 +67,12 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             }
         }
 
-        public ThreadSafeObservableCollection<TuninglessRigidityLevels> TunelessRigidity
+        public ThreadSafeObservableCollection<TuninglessRigidityLevels> TuninglessRigidity
         {
-            get { return _TunelessRigidity; }
+            get { return _TuninglessRigidity; }
             private set
             {
-                SetProperty(ref _TunelessRigidity, value, "TunelessRigidity");
+                SetProperty(ref _TuninglessRigidity, value, "TuninglessRigidity");
             }
         }
 
@@ -86,12 +86,12 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             }
         }
 
-        public ThreadSafeObservableCollection<LoadLevels> TunelessLoad
+        public ThreadSafeObservableCollection<LoadLevels> TuninglessLoad
         {
-            get { return _TunelessLoad; }
+            get { return _TuninglessLoad; }
             private set
             {
-                SetProperty(ref _TunelessLoad, value, "TunelessLoad");
+                SetProperty(ref _TuninglessLoad, value, "TuninglessLoad");
             }
         }
 
@@ -340,7 +340,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
                 ProjectInfo.AxisInfo.MotorDirections.Reverse
             };
 
-            TunelessLoad = new ThreadSafeObservableCollection<LoadLevels>()
+            TuninglessLoad = new ThreadSafeObservableCollection<LoadLevels>()
             {
                 LoadLevels.Light,
                 LoadLevels.Medium,
@@ -464,7 +464,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             // on every Initialize so it follows the current controller type.
             if (Project.ActiveProject.AxisData.ConfigFlag.ControllerType == ControllerTypes.EtherCAT)
             {
-                TunelessRigidity = new ThreadSafeObservableCollection<TuninglessRigidityLevels>()
+                TuninglessRigidity = new ThreadSafeObservableCollection<TuninglessRigidityLevels>()
                 {
                     TuninglessRigidityLevels.Level_0,
                     TuninglessRigidityLevels.Level_1,
@@ -478,7 +478,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
             }
             else
             {
-                TunelessRigidity = new ThreadSafeObservableCollection<TuninglessRigidityLevels>()
+                TuninglessRigidity = new ThreadSafeObservableCollection<TuninglessRigidityLevels>()
                 {
                     TuninglessRigidityLevels.Level_0,
                     TuninglessRigidityLevels.Level_1,
