@@ -376,7 +376,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
                     // If user opens a file...
                     if (result == true)
                     {
-                        string XamlPath = SigmaWinOpenFile.FileName;
+                        string filePath = SigmaWinOpenFile.FileName;
 
                         // Removing before adding keeps one handler per event, even when the user
                         // imports again before an earlier import reports back.
@@ -388,7 +388,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Options
 
                         // Results are reported through the two events wired above, not returned
                         // from this call.
-                        ReadSigmaWinPlusFileMethod.Enqueue(XamlPath);
+                        ReadSigmaWinPlusFileMethod.Enqueue(filePath);
                     }
                 }
         }
