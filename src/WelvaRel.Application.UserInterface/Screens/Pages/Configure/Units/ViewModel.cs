@@ -48,31 +48,31 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Units
                 // their stored value.
                 if (this.Project.ActiveProject.AxisData.ConfigFlag.MotionType == LoadTypes.NONLINEAR)
                 {
-                    double conversionfactor;
+                    double conversionFactor;
 
                     switch (value)
                     {
                         // Rounding to six places stores 0.03937 here and 0.003281 for FOOT, not
                         // the full-precision constants.
                         case DistanceUnits.INCH:
-                            conversionfactor = Math.Round(0.03937007874015748, 6);
+                            conversionFactor = Math.Round(0.03937007874015748, 6);
                             break;
 
                         case DistanceUnits.FOOT:
-                            conversionfactor = Math.Round(0.0032808398950131237, 6);
+                            conversionFactor = Math.Round(0.0032808398950131237, 6);
                             break;
 
                         case DistanceUnits.MILLIMETER:
-                            conversionfactor = .001;
+                            conversionFactor = .001;
                             break;
 
                         // MICROMETER and any other unit not listed fall through to a factor of 1.
                         default:
-                            conversionfactor = 1;
+                            conversionFactor = 1;
                             break;
 
                     }
-                    this.Project.ActiveProject.AxisData.Units.LoadSettings.FeedConstant = conversionfactor;
+                    this.Project.ActiveProject.AxisData.Units.LoadSettings.FeedConstant = conversionFactor;
                 }
                 this.FirePropertyChanged("DistanceUnit");
             }
