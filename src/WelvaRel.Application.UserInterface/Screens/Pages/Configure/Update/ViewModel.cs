@@ -279,7 +279,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Configure.Update
         /// Confirming the mismatch prompt queues the same clean install as a confirmed restore.
         /// Declining leaves everything as it was.
         /// </summary>
-        private void FirmwareMismatchPromptViewModel_PopupClosed(Object send, Boolean e)
+        private void FirmwareMismatchPromptViewModel_PopupClosed(Object sender, Boolean e)
         {
             this.FirmwareMismatchPromptViewModel.PopupClosed -= this.FirmwareMismatchPromptViewModel_PopupClosed;
             if (e)
