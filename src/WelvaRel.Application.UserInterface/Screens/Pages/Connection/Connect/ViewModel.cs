@@ -46,7 +46,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
         [Import]
         private Popups.ConnectionMismatchPrompt.ViewModel ConnectionMismatchViewModel;
         [Import]
-        private Popups.IncompatibleProduct.ViewModel IncompatibleProductViewwModel;
+        private Popups.IncompatibleProduct.ViewModel IncompatibleProductViewModel;
 
         #endregion // Imports
 
@@ -295,7 +295,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Connection.Connect
                 }
                 else
                 {
-                    ApplicationViewModel.ChangePopup(IncompatibleProductViewwModel);
+                    ApplicationViewModel.ChangePopup(IncompatibleProductViewModel);
                 }
             }
         }
