@@ -20,8 +20,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Monitor.Alarms
         /// </summary>
         private void Hyperlink_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            ProcessStartInfo start = new ProcessStartInfo(e.Uri.AbsoluteUri);
-            Process.Start(start);
+            Process.Start(new ProcessStartInfo(e.Uri.AbsoluteUri));
             e.Handled = true;
         }
     }
