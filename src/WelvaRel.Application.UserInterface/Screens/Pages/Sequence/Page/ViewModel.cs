@@ -227,7 +227,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Page
         private void ChangeStep(object stepNumber)
         {
             if (ActiveSubPage != null)
-                ((IViewModel)ActiveSubPage).Deinitialize();
+                ActiveSubPage.Deinitialize();
 
             // Only an int argument selects a step.
             if (stepNumber is int)
