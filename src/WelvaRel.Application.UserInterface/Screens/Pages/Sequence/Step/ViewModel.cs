@@ -19,8 +19,6 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
     [Export]
     public class ViewModel : SubPageViewModel, IStepViewModel
     {
-        #region NEW
-
         [Import]
         public WelvaRel.ProjectInfo.IProject Project
         {
@@ -125,7 +123,6 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                 SetProperty(ref _IsBlendedMovePartTwo, value);
             }
         }
-        #endregion
         private WelvaRel.ProjectInfo.IProject _Project;
         private WelvaRel.UserInterface.IApplicationViewModel _ApplicationViewModel;
         private WelvaRel.ProjectInfo.IStepData _ActiveStep;
@@ -261,7 +258,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
             StepCallerButton = 0;
             return base.Deinitialize();
         }
-        #region EventHanlders
+        #region EventHandlers
         private void ClearStepMethod_StepCleared(object sender, EventArgs e)
         {
             // Re-reading through the setter reapplies the blend rules to the cleared data.
