@@ -307,7 +307,6 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
             }
             else if (ApplicationViewModel.CurrentPopup == StepReferenceViewModel)
             {
-                var selectedStepNumber = StepReferenceViewModel.SelectedStepNumber;
                 if (e == false)
                 {
                     ApplicationViewModel.PopupDisplayPropertyChanged -= ApplicationViewModel_PopupDisplayPropertyChanged;
