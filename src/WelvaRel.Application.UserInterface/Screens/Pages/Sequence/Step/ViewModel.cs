@@ -330,7 +330,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
 
         private void SetMoveTypeSpecificInfo()
         {
-            ProjectInfo.IStepData move;
+            ProjectInfo.IStepData nextStep;
             switch (MoveType)
             {
                 // The step's stored move type is not written here. It is written only once the
@@ -338,18 +338,18 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                 case WelvaRel.ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove:
                     IsBlendedMovePartOne = true;
 
-                    move = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
+                    nextStep = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
 
-                    if (move != null)
+                    if (nextStep != null)
                     {
                         // If everything the blend would reset is already cleared, it is accepted
                         // without a prompt. Otherwise the warning popup asks first.
-                        if (move.PreMove.SetFlag.EnableFlag == false &&
-                            move.PreMove.SetFlag.State == WelvaRel.ProjectInfo.StepInfo.FlagStates.Off &&
-                            move.PreMove.SetFlag.Number == 0 &&
-                            move.PreMove.WaitFlag.EnableFlag == false &&
-                            move.PreMove.WaitFlag.State == WelvaRel.ProjectInfo.StepInfo.FlagStates.Off &&
-                            move.PreMove.WaitFlag.Number == 0 &&
+                        if (nextStep.PreMove.SetFlag.EnableFlag == false &&
+                            nextStep.PreMove.SetFlag.State == WelvaRel.ProjectInfo.StepInfo.FlagStates.Off &&
+                            nextStep.PreMove.SetFlag.Number == 0 &&
+                            nextStep.PreMove.WaitFlag.EnableFlag == false &&
+                            nextStep.PreMove.WaitFlag.State == WelvaRel.ProjectInfo.StepInfo.FlagStates.Off &&
+                            nextStep.PreMove.WaitFlag.Number == 0 &&
                             ActiveStep.PostMove.EnableTimeDelay == false &&
                             ActiveStep.PostMove.TimeDelay == 0 &&
                             ActiveStep.PostMove.SetFlag.EnableFlag == false &&
@@ -382,10 +382,10 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
                     // left as they are. A blend's part two leaves the step after it alone.
                     if (PreviousMoveType == WelvaRel.ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove && !IsBlendedMovePartTwo)
                     {
-                        move = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
-                        if (move != null)
+                        nextStep = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
+                        if (nextStep != null)
                         {
-                            move.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.NoMove;
+                            nextStep.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.NoMove;
                         }
                     }
                     IsBlendedMovePartTwo = false;
@@ -404,17 +404,17 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.Sequence.Step
             {
                 ActiveStep.Move.MoveType = MoveType;
 
-                var move = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
+                var nextStep = Project.ActiveProject.SequenceData.Steps.FirstOrDefault(s => s.StepNumber == (ActiveStep.StepNumber + 1));
                 // Marking step N+1 as BlendedMoveFirstMove is what makes Initialize show it as
                 // part two. Step N+1's pre-move flags and this step's post-move delay, flags, jump
                 // flag and branch targets are then cleared.
-                move.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove;
-                move.PreMove.SetFlag.EnableFlag = false;
-                move.PreMove.SetFlag.State = ProjectInfo.StepInfo.FlagStates.Off;
-                move.PreMove.SetFlag.Number = 0;
-                move.PreMove.WaitFlag.EnableFlag = false;
-                move.PreMove.WaitFlag.State = ProjectInfo.StepInfo.FlagStates.Off;
-                move.PreMove.WaitFlag.Number = 0;
+                nextStep.Move.MoveType = WelvaRel.ProjectInfo.StepInfo.MoveTypes.BlendedMoveFirstMove;
+                nextStep.PreMove.SetFlag.EnableFlag = false;
+                nextStep.PreMove.SetFlag.State = ProjectInfo.StepInfo.FlagStates.Off;
+                nextStep.PreMove.SetFlag.Number = 0;
+                nextStep.PreMove.WaitFlag.EnableFlag = false;
+                nextStep.PreMove.WaitFlag.State = ProjectInfo.StepInfo.FlagStates.Off;
+                nextStep.PreMove.WaitFlag.Number = 0;
                 ActiveStep.PostMove.EnableTimeDelay = false;
                 ActiveStep.PostMove.TimeDelay = 0;
                 ActiveStep.PostMove.SetFlag.EnableFlag = false;
