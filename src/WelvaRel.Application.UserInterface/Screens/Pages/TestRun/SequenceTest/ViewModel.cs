@@ -40,7 +40,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
         private ITag _TestModeEnabledTag;
         private ITag _ServoStatusTag;
 
-        private bool _DownloadButttonEnabled;
+        private bool _DownloadButtonEnabled;
 
         private IDownloadMethod _DownloadMethod;
 
@@ -161,7 +161,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
         /// only when an engine is imported, no sequence is running and the connection status is
         /// Connected.
         /// </summary>
-        public bool DownloadButttonEnabled
+        public bool DownloadButtonEnabled
         {
             get 
             {
@@ -171,7 +171,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
 
                 return true; 
             }
-            private set { SetProperty(ref _DownloadButttonEnabled, value); }
+            private set { SetProperty(ref _DownloadButtonEnabled, value); }
         }
 
         [Import]
@@ -280,7 +280,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.SequenceTest
             }
 
             // The download button reads the engine state again each time the sub page is shown.
-            FirePropertyChanged("DownloadButttonEnabled");
+            FirePropertyChanged("DownloadButtonEnabled");
             return base.Initialize();
         }
 
