@@ -48,7 +48,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Pages.TestRun.MotorTest
         private ITag _AbortTag;
         private ITag _ServoOnStatusTag;
 
-        //Popup ViewModele
+        //Popup ViewModels
         private DisableTestModeWarning.ViewModel _DisableTestModeWarningViewModel;
         private EnableTestModeWarning.ViewModel _EnableTestModeWarningViewModel;
 
