@@ -105,7 +105,7 @@ namespace WelvaRel.Application.UserInterface.Screens.Popups.FlagReference
         /// <summary>
         /// Handler for close button
         /// </summary>
-        private void ImageButton_Click(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             if (this.DataContext is ViewModel)
             {
